@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PowerupTime : MonoBehaviour {
+
+	public void FixedUpdate () 
+	{
+		transform.Rotate(0f, 2f, 0f);
+	}
+}
