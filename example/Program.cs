@@ -29,6 +29,7 @@ public static class Scenes
         // What the code binds in the scene beyond blank references: arrays it indexes, prefabs carrying the
         // components it gets from their copies, children it looks up.
         defines.instancesLayers = Enumerable.Range(0, 4).Select(i => StandIn.child<GameObject>(defines, "layer" + i)).ToArray();
+        defines.mBrakingCurve.keys = new[] { new Keyframe(0, 1), new Keyframe(1, 1) };
         WorldPiece piece = StandIn.prefab<WorldPiece>("prefabWorldPiece");
         piece.pFilterSide = new[] { StandIn.child<MeshFilter>(piece, "side0"), StandIn.child<MeshFilter>(piece, "side1") };
         piece.pRendererSide = new[] { piece.pFilterSide[0].gameObject.AddComponent<MeshRenderer>(), piece.pFilterSide[1].gameObject.AddComponent<MeshRenderer>() };
@@ -41,6 +42,17 @@ public static class Scenes
         defines.prefabParticleSystemAccelerate = new[] { StandIn.child<ParticleSystem>(defines, "prefabParticleSystemAccelerate").gameObject };
         defines.indexPrefabParticleSystemAccelerate = new int[10];
         defines.mParticleSystemAccelerateStartColor = new Color[10];
+        // The checkpoint (its roofCollider filled) and the best marker: each a gate across the road, a child trigger
+        // whose tag Car.OnTriggerEnter knows.
+        defines.prefabCheckpoint = StandIn.prefab<PropObjectCheckpoint>("prefabCheckpoint").gameObject;
+        defines.prefabBest = StandIn.prefab<Transform>("prefabBest").gameObject;
+        foreach (GameObject marker in new[] { defines.prefabCheckpoint, defines.prefabBest })
+        {
+            BoxCollider gate = StandIn.child<BoxCollider>(marker.transform, "trigger");
+            gate.isTrigger = true;
+            gate.size = new Vector3(40, 10, 4);
+            gate.gameObject.tag = marker == defines.prefabBest ? "Best" : "Checkpoint";
+        }
         UILevel level = StandIn.prefab<UILevel>("prefabLevel");
         level.prefabPairCarCup = StandIn.prefab<UIPairCarCup>("prefabPairCarCup").gameObject;
         ui.moduleLevels.prefabLevel = level.gameObject;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pause screen. The Play button and the back key resume the run.
+/// Pause screen. The Play button and the back key resume the run; the quit button ends it.
 /// </summary>
 public class UIPause : UIBaseModule
 {
@@ -13,5 +13,15 @@ public class UIPause : UIBaseModule
         }
 
         GameManager.pThis.onResume();
+    }
+
+    public void onClickQuit()
+    {
+        if (KitAnimationTransitions.isAnimating())
+        {
+            return;
+        }
+
+        Score.onDeath(Score.DeathMode.Quit);
     }
 }

@@ -339,8 +339,9 @@ namespace UnityEngine
 
 		#region Messages
 
-		/// Calls a message found by name (public or private, here or in a base script), as Unity does.
-		internal static void send(MonoBehaviour mb_, string message_)
+		/// Calls a message found by name (public or private, here or in a base script), as Unity does; given a
+		/// collider, the message that takes one (OnTriggerEnter).
+		internal static void send(MonoBehaviour mb_, string message_, Collider other_ = null)
 		{
 			Type type = mb_.GetType();
 			string key = type.FullName + "." + message_;
@@ -348,11 +349,11 @@ namespace UnityEngine
 			if (!mMessages.TryGetValue(key, out m))
 			{
 				for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-					m = t.GetMethod(message_, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					m = t.GetMethod(message_, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, other_ == null ? Type.EmptyTypes : new[] { typeof(Collider) }, null);
 				mMessages[key] = m;
 			}
 			if (m == null) return;
-			try { m.Invoke(mb_, null); }
+			try { m.Invoke(mb_, other_ == null ? null : new object[] { other_ }); }
 			catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
 		}
 
@@ -409,7 +410,7 @@ namespace UnityEngine
 				Time.bInFixedStep = true;
 				foreach (MonoBehaviour mb in all)
 					if (isRunning(mb)) { start(mb); send(mb, "FixedUpdate"); }
-				foreach (GameObject go in lObjects)
+				foreach (GameObject go in lObjects.ToArray())
 					if (go.isLive() && go.GetComponent<Rigidbody>() != null) go.GetComponent<Rigidbody>().step(Time.fixedDeltaTime);
 				Time.bInFixedStep = false;
 			}

@@ -7,7 +7,8 @@
 // friction curve's force: here Unity's default extremum force (20000 N) times the wheel's forwardFriction.stiffness,
 // along the wheel's heading (steerAngle turning it) in the torque's direction, or against the motion when braked
 // (never past a stop). Steered wheels yaw the body as a gripping car turns about its unsteered wheels
-// (rate = speed * tan(steer) / wheelbase), turning its velocity with it; velocity moves it.
+// (rate = speed * tan(steer) / wheelbase), turning its velocity with it; velocity moves it. When its position comes into
+// a live trigger BoxCollider, its scripts get OnTriggerEnter with that collider, once until it leaves.
 using System;
 using System.Collections.Generic;
 
@@ -182,6 +183,7 @@ namespace UnityEngine
 		}
 
 		private Vector3 vForce;
+		[NonSerialized] private HashSet<Collider> mTriggersInside = new HashSet<Collider>();
 
 		public void AddForce(Vector3 force) { vForce += force; }
 		/// The force's turning effect is not simulated.
@@ -218,12 +220,24 @@ namespace UnityEngine
 				velocity = turn * velocity;
 			}
 			transform.position += velocity * dt;
+			foreach (GameObject go in StandIn.lObjects.ToArray())
+			{
+				BoxCollider box = go.GetComponent<BoxCollider>();
+				if (box == null || !box.isTrigger) continue;
+				Vector3 p = box.transform.InverseTransformPoint(position);
+				if (!box.enabled || !go.isLive() || Math.Abs(p.x) > box.size.x / 2 || Math.Abs(p.y) > box.size.y / 2 || Math.Abs(p.z) > box.size.z / 2)
+					mTriggersInside.Remove(box);
+				else if (mTriggersInside.Add(box))
+					foreach (Component c in gameObject.lComponents.ToArray())
+						if (c is MonoBehaviour) StandIn.send((MonoBehaviour)c, "OnTriggerEnter", box);
+			}
 		}
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
