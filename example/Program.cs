@@ -51,6 +51,12 @@ public static class Scenes
         for (int i = 0; i < 10; i++)
         {
             Car car = (Car)Resources.Load("Prefabs/Cars/Car_" + i, typeof(Car));
+            car.nHandlingIndex = i;
+            // The hidden customize data: body (colour 0) and spoiler (colour 1), each on its own material.
+            car.mCustomColorsDefault = new[] { Color.white, Color.white };
+            car.mCustomMaterial = new[] { new Material(), new Material() };
+            car.mCustomShaderPropertyName = new[] { "_Color", "_Color" };
+            car.nCustomColorIndex = new[] { 0, 1 };
             car.gameObject.AddComponent<Rigidbody>();
             car.bodyCollider.gameObject.AddComponent<BoxCollider>();
             // The car's nose is its -z (Car.reset faces it against the track's point order): the steer sensor sits
