@@ -47,6 +47,11 @@ public static class Scenes
         ui.moduleBulletsCars.prefabBullet.AddComponent<UnityEngine.UI.Image>();
         ui.moduleBulletsLevels.prefabBullet.AddComponent<UnityEngine.UI.Image>();
         StandIn.child<KitScrollList_ButtonLock>(ui.moduleLevels.list, "buttons");
+        UILanguageOpen languages = ui.moduleLanguageOpen;
+        foreach (UnityEngine.UI.Text label in new[] { languages.nameBrazil, languages.nameChineseS, languages.nameChineseT, languages.nameEnglish,
+                                                      languages.nameFrench, languages.nameGerman, languages.nameItalian, languages.nameJapanese,
+                                                      languages.nameKorean, languages.nameSpanish })
+            StandIn.child<GameObject>(label, "check");
         UnityEngine.Object.DestroyImmediate(particles.pCar.gameObject);
         for (int i = 0; i < 10; i++)
         {

@@ -181,6 +181,13 @@ public class KitScrollList : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The list's button: hands the tap to the delegate, which reads the item with getItemIndex.
+	/// </summary>
+	public void onClick() {
+		m_DelegateOnClick();
+	}
+
+	/// <summary>
 	/// Null for an index outside the list.
 	/// </summary>
 	public GameObject getItem(int index_) {

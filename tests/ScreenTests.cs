@@ -223,4 +223,63 @@ public class ScreenTests
         Assert.Same(ui.spriteCupMediumOnLevels, cup.sprite);
         Assert.False(UILevels.LevelCupsToExplode.contains(0, 0));
     }
+
+    [Fact]
+    public void ATapOnTheLevelsListOffersToUnlockALockedLevelAndPlaysAnUnlockedOne()
+    {
+        startRun();
+        tutorialsSeen();
+        Profile.mItemLevel[2].unlock();
+        GameManager.pThis.setGameStateGarage();
+        StandIn.run(1f);
+        ui.modulePlay.onClick();
+        StandIn.run(1f);
+        ui.moduleNavigation.onClickArrow(1);
+        StandIn.run(1f);
+
+        ui.moduleLevels.list.onClick();
+        Assert.Equal(Strings.getConfirmUnlockLevel(1), ui.moduleConfirm.textMessageWithCoins.text);
+        ui.moduleConfirm.onClickYes();
+        StandIn.run(1f);
+        Assert.True(shown(ui.moduleConfirm));
+        Assert.Contains(KitUtil.getNumberFormattedPlus(Prices.mLevels[1] - Profile.getCoins()), ui.moduleConfirm.textMessageAlone.text);
+        Assert.True(Profile.mItemLevel[1].isLocked());
+
+        ui.moduleConfirm.onClickYes();
+        ui.moduleNavigation.onClickArrow(1);
+        StandIn.run(1f);
+        ui.moduleLevels.list.onClick();
+        StandIn.run(1f);
+        Assert.Equal(GameManager.GameState.Play, state());
+        Assert.Equal(2, Profile.getLastLevelLoaded());
+    }
+
+    [Fact]
+    public void TheLanguageScreenMovesItsCheckAndBackShowsTheSettingsInTheNewLanguage()
+    {
+        startRun();
+        GameManager.pThis.setGameStateDemo();
+        StandIn.run(1f);
+        ui.moduleSettings.onClick();
+        StandIn.run(1f);
+        ui.moduleSettingsOpen.onClickLanguages();
+        StandIn.run(1f);
+        UILanguageOpen languages = ui.moduleLanguageOpen;
+        Func<Text, bool> check = label_ => label_.transform.GetChild(0).gameObject.activeSelf;
+        Assert.True(shown(languages));
+        Assert.True(check(languages.nameEnglish));
+
+        languages.onClickGerman();
+        Assert.True(check(languages.nameGerman));
+        Assert.False(check(languages.nameEnglish));
+        languages.onClickFrench();
+        Assert.True(check(languages.nameFrench));
+        Assert.False(check(languages.nameGerman));
+
+        ui.moduleBack.onClick();
+        StandIn.run(1f);
+        Assert.Equal(UILocation.Settings, ui.getLocation());
+        Assert.Equal("Mentions légales", ui.moduleSettingsOpen.legal.text);
+        Assert.Equal("Français", ui.moduleSettingsOpen.language.text);
+    }
 }
