@@ -1,6 +1,6 @@
 // Stands in for the ads manager plugin (MyAdsManager): no ad network here. Interstitials show
-// nothing, and a rewarded video is never watched (the callback reports false) unless a test's own
-// call to test_setNextVideoWatched says the next one is.
+// nothing; a rewarded video can always be offered, but it is never watched (the callback reports
+// false) unless a test's own call to test_setNextVideoWatched says the next one is.
 using System;
 
 public class MyAdsManager
@@ -13,6 +13,14 @@ public class MyAdsManager
 	public void SetCallback(Action<eMyAdsTypes, bool> callback_)
 	{
 		mCallback = callback_;
+	}
+
+	/// <summary>
+	/// A rewarded video can be offered; whether it is watched is told by its callback.
+	/// </summary>
+	public bool IsVideoReady()
+	{
+		return true;
 	}
 
 	public void ShowAds(eMyAdsTypes type_)

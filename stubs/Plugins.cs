@@ -1,8 +1,9 @@
 // Stands in for the game's plugin classes over outside services that can't be had here:
 // PluginFuse (ads, analytics events, remote configuration), PluginFB (Facebook sign-in),
 // PluginGameServices (Google Play Games / Game Center), PluginFlurry (analytics) and
-// PluginCloudSave (cloud save). No ad is ever available, no one is ever signed in, the cloud holds
-// nothing, and analytics events go to the debug log.
+// PluginCloudSave (cloud save). No interstitial is ever available; on-demand videos go through the
+// ads stand-in (MyAdsManager) and pay their reward only when watched. No one is ever signed in, the
+// cloud holds nothing, and analytics events go to the debug log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,14 +37,38 @@ public class PluginFuse
 	}
 	#endregion
 
-	#region Ads: none is ever available, so none is shown
+	#region Ads: no interstitial is available; on-demand videos go through MyAdsManager
 	public static bool isAdAvailable_Interstitial()		{	return false;	}
-	public static bool isAdAvailable_OnDemand_Coins()	{	return false;	}
+	public static bool isAdAvailable_OnDemand_Coins()	{	return MyAdsManager.Instance.IsVideoReady();	}
 	public static void preloadAdInterstitial()			{	log("preloadAdInterstitial: no ad network");	}
 	public static void preloadAdOnDemand()				{	log("preloadAdOnDemand: no ad network");		}
 	public static void showAd_Interstitial()			{	log("showAd_Interstitial: no ad available");	}
-	public static void showAd_OnDemand_Coins()			{	log("showAd_OnDemand_Coins: no ad available");	}
-	public static void showAd_OnDemand_DisableAds()		{	log("showAd_OnDemand_DisableAds: no ad available");	}
+	public static void showAd_OnDemand_Coins()			{	showAdOnDemand(onWatchedCoins);	}
+	public static void showAd_OnDemand_DisableAds()		{	showAdOnDemand(UIManager.pThis.moduleAds.disableAdsBecauseWatchedAd);	}
+
+	/// <summary>
+	/// Shows a video; watched_ runs only if it reports watched.
+	/// </summary>
+	private static void showAdOnDemand(Action watched_)
+	{
+		MyAdsManager.Instance.SetCallback((type_, watched) =>
+		{
+			log("showAdOnDemand: watched=" + watched);
+			if (watched) watched_();
+		});
+		MyAdsManager.Instance.ShowAds(eMyAdsTypes.VIDEO);
+	}
+
+	/// <summary>
+	/// The coin video's reward: given and saved, added to the result's earned count, and shown in the popup.
+	/// </summary>
+	private static void onWatchedCoins()
+	{
+		int reward = Prices.getWatchRewardAmount_OnDemand();
+		ShopManager.giveReward(reward, true);
+		UIManager.pThis.moduleResult.startTweenEarnedInRun(reward);
+		UIManager.showPopupAdReward(reward);
+	}
 
 	public static void debug_checkAdRewarded()			{	log("debug_checkAdRewarded: " + isAdAvailable_OnDemand_Coins());	}
 	public static void debug_preloadAdRewarded()		{	preloadAdOnDemand();		}

@@ -43,6 +43,43 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheResultsCoinVideoPaysItsAmountOnceOnlyWhenWatched()
+    {
+        // A first run that runs dry, up to its result screen and the end of its count.
+        Start.fresh();
+        Scenes.loadScene1();
+        StandIn.step();
+        Profile.nTutorialShownUpgrades = 1;
+        Score.setFuel(0f);
+        StandIn.run(15f);
+        int reward = Prices.getWatchRewardAmount_OnDemand(), coins = Profile.getCoins();
+        string earned = KitUtil.getNumberFormattedPlus(Score.getEarnedInRun() + reward);
+        Assert.True(ui.moduleResult.buttonWatch.gameObject.activeSelf);
+        Assert.Equal(KitUtil.getNumberFormattedPlus(reward), ui.moduleResult.watchAmount.text);
+
+        ui.moduleResult.onClickWatch();
+        StandIn.run(1f);
+        Assert.Equal(coins, Profile.getCoins());
+        Assert.False(KitAnimationTransitions.isShown(ui.modulePopupAdReward.gameObject));
+
+        MyAdsManager.Instance.test_setNextVideoWatched();
+        ui.moduleResult.onClickWatch();
+        StandIn.run(UIDefines.fResultIncrementDuration + 1f);
+        Assert.True(reward > 0);
+        Assert.Equal(coins + reward, Profile.getCoins());
+        Assert.Equal(earned, ui.moduleResult.earned.text);
+        Assert.True(KitAnimationTransitions.isShown(ui.modulePopupAdReward.gameObject));
+        Assert.Equal(KitUtil.getNumberFormattedPlus(reward), ui.modulePopupAdReward.amount.text);
+
+        StandIn.run(UIDefines.fDurationPopupAdReward);
+        ui.moduleResult.onClickWatch();
+        StandIn.run(1f);
+        Assert.Equal(coins + reward, Profile.getCoins());
+        Assert.Equal(earned, ui.moduleResult.earned.text);
+        Assert.False(KitAnimationTransitions.isShown(ui.modulePopupAdReward.gameObject));
+    }
+
+    [Fact]
     public void ACoinPricedCarIsUnlockedOnlyWithEnoughCoins()
     {
         startAtGarage();
