@@ -1,5 +1,6 @@
 // The start: does Unity's part for the game on the stand-in (stubs/UnityEngine): loads scene 0 (Booter), loads scene 1
-// (the game's root objects) when Booter asks for it, and steps the frames for the seconds of game time asked.
+// (the game's root objects) when Booter asks for it, steps the frames for the seconds of game time asked (or until the
+// game quits), then quits as the host does (Application.Quit writes PlayerPrefs).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -65,7 +66,7 @@ public static class Scenes
         }
     }
 
-    /// <summary>Loads scene 0, holds the keys named (e.g. "W") and runs seconds_ of game time.</summary>
+    /// <summary>Loads scene 0, holds the keys named (e.g. "W"), runs seconds_ of game time or until the game quits, then quits.</summary>
     public static void start(float seconds_, string keys_)
     {
         KitDebugInfo.bConsole = true;
@@ -74,6 +75,7 @@ public static class Scenes
         foreach (char c in keys_)
             Input.setKey((KeyCode)Enum.Parse(typeof(KeyCode), c.ToString(), true), true);
         StandIn.run(seconds_);
+        Application.Quit();
     }
 }
 

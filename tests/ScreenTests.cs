@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,6 +49,15 @@ public class ScreenTests
         StandIn.step();
         Input.setKey(KeyCode.Escape, false);
         StandIn.step();
+    }
+
+    /// <summary>The main menu, its demo running, after the first start.</summary>
+    static void startAtMain()
+    {
+        startRun();
+        tutorialsSeen();
+        GameManager.pThis.setGameStateDemo();
+        StandIn.run(1f);
     }
 
     /// <summary>
@@ -222,5 +232,50 @@ public class ScreenTests
         StandIn.run(1f);
         Assert.Same(ui.spriteCupMediumOnLevels, cup.sprite);
         Assert.False(UILevels.LevelCupsToExplode.contains(0, 0));
+    }
+
+    [Fact]
+    public void TheBackKeyOnTheMainMenuAsksToExitAndYesEndsTheFrames()
+    {
+        startAtMain();
+
+        pressBack();
+        StandIn.run(1f);
+        Assert.True(shown(ui.moduleConfirm));
+        ui.moduleConfirm.onClickNo();
+        float time = Time.time;
+        StandIn.run(1f);
+        Assert.True(Time.time > time);
+        Assert.Equal(UILocation.Main, ui.getLocation());
+
+        pressBack();
+        StandIn.run(1f);
+        ui.moduleConfirm.onClickYes();
+        time = Time.time;
+        StandIn.run(1f);
+        Assert.Equal(time, Time.time);
+    }
+
+    static int buttonSounds()
+    {
+        return Defines.pThis.instancesSingleSounds.GetComponentsInChildren<AudioSource>().Count(s => s.isPlaying && s.clip == SoundManager.mButton1.mClip);
+    }
+
+    [Fact]
+    public void EachOfManyButtonClicksPlaysItsSoundAndTheChannelsComeFreeAgain()
+    {
+        startAtMain();
+        ui.moduleSettings.onClick();
+        StandIn.run(1f);
+
+        for (int i = 0; i < 30; i++)
+        {
+            int playing = buttonSounds();
+            ui.moduleSettingsOpen.onClickMinimap();
+            Assert.Equal(playing + 1, buttonSounds());
+            StandIn.run(0.3f);
+        }
+        StandIn.run(2f);
+        Assert.Equal(0, buttonSounds());
     }
 }

@@ -1,5 +1,6 @@
 // A plain stand-in for Unity's rendering, physics, audio and particle API; not Unity.
-// These classes keep the values the game sets and give them back: nothing is drawn or played. The one exception is
+// These classes keep the values the game sets and give them back: nothing is drawn or played (a sound that doesn't
+// loop still ends once its clip's length has passed). The one exception is
 // Rigidbody.step, a crude stand-in for PhysX's step after each round of FixedUpdates, not a simulation of collisions:
 // a body moves on the horizontal plane at its own height (no ground, gravity, vertical motion, spin or collisions; its
 // wheels are taken to stand on the track). The forces added that step and each enabled child WheelCollider change its
@@ -292,12 +293,16 @@ namespace UnityEngine
 
 	#region audio
 
+	/// A placeholder clip: no samples, a plain length.
 	public class AudioClip : Object
 	{
+		internal float fLength = 1f;
+
 		public AudioClip() { }
 	}
 
-	/// Keeps the play state: Play starts, Pause and Stop end it (Stop also rewinds).
+	/// Keeps the play state: Play starts, Pause and Stop end it (Stop also rewinds). A clip that doesn't loop ends
+	/// once its length from time on has passed at the pitch, in real time (audio runs on while the time scale is 0).
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -307,10 +312,15 @@ namespace UnityEngine
 		public float time;
 
 		private bool bPlaying;
+		private double dEnd;
 
-		public bool isPlaying { get { return bPlaying; } }
+		public bool isPlaying { get { return bPlaying && (loop || Time.dRealtime < dEnd); } }
 
-		public void Play() { bPlaying = true; }
+		public void Play()
+		{
+			bPlaying = true;
+			dEnd = Time.dRealtime + (clip == null ? 0 : (clip.fLength - time) / pitch);
+		}
 
 		public void Pause() { bPlaying = false; }
 

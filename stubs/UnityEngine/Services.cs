@@ -24,7 +24,12 @@ namespace UnityEngine
 
 		public static void CaptureScreenshot(string filename) { }
 		public static void OpenURL(string url) { }
-		public static void Quit() { }
+		/// Writes PlayerPrefs, as Unity does on quitting, and ends the frame loop.
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+			StandIn.bQuit = true;
+		}
 	}
 
 	public class AsyncOperation
@@ -82,7 +87,7 @@ namespace UnityEngine
 		internal static void clear() { mLoaded.Clear(); }
 	}
 
-	/// Held in memory; Save writes <StandIn.sPrefsFolder>/playerprefs.txt, read back on first use.
+	/// Held in memory; Save (and Application.Quit) writes <StandIn.sPrefsFolder>/playerprefs.txt, read back on first use.
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> mValues;

@@ -20,6 +20,9 @@ namespace UnityEngine
 		/// Called by Application.LoadLevelAdditiveAsync with the level index.
 		public static Action<int> onLoadLevel;
 
+		/// Set by Application.Quit: no frame runs after it until reset.
+		internal static bool bQuit;
+
 		/// A new active root GameObject carrying T, its unset references filled as a scene load gives, Awake run.
 		public static T load<T>(string name) where T : Component
 		{
@@ -52,22 +55,24 @@ namespace UnityEngine
 		/// One frame.
 		public static void step()
 		{
-			frame();
+			if (!bQuit) frame();
 		}
 
-		/// Frames until that much game time has passed (while the time scale is 0, until that much real time has).
+		/// Frames until that much game time has passed (while the time scale is 0, until that much real time has),
+		/// or until the game quits.
 		public static void run(float seconds)
 		{
 			double end = Time.dTime + seconds;
 			double endReal = Time.dRealtime + seconds;
-			while (Time.dTime < end - 1e-7 && !(Time.timeScale <= 0 && Time.dRealtime >= endReal - 1e-7))
+			while (!bQuit && Time.dTime < end - 1e-7 && !(Time.timeScale <= 0 && Time.dRealtime >= endReal - 1e-7))
 				frame();
 		}
 
 		/// For tests: destroys every object, zeroes the clock, restores timeScale and fixedDeltaTime, clears Input,
-		/// forgets loaded resources and re-reads PlayerPrefs.
+		/// forgets loaded resources, re-reads PlayerPrefs and lets the frames run again after a quit.
 		public static void reset()
 		{
+			bQuit = false;
 			foreach (GameObject go in lObjects.ToArray())
 				destroyNow(go);
 			lObjects.Clear();
