@@ -89,7 +89,7 @@ public static class Scenes
         }
     }
 
-    /// <summary>Loads scene 0, holds the keys named (e.g. "W"), runs seconds_ of game time or until the game quits, then quits.</summary>
+    /// <summary>Loads scene 0, holds the keys named (e.g. "W") and runs seconds_ of game time or until the game quits.</summary>
     public static void start(float seconds_, string keys_)
     {
         KitDebugInfo.bConsole = true;
@@ -98,7 +98,6 @@ public static class Scenes
         foreach (char c in keys_)
             Input.setKey((KeyCode)Enum.Parse(typeof(KeyCode), c.ToString(), true), true);
         StandIn.run(seconds_);
-        Application.Quit();
     }
 }
 
@@ -108,6 +107,8 @@ public static class Program
     {
         float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 10f;
         Scenes.start(seconds, args.Length > 1 ? args[1] : "");
+        // The seconds have run: the host quits.
+        Application.Quit();
         return 0;
     }
 }

@@ -15,14 +15,6 @@ public class MyAdsManager
 		mCallback = callback_;
 	}
 
-	/// <summary>
-	/// A rewarded video can be offered; whether it is watched is told by its callback.
-	/// </summary>
-	public bool IsVideoReady()
-	{
-		return true;
-	}
-
 	public void ShowAds(eMyAdsTypes type_)
 	{
 		if (type_ != eMyAdsTypes.VIDEO) return;

@@ -39,7 +39,7 @@ public class PluginFuse
 
 	#region Ads: no interstitial is available; on-demand videos go through MyAdsManager
 	public static bool isAdAvailable_Interstitial()		{	return false;	}
-	public static bool isAdAvailable_OnDemand_Coins()	{	return MyAdsManager.Instance.IsVideoReady();	}
+	public static bool isAdAvailable_OnDemand_Coins()	{	return true;	}	// MyAdsManager can always show a video
 	public static void preloadAdInterstitial()			{	log("preloadAdInterstitial: no ad network");	}
 	public static void preloadAdOnDemand()				{	log("preloadAdOnDemand: no ad network");		}
 	public static void showAd_Interstitial()			{	log("showAd_Interstitial: no ad available");	}

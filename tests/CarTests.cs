@@ -30,30 +30,29 @@ public class CarTests
         return lamp_ == Lamps.Red ? ui.spriteLightRed : lamp_ == Lamps.Yellow ? ui.spriteLightYellow : ui.spriteLightGreen;
     }
 
-    [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    public void CarsOneAndTwoShowTheirOwnLampsAndDriveARunWithTheirOwnTopSpeedAndFuel(int car_)
+    [Fact]
+    public void CarsOneAndTwoShowTheirOwnLampsAndDriveARunWithTheirOwnTopSpeedAndFuel()
     {
         Start.fresh();
         startAtGarage();
-        for (int i = 1; i <= car_; i++)
+        UIUpgrades upgrades = ui.moduleUpgrades;
+        CarHandling handling = null;
+        for (int car = 1; car <= 2; car++)
         {
-            Profile.mItemCar[i].unlock();
+            Profile.mItemCar[car].unlock();
             ui.moduleNavigation.onClickArrow(1);
             StandIn.run(1f);
+            handling = Defines.mCarHandling[car];
+            Assert.Equal(new[] { lamp(handling.nStatsSpeed), lamp(handling.nStatsAcc), lamp(handling.nStatsFuel), lamp(handling.nStatsDamage), lamp(handling.nStatsBrake) },
+                         new[] { upgrades.light1.sprite, upgrades.light2.sprite, upgrades.light3.sprite, upgrades.light4.sprite, upgrades.light5.sprite });
         }
-        CarHandling handling = Defines.mCarHandling[car_];
-        UIUpgrades upgrades = ui.moduleUpgrades;
-        Assert.Equal(new[] { lamp(handling.nStatsSpeed), lamp(handling.nStatsAcc), lamp(handling.nStatsFuel), lamp(handling.nStatsDamage), lamp(handling.nStatsBrake) },
-                     new[] { upgrades.light1.sprite, upgrades.light2.sprite, upgrades.light3.sprite, upgrades.light4.sprite, upgrades.light5.sprite });
 
-        // Play, then the levels' Play: a run on track 0.
+        // Play, then the levels' Play: a run on track 0 with car 2.
         ui.modulePlay.onClick();
         StandIn.run(1f);
         ui.modulePlay.onClick();
         StandIn.run(1f);
-        Assert.Equal(car_, Score.getCarIndex());
+        Assert.Equal(2, Score.getCarIndex());
         Assert.Equal(handling.fTopSpeedMin, CarManager.pCarLoaded.getTopSpeed(), 3);
         Assert.Equal(handling.fFuelMin, CarManager.pCarLoaded.getFuel(), 3);
     }

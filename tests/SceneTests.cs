@@ -18,14 +18,16 @@ public class SceneTests
         var errors = new StringWriter();
         Console.SetError(errors);
 
-        Scenes.start(8f, "W");
+        Scenes.start(5f, "W");
 
         Assert.Equal(GameManager.GameState.Play, state());
         Assert.True(KitAnimationTransitions.isShown(UIManager.pThis.moduleHUD.gameObject));
+        Assert.True(UIManager.pThis.moduleTutorials.bShowingPedals);
+        Assert.True(CarManager.pCarLoaded.isEngineRunning());
         Assert.True(CarManager.pCarLoaded.getCurrentSpeed() > 4);
 
-        // 7 s after the engine starts (its fuel has run out by then) the hints are flagged as shown and the profile
-        // is saved.
+        // 7 s after the engine starts the hints are flagged as shown and the profile is saved.
+        StandIn.run(5f);
         Assert.Equal(1, Profile.nTutorialShownPedals);
         string text = log.ToString();
         int flagged = text.IndexOf("UITutorials.flagShownAndHide: bShowingPedals");
