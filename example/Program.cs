@@ -24,7 +24,7 @@ public static class Scenes
         ParticleSystemsCar particles = StandIn.load<ParticleSystemsCar>("ParticleSystemsCar");
         StandIn.load<SoundManager>("SoundManager");
         StandIn.load<UserInput>("UserInput");
-        StandIn.load<WorldEditor>("WorldEditor");
+        WorldEditor editor = StandIn.load<WorldEditor>("WorldEditor");
 
         // What the code binds in the scene beyond blank references: arrays it indexes, prefabs carrying the
         // components it gets from their copies, children it looks up.
@@ -34,6 +34,8 @@ public static class Scenes
         piece.pRendererSide = new[] { piece.pFilterSide[0].gameObject.AddComponent<MeshRenderer>(), piece.pFilterSide[1].gameObject.AddComponent<MeshRenderer>() };
         defines.prefabWorldPiece = piece.gameObject;
         defines.prefabMinimapPiece = StandIn.prefab<MinimapPiece>("prefabMinimapPiece").gameObject;
+        editor.prefabHandles = Enum.GetValues(typeof(TrackHandleType)).Cast<TrackHandleType>().Where(t => t != TrackHandleType.None)
+                                   .Select(t => StandIn.prefab<TrackHandle>("prefabHandle" + t)).ToArray();
         foreach (GameObject ps in new[] { defines.prefabParticleSystemDamage, defines.prefabParticleSystemGearChange, defines.prefabParticleSystemEngine,
                                           defines.prefabParticleSystemStart, defines.prefabParticleSystemBackfire, defines.prefabParticleSystemExplosion,
                                           defines.prefabParticleSystemDebris })

@@ -225,9 +225,12 @@ public class World
 		// matched.
 		writer_.Write((float) mMiddlePath.mPoints.Count);
 		
+		// loadLevel multiplies the points by the level's scale (1 in the garage), so they are
+		// written divided by it, at the scale the file holds.
+		float level_scale = Storage.inGarage() ? 1 : Defines.fLevelScale[Profile.getLastLevelLoaded()];
 		Vector3 p;
 		for (int i = 0; i < mMiddlePath.mPoints.Count; i++) {
-			p = mMiddlePath.mPoints[i];
+			p = mMiddlePath.mPoints[i] / level_scale;
 			writer_.Write(p.x);
 			writer_.Write(p.y);
 			writer_.Write(p.z);

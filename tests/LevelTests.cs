@@ -32,30 +32,64 @@ public class LevelTests
         }
     }
 
-    [Fact]
-    public void APathEditedInTheWorldEditorIsSavedAndLoadedBack()
+    /// <summary>Scene 1 with level_ loaded behind the main menu and the world editor opened on it.</summary>
+    static WorldEditor openEditor(int level_)
     {
         loadDefines();
-        WorldEditor editor = WorldEditor.pThis;
-        editor.prefabHandles = new TrackHandle[] { StandIn.prefab<TrackHandle>("position"), StandIn.prefab<TrackHandle>("control") };
-        foreach (string f in Directory.GetFiles(Application.dataPath + "/Resources", WorldEditor.sTemp + "_*"))
-            File.Delete(f);
-        Storage.loadLevelGarage();
-        editor.enable(true);
+        Profile.setLastLevelLoaded(level_);
+        GameManager.pThis.setGameStateDemo();
+        // An earlier start's handles went with its objects; the game loads scene 1 once.
+        WorldEditor.mHandlesPath = null;
+        WorldEditor.pThis.enable(true);
+        return WorldEditor.pThis;
+    }
 
-        // A drag of position point 3: the handle moves, then the editor carries its control points along.
-        Vector3 delta = new Vector3(5, 2, -3);
-        Vector3 moved = World.mMiddlePath.mPoints[3] + delta;
-        Vector3 control = World.mMiddlePath.mPoints[4] + delta;
-        WorldEditor.mHandlesPath[3].transform.position = moved;
-        editor.dragHandle(WorldEditor.mHandlesPath[3], delta);
-        BezierPath edited = World.mMiddlePath;
-        // The editor's rebuild.
-        Storage.saveLevel(WorldEditor.sTemp);
-        Storage.loadLevel(WorldEditor.sTemp);
+    [Fact]
+    public void ALevelEditedInTheWorldEditorIsRebuiltSavedAndLoadedBack()
+    {
+        // Storage.saveLevel(3) writes the level files in the test's Resources copy; they are restored after.
+        string[] files = { Application.dataPath + "/Resources/level_3_track.bytes", Application.dataPath + "/Resources/level_3_properties.bytes" };
+        byte[][] shipped = { File.ReadAllBytes(files[0]), File.ReadAllBytes(files[1]) };
+        try
+        {
+            WorldEditor editor = openEditor(3);
+            Assert.Equal(World.mMiddlePath.mPoints.Count, WorldEditor.mHandlesPath.Count);
 
-        Assert.NotSame(edited, World.mMiddlePath);
-        Assert.Equal(moved, World.mMiddlePath.mPoints[3]);
-        Assert.Equal(control, World.mMiddlePath.mPoints[4]);
+            // Position point 3 dragged (the editor carries its control points along), position point 6 removed.
+            Vector3 delta = new Vector3(5, 2, -3);
+            WorldEditor.mHandlesPath[3].transform.position += delta;
+            editor.dragHandle(WorldEditor.mHandlesPath[3], delta);
+            Assert.True(editor.removePositionPoint(WorldEditor.mHandlesPath[6]));
+            BezierPath edited = World.mMiddlePath;
+            Vector3[] points = edited.mPoints.ToArray();
+            StandIn.run(1f);
+            Assert.NotSame(edited, World.mMiddlePath);
+            Assert.Equal(points, World.mMiddlePath.mPoints);
+
+            Storage.saveLevel(3);
+            Storage.loadLevel(2);
+            Storage.loadLevel(3);
+            Assert.Equal(points, World.mMiddlePath.mPoints);
+            openEditor(3);
+            Assert.Equal(points, World.mMiddlePath.mPoints);
+        }
+        finally
+        {
+            File.WriteAllBytes(files[0], shipped[0]);
+            File.WriteAllBytes(files[1], shipped[1]);
+        }
+    }
+
+    [Fact]
+    public void ARebuildWithNoEditLeavesALevelDrawnAtAScaleOtherThan1AsItWas()
+    {
+        WorldEditor editor = openEditor(1);
+        BezierPath loaded = World.mMiddlePath;
+        editor.setUpdate();
+        StandIn.run(1f);
+
+        Assert.NotSame(loaded, World.mMiddlePath);
+        for (int i = 0; i < loaded.mPoints.Count; i++)
+            Assert.True(loaded.mPoints[i] == World.mMiddlePath.mPoints[i], "point " + i);
     }
 }
