@@ -8,23 +8,6 @@ public class CarTests
 {
     static UIManager ui { get { return UIManager.pThis; } }
 
-    /// <summary>Scene 1 started with the first tutorials seen, in the garage.</summary>
-    static void startAtGarage()
-    {
-        Scenes.loadScene1();
-        StandIn.step();
-        Profile.nTutorialShownPedals = 1;
-        Profile.nTutorialShownUpgrades = 1;
-        GameManager.pThis.setGameStateGarage();
-        StandIn.run(1f);
-    }
-
-    static void closeConfirm()
-    {
-        ui.moduleConfirm.onClickYes();
-        StandIn.run(1f);
-    }
-
     static Sprite lamp(Lamps lamp_)
     {
         return lamp_ == Lamps.Red ? ui.spriteLightRed : lamp_ == Lamps.Yellow ? ui.spriteLightYellow : ui.spriteLightGreen;
@@ -33,8 +16,7 @@ public class CarTests
     [Fact]
     public void CarsOneAndTwoShowTheirOwnLampsAndDriveARunWithTheirOwnTopSpeedAndFuel()
     {
-        Start.fresh();
-        startAtGarage();
+        ShopTests.startAtGarage();
         UIUpgrades upgrades = ui.moduleUpgrades;
         CarHandling handling = null;
         for (int car = 1; car <= 2; car++)
@@ -60,10 +42,9 @@ public class CarTests
     [Fact]
     public void TheCustomizeScreenSellsAColourOnlyForEnoughCoinsAndTheNextStartKeepsIt()
     {
-        Start.fresh();
+        ShopTests.startAtGarage();
         var errors = new StringWriter();
         Console.SetError(errors);
-        startAtGarage();
         UICustomizeOpen customize = ui.moduleCustomizeOpen;
 
         // Car 0 with no coins: Apply names the shortfall and nothing is saved.
@@ -74,7 +55,7 @@ public class CarTests
         customize.onChangedColor1();
         ui.modulePlay.onClick();
         Assert.Contains(KitUtil.getNumberFormattedPlus(Prices.mCarCustomizeChangeColor[0]), ui.moduleConfirm.textMessageAlone.text);
-        closeConfirm();
+        ShopTests.closeConfirm();
         customize.onCancel();
         StandIn.run(1f);
         Assert.Equal(-1f, Profile.getCarCustomColorSliderRatio(0, 0));
@@ -97,7 +78,7 @@ public class CarTests
         Assert.Equal(CarCustomize.getColorFromSpectrum(500 / 999f, Color.white, Defines.fMinimumWhiteLevel[1]), bought);
 
         StandIn.reset();
-        startAtGarage();
+        Scenes.start(1f, "");
         Assert.Equal(1, Profile.getLastCarLoaded());
         Assert.Equal(bought, CarManager.pCarLoaded.mCustomMaterial[0].color);
         Assert.DoesNotContain("Exception", errors.ToString());

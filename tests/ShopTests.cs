@@ -7,7 +7,7 @@ public class ShopTests
     static UIManager ui { get { return UIManager.pThis; } }
 
     /// <summary>Scene 1 started with the first tutorials seen, in the garage.</summary>
-    static void startAtGarage()
+    internal static void startAtGarage()
     {
         Start.fresh();
         Scenes.loadScene1();
@@ -18,7 +18,7 @@ public class ShopTests
         StandIn.run(1f);
     }
 
-    static void closeConfirm()
+    internal static void closeConfirm()
     {
         ui.moduleConfirm.onClickYes();
         StandIn.run(1f);
