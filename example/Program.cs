@@ -80,10 +80,15 @@ public static class Scenes
             car.gameObject.AddComponent<Rigidbody>();
             car.bodyCollider.gameObject.AddComponent<BoxCollider>();
             // The car's nose is its -z (Car.reset faces it against the track's point order): the steer sensor sits
-            // ahead of it and the wheel colliders face it.
+            // ahead of it and the wheel colliders face it, each with the tyres' forward extremum force.
             car.steerSensor.localPosition = new Vector3(0, 0, -1);
             foreach (WheelCollider collider in new[] { car.colliderLF, car.colliderRF, car.colliderRR, car.colliderLR })
+            {
                 collider.transform.localRotation = Quaternion.Euler(0, 180, 0);
+                WheelFrictionCurve forward = collider.forwardFriction;
+                forward.extremumValue = 40000f;
+                collider.forwardFriction = forward;
+            }
             UnityEngine.Object.DestroyImmediate(car.mController.pCar.gameObject);
             car.mController.pCar = car;
             foreach (Transform wheel in new[] { car.wheelMeshLF, car.wheelMeshRF, car.wheelMeshRR, car.wheelMeshLR })

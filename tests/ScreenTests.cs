@@ -348,10 +348,7 @@ public class ScreenTests
     {
         startRun();
         tutorialsSeen();
-        // A full fuel upgrade, so car 0 gets to track 0's first checkpoint; car 0's cup and an earlier best,
-        // so the best marker stands before it.
-        for (int i = 0; i < 7; i++)
-            Profile.getCarUpgrade(0, CarUpgrade.pIndexFuel).upgrade();
+        // Car 0's cup and an earlier best, so the best marker stands before track 0's first checkpoint.
         Profile.mItemLevel[0].setCup(0);
         Profile.mItemLevel[0].setBest(30);
         Profile.mItemLevel[0].setBestDiscIndex(25);
@@ -375,6 +372,29 @@ public class ScreenTests
         before = speed();
         StandIn.run(0.5f);
         Assert.True(before - speed() > coasted);
+    }
+
+    [Fact]
+    public void AFullyUpgradedCarPassesTheCheckpointOnTheHillAndWinsTheCupAtItsDistance()
+    {
+        startRun();
+        tutorialsSeen();
+        // The pedals tutorial's run played, so a cup can be won; car 0's four upgrades at 7.
+        Profile.mItemLevel[0].incRunsPlayed();
+        for (int upgrade = 0; upgrade < 4; upgrade++)
+            for (int i = 0; i < 7; i++)
+                Profile.getCarUpgrade(0, upgrade).upgrade();
+        ui.finishedShowOffersBeforeGameplay();
+        Input.setKey(KeyCode.W, true);
+
+        runUntil(() => Score.getEarnedInRun() >= 15, 20f);
+        Assert.True(CarManager.pCarLoaded.transform.position.y > 10);
+        // Track 0's cup for car 0 lies at 3,000 m (the shipped DefinesRemote distances).
+        runUntil(() => Score.getDistance() >= 2990, 60f);
+        Assert.False(Score.hasWonCupThisRun());
+        runUntil(Score.hasWonCupThisRun, 5f);
+        Assert.True(Score.getDistance() >= 3000);
+        Assert.True(shown(ui.moduleHUD.cupContainer));
     }
 
     [Fact]

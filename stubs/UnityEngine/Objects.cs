@@ -226,7 +226,7 @@ namespace UnityEngine
 		}
 
 		/// A point in this transform's space to world space.
-		Vector3 transformPoint(Vector3 p)
+		internal Vector3 transformPoint(Vector3 p)
 		{
 			Vector3 v = vLocalPosition + qLocalRotation * new Vector3(p.x * vLocalScale.x, p.y * vLocalScale.y, p.z * vLocalScale.z);
 			return mParent == null ? v : mParent.transformPoint(v);

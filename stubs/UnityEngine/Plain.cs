@@ -2,10 +2,11 @@
 // These classes keep the values the game sets and give them back: nothing is drawn or played (a sound that doesn't
 // loop still ends once its clip's length has passed). The one exception is
 // Rigidbody.step, a crude stand-in for PhysX's step after each round of FixedUpdates, not a simulation of collisions:
-// a body moves on the horizontal plane at its own height (no ground, gravity, vertical motion, spin or collisions; its
-// wheels are taken to stand on the track). The forces added that step and each enabled child WheelCollider change its
-// velocity. A wheel pushes as Unity 4's wheels do, whose motor or brake torque makes the tyre slip and push with its
-// friction curve's force: here Unity's default extremum force (20000 N) times the wheel's forwardFriction.stiffness,
+// a body moves with a horizontal velocity and keeps its height above the ground under it, the highest triangle of the
+// live, non-trigger MeshColliders up to 2 m above it (where there is none, its height stays; no gravity, spin or
+// collisions; its wheels are taken to stand on the track). The forces added that step and each enabled child
+// WheelCollider change its velocity. A wheel pushes as Unity 4's wheels do, whose motor or brake torque makes the tyre
+// slip and push with its friction curve's force: here forwardFriction's extremumValue times its stiffness,
 // along the wheel's heading (steerAngle turning it) in the torque's direction, or against the motion when braked
 // (never past a stop). Steered wheels yaw the body as a gripping car turns about its unsteered wheels
 // (rate = speed * tan(steer) / wheelbase), turning its velocity with it; velocity moves it. When its position comes into
@@ -194,7 +195,6 @@ namespace UnityEngine
 		/// One physics step (see the top of the file).
 		internal void step(float dt)
 		{
-			const float fTyreForce = 20000f;
 			Vector3 forward = transform.forward; forward.y = 0; forward.Normalize();
 			Vector3 force = vForce;
 			float fBrake = 0, fTan = 0, fSteered = 0, fFixed = 0;
@@ -203,7 +203,7 @@ namespace UnityEngine
 			foreach (WheelCollider w in gameObject.GetComponentsInChildren<WheelCollider>())
 			{
 				if (!w.enabled) continue;
-				float fGrip = fTyreForce * w.forwardFriction.stiffness;
+				float fGrip = w.forwardFriction.extremumValue * w.forwardFriction.stiffness;
 				force += w.transform.rotation * Quaternion.Euler(0, w.steerAngle, 0) * Vector3.forward * (Math.Sign(w.motorTorque) * fGrip);
 				if (w.brakeTorque > 0) fBrake += fGrip;
 				float z = Vector3.Dot(w.transform.position - position, forward);
@@ -220,7 +220,11 @@ namespace UnityEngine
 				transform.rotation = turn * transform.rotation;
 				velocity = turn * velocity;
 			}
+			float fGround = groundUnder(position);
 			transform.position += velocity * dt;
+			float fGroundAfter = groundUnder(position);
+			if (!float.IsNaN(fGround) && !float.IsNaN(fGroundAfter))
+				transform.position += new Vector3(0, fGroundAfter - fGround, 0);
 			foreach (GameObject go in StandIn.lObjects.ToArray())
 			{
 				BoxCollider box = go.GetComponent<BoxCollider>();
@@ -232,6 +236,31 @@ namespace UnityEngine
 					foreach (Component c in gameObject.lComponents.ToArray())
 						if (c is MonoBehaviour) StandIn.send((MonoBehaviour)c, "OnTriggerEnter", box);
 			}
+		}
+
+		/// The height of the highest triangle of the live, non-trigger MeshColliders under p's x/z, up to 2 m above p;
+		/// NaN where there is none.
+		static float groundUnder(Vector3 p)
+		{
+			float fGround = float.NaN;
+			foreach (GameObject go in StandIn.lObjects)
+			{
+				MeshCollider mc = go.GetComponent<MeshCollider>();
+				if (mc == null || !mc.enabled || mc.isTrigger || mc.sharedMesh == null || !go.isLive()) continue;
+				Vector3[] v = Array.ConvertAll(mc.sharedMesh.vertices, mc.transform.transformPoint);
+				int[] t = mc.sharedMesh.triangles;
+				for (int i = 0; i + 2 < t.Length; i += 3)
+				{
+					Vector3 a = v[t[i]], b = v[t[i + 1]], c = v[t[i + 2]];
+					float d = (b.x - a.x) * (c.z - a.z) - (c.x - a.x) * (b.z - a.z);
+					float u = ((p.x - a.x) * (c.z - a.z) - (c.x - a.x) * (p.z - a.z)) / d;
+					float w = ((b.x - a.x) * (p.z - a.z) - (p.x - a.x) * (b.z - a.z)) / d;
+					if (d == 0 || u < 0 || w < 0 || u + w > 1) continue;
+					float y = a.y + u * (b.y - a.y) + w * (c.y - a.y);
+					if (y <= p.y + 2 && (float.IsNaN(fGround) || y > fGround)) fGround = y;
+				}
+			}
+			return fGround;
 		}
 	}
 
@@ -260,6 +289,7 @@ namespace UnityEngine
 
 	public struct WheelFrictionCurve
 	{
+		public float extremumValue;
 		public float stiffness;
 	}
 
@@ -275,8 +305,8 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float suspensionDistance = 0.1f;
 		public JointSpring suspensionSpring;
-		public WheelFrictionCurve forwardFriction;
-		public WheelFrictionCurve sidewaysFriction;
+		public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumValue = 20000f, stiffness = 1f };
+		public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumValue = 20000f, stiffness = 1f };
 		public float motorTorque;
 		public float brakeTorque;
 		public float steerAngle;
