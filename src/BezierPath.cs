@@ -35,10 +35,7 @@ public class BezierPath
 	/// </summary>
 	public bool deletePositionPoint(int index_, ref int[] deleted_control_points_)
 	{
-		Vector3 position;
-		Vector3 control_left = Vector3.zero;
-		Vector3 control_right = Vector3.zero;
-		Vector3 control_other = Vector3.zero;
+		List<int> indices = new List<int>();
 		
 		if (mPoints == null) return false;
 		
@@ -63,24 +60,16 @@ public class BezierPath
 			else if (index_ == mPoints.Count - 1) deleted_control_points_[2] = validateIndex(mPoints.Count - 3);
 		}
 		
-		position = mPoints[index_];
+		indices.Add(index_);
 
 		if (deleted_control_points_ != null) {
-			if (deleted_control_points_[0] != -1) control_left = mPoints[deleted_control_points_[0]];
-			if (deleted_control_points_[1] != -1) control_right = mPoints[deleted_control_points_[1]];
-			if (deleted_control_points_[2] != -1) control_other = mPoints[deleted_control_points_[2]];
+			for (int i = 0; i < 3; i++) if (deleted_control_points_[i] != -1) indices.Add(deleted_control_points_[i]);
 		}
 		
-		// Values are captured before any removal because removing shifts later indices;
-		// List.Remove deletes the first equal value, so a duplicate point elsewhere in the list
-		// would be removed instead.
-		mPoints.Remove(position);
-
-		if (deleted_control_points_ != null) {
-			if (deleted_control_points_[0] != -1) mPoints.Remove(control_left);
-			if (deleted_control_points_[1] != -1) mPoints.Remove(control_right);
-			if (deleted_control_points_[2] != -1) mPoints.Remove(control_other);
-		}
+		// Removed by index, highest first, so each removal leaves the lower indices in place and
+		// a point equal to another elsewhere in the list is not mistaken for it.
+		indices.Sort();
+		for (int i = indices.Count - 1; i >= 0; i--) mPoints.RemoveAt(indices[i]);
 		
 		return true;
 	}

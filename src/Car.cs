@@ -1100,9 +1100,8 @@ public class Car : MonoBehaviour
 		updateDirectionsAndSpeed();
 		setWheelCollidersPositions();
 
-		// The passed index is used directly, so a -1 start index searches around -1 for the
-		// facing.
-		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, position_disc_index_, transform.position, 4, 4);
+		// The facing is searched around the body index, which is near the car wherever it was placed.
+		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, 4, 4);
 		
 		// The car faces against the track's point order, so the track is driven from higher
 		// indices to lower ones.
@@ -1355,7 +1354,7 @@ public class Car : MonoBehaviour
 		fMaxTorqueCurrent_	= fCurrentMaxTorque;
 		fTorqueThisFrame_	= fCurrentTorque;
 		fCurrentDrag_		= fCurrentDrag;
-		bGearChangeOn_		= false;
+		bGearChangeOn_		= bGearChangeOn;
 	}
 	
 	public float getRatioSpeedTopToMaxTop()

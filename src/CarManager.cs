@@ -228,7 +228,7 @@ public class CarManager : MonoBehaviour
             KitUtil.cleanUpMemory();
     }
 	
-    private float fEnableCarTime = 0.0f;
+    private float fEnableCarTime = -1.0f;
     private float fEnableCarDelay = 0.0f;
     private bool bEnableCar = true;
 
@@ -251,18 +251,18 @@ public class CarManager : MonoBehaviour
         pThis = this;
         pCarLoaded = null;
         pCarPrefab = null;
-        fEnableCarTime = 0.0f;
+        fEnableCarTime = -1.0f;
         fEnableCarDelay = 0.0f;
         bEnableCar = true;
     }
 
 	public void FixedUpdate()
     {
-        // A zero time means nothing is pending; it is cleared after applying so the change happens
-        // only once. The delay counts from the call to enableCar.
-        if ( fEnableCarTime > 0.0f && (Time.time - fEnableCarTime) > fEnableCarDelay )
+        // A negative time means nothing is pending (a request at time zero still counts); it is
+        // cleared after applying so the change happens only once. The delay counts from the call to enableCar.
+        if ( fEnableCarTime >= 0.0f && (Time.time - fEnableCarTime) > fEnableCarDelay )
         {
-            fEnableCarTime = 0.0f;
+            fEnableCarTime = -1.0f;
 
             if ( pCarLoaded.gameObject.activeSelf != bEnableCar )
                 pCarLoaded.gameObject.SetActive(bEnableCar);

@@ -1354,8 +1354,8 @@ public class GameCamera : MonoBehaviour
             fDistCarCamFactor = 0.4f;
             fDistCarCamFactorInitial = fDistCarCamFactorDemo;
 
-            fSmoothFactorXZMin = fSmoothFactorDemo;
-            fSmoothFactorYMax = fSmoothFactorDemo;
+            fSmoothFactorXZMin = fSmoothFactorXZMax = fSmoothFactorDemo;
+            fSmoothFactorYMin = fSmoothFactorYMax = fSmoothFactorDemo;
 
             fCamLookFarMin = fCamLookFarDemo;
             fCamLookFarMax = fCamLookFarDemo;

@@ -62,9 +62,8 @@ public class GraphicsSettings
         {
             setGameSettingsLow(use_post_processing);
         }
-        // Always starts at High whatever the device preset, so a Low device begins with High prop
-        // factors until the first check lowers them.
-        mPropsChance = Device.Performance.High;
+        // Starts at the device preset, whose prop factors were just set, so the checks step from there.
+        mPropsChance = device_performance;
     }
 
     public static void setGameSettingsHigh(bool post_processing_)

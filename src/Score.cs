@@ -531,6 +531,7 @@ public class Score
       {
          bOutOfFuelAndLowSpeed = true;
          onDeath(DeathMode.OutOfFuel);
+         return;
       }
       
       if (nDistanceRequiredForCup > 0)

@@ -461,9 +461,9 @@ public class WorldEditor : MonoBehaviour
 		int n = mHandlesPath.Count;
 		float dy;
 		
-		// The step is based on n, the count of all handles, but the angle only advances per
-		// position point, about n/3 times. So the wave covers about loops_/3 full periods.
-		float step = loops_ * 2.0f * Mathf.PI / (float)n;
+		// The angle advances per position point; n/3 steps span the path, so the wave covers
+		// loops_ full periods.
+		float step = loops_ * 2.0f * Mathf.PI / (float)(n / 3);
 		float angle = 0.0f;
 		for (int j=0; j<n; j+=3) {
 			dy = amplitude_ * Mathf.Cos(angle);
@@ -541,6 +541,7 @@ public class WorldEditor : MonoBehaviour
 			if (neighb_indices [1] != -1) removeHandle (mHandlesPath, rc);
 			if (neighb_indices [2] != -1) removeHandle (mHandlesPath, curve_point);
 		}
+		else return false;
 		// external props to remove handles and ids
 		WorldProps.onRemovePositionPoint (position_point_index);
 

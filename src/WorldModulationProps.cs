@@ -168,7 +168,7 @@ public class WorldModulationProps {
 			nFixCameraNow = 0;
 		} else if(mCurrent.bFixCamera[1]) {
 			nFixCameraNow = 1;
-		} else {
+		} else if(nFixCameraBypassOldInitialization == 0) {
 			nFixCameraNow = -1;
 		}
 		

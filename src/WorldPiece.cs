@@ -144,8 +144,10 @@ public class WorldPiece : MonoBehaviour
         }
         // Steps back one increment so the next piece starts at the value used for this piece's
         // last column. The two pieces share that column, because there are total_vertex_x = quads
-        // + 1 columns.
+        // + 1 columns. Where the last increment wrapped, the step back wraps too.
         side_elevation_curve_x_intial_ = fcurve_x - WorldProperties.fSideCurveElevationStep[side_index_];
+        if (side_elevation_curve_x_intial_ < 0f)
+            side_elevation_curve_x_intial_ += 1f;
 
 
 
@@ -254,6 +256,8 @@ public class WorldPiece : MonoBehaviour
 		
 		Util.calculateVertexNormals(m, false);
 
+        // The mesh of the piece's last build is no longer used; Unity keeps a mesh until destroyed.
+        Destroy(pFilterSide[side_index_].sharedMesh);
         pFilterSide[side_index_].sharedMesh = m;
 
     }
@@ -302,6 +306,8 @@ public class WorldPiece : MonoBehaviour
 
             if (vertices[vertex_index].y > fMaxTrackElevation)
                 fMaxTrackElevation = vertices[vertex_index].y;
+            if (vertices[vertex_index+1].y > fMaxTrackElevation)
+                fMaxTrackElevation = vertices[vertex_index+1].y;
 		}
 		
 		
@@ -359,6 +365,7 @@ public class WorldPiece : MonoBehaviour
 		
 		Util.calculateVertexNormals(m, false);
 		
+		Destroy(pFilterTrack.sharedMesh);
 		pFilterTrack.sharedMesh = m;
 
         Minimap.pThis.getPiece(piece_index_).setMesh(m);
@@ -474,6 +481,7 @@ public class WorldPiece : MonoBehaviour
 		m.vertices = vertices;
 		m.triangles = triangles;
 		
+		Destroy(pCollider.sharedMesh);
 		pCollider.sharedMesh = m;
 	}
 	

@@ -262,8 +262,9 @@ public class WorldSpecials {
 		if(WorldSpecials.bDisabled)
 			return;
 
-		// On the first run, no more than nMaxCheckpointsFirstRun checkpoints are spawned.
-		if(Profile.getRunsPlayed() == 0 && WorldSpecials.nCheckpointsSpawned >= Defines.nMaxCheckpointsFirstRun)
+		// On the first run, no more than nMaxCheckpointsFirstRun checkpoints are spawned; those
+		// spawned are still released with their piece.
+		if(enable_ && Profile.getRunsPlayed() == 0 && WorldSpecials.nCheckpointsSpawned >= Defines.nMaxCheckpointsFirstRun)
 			return;
 
 		bool b;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -91,5 +92,47 @@ public class LevelTests
         Assert.NotSame(loaded, World.mMiddlePath);
         for (int i = 0; i < loaded.mPoints.Count; i++)
             Assert.True(loaded.mPoints[i] == World.mMiddlePath.mPoints[i], "point " + i);
+    }
+
+    [Fact]
+    public void ThePointRemovedIsTheOneDraggedOntoAnotherAndAControlPointIsNotRemoved()
+    {
+        WorldEditor editor = openEditor(3);
+        List<Vector3> points = new List<Vector3>(World.mMiddlePath.mPoints);
+        Assert.False(editor.removePositionPoint(WorldEditor.mHandlesPath[4]));
+        Assert.Equal(points, World.mMiddlePath.mPoints);
+
+        // Position point 6 dragged onto position point 3, then removed with its two control points.
+        Vector3 delta = WorldEditor.mHandlesPath[3].transform.position - WorldEditor.mHandlesPath[6].transform.position;
+        WorldEditor.mHandlesPath[6].transform.position += delta;
+        editor.dragHandle(WorldEditor.mHandlesPath[6], delta);
+        points = new List<Vector3>(World.mMiddlePath.mPoints);
+        points.RemoveRange(5, 3);
+        Assert.True(editor.removePositionPoint(WorldEditor.mHandlesPath[6]));
+        Assert.Equal(points, World.mMiddlePath.mPoints);
+    }
+
+    [Fact]
+    public void ARebuiltPieceLetsGoOfItsOldMeshesAndItsSideWallMeetsTheNextWhereTheirCurveWraps()
+    {
+        loadDefines();
+        AnimationCurve ramp = new AnimationCurve(), one = new AnimationCurve();
+        ramp.keys = new[] { new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f) };
+        one.keys = new[] { new Keyframe(0f, 1f) };
+        WorldProperties.mSideCurveElevation[0] = ramp;
+        WorldProperties.mSideCurveCamber[0] = one;
+        WorldPiece a = World.mPieces[0], b = World.mPieces[1];
+        Object[] old = { a.pFilterSide[0].sharedMesh, a.pFilterTrack.sharedMesh, a.pCollider.sharedMesh };
+
+        // 28 columns from 0.62 in steps of 0.05: the last column takes 0.97, and the step after it wraps.
+        float tex0 = 0, tex1 = 0, track = 0, x0 = 0.62f, x1 = 0;
+        a.create(20, 47, ref tex0, ref tex1, ref x0, ref x1, ref track, 0);
+        b.create(47, 74, ref tex0, ref tex1, ref x0, ref x1, ref track, 1);
+        StandIn.step();
+
+        Assert.All(old, mesh => Assert.True(mesh == null));
+        int top = WorldProperties.nSideStrips[0];
+        Vector3 seam = a.pFilterSide[0].sharedMesh.vertices[top * 28 + 27] - b.pFilterSide[0].sharedMesh.vertices[top * 28];
+        Assert.True(seam.magnitude < 0.01f, "seam " + seam);
     }
 }

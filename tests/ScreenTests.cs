@@ -418,4 +418,38 @@ public class ScreenTests
         StandIn.run(1f);
         Assert.Equal(UILocation.Garage, ui.getLocation());
     }
+
+    [Fact]
+    public void TheMainMenusCameraComesDownFromItsOpeningPoseBeforeAnyRunHasSetTheSmoothing()
+    {
+        startRun();
+        tutorialsSeen();
+        // A later start of the app opens on the main menu: no run has set the camera's smoothing yet.
+        foreach (string f in new[] { "fSmoothFactorXZMin", "fSmoothFactorXZMax", "fSmoothFactorYMin", "fSmoothFactorYMax" })
+            typeof(GameCamera).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        GameManager.pThis.setGameStateDemo();
+        StandIn.step();
+        float y = GameCamera.pThis.gameCameraTransform.position.y;
+        StandIn.run(0.5f);
+        Assert.True(GameCamera.pThis.gameCameraTransform.position.y < y - 5);
+    }
+
+    [Fact]
+    public void OnAMidClassDeviceTheFirstSlowFrameRateCheckLowersThePropsToLow()
+    {
+        SystemInfo.processorCount = 2;      // Device's Mid class
+        StandIn.fFrameTime = 1 / 20f;
+        try
+        {
+            startRun();
+            Assert.Equal(66f, GraphicsSettings.fChancePropsMax);
+            StandIn.run(5f);                // one check, every 4 s, at 20 fps
+            Assert.Equal(50f, GraphicsSettings.fChancePropsMax);
+        }
+        finally
+        {
+            SystemInfo.processorCount = Environment.ProcessorCount;
+            StandIn.fFrameTime = 1 / 60f;
+        }
+    }
 }
