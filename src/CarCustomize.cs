@@ -139,8 +139,9 @@ public class CarCustomize
 		float ratio_body = Profile.getCarCustomColorSliderRatio(car_index_, 0);
 		float ratio_spoiler = Profile.getCarCustomColorSliderRatio(car_index_, 1);
 
-		// If either slot is unset, both body and spoiler go back to the defaults.
-		if (ratio_body == -1 || ratio_spoiler == -1)
+		// If both slots are unset, body and spoiler go back to the defaults; one unset slot keeps
+		// its own default colour.
+		if (ratio_body == -1 && ratio_spoiler == -1)
 		{
 			applyColorsDefault(car_);
 		}
@@ -150,8 +151,8 @@ public class CarCustomize
 			ref Color col_body = ref colors[0];
 			ref Color col_spoiler = ref colors[1];
 
-			col_body = CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
-			col_spoiler = CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
+			col_body = ratio_body == -1 ? car_.mCustomColorsDefault[0] : CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
+			col_spoiler = ratio_spoiler == -1 ? car_.mCustomColorsDefault[1] : CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
 
 			applyColors(car_, colors);
 		}

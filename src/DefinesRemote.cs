@@ -160,8 +160,8 @@ public class DefinesRemote
 	}
 
 	/// <summary>
-	/// A row that fails to parse is skipped and keeps its previous numbers. A parsed row must hold
-	/// at least ten values, or indexing past its end throws.
+	/// A row that fails to parse, or that areValidCupValues rejects (not exactly ten values, or a
+	/// value that is zero or negative), is skipped and keeps its previous numbers.
 	/// </summary>
 	private static void retrieveNumericCupDistancesFromStrings(float[,] num_, string[] str_)
 	{
@@ -171,7 +171,7 @@ public class DefinesRemote
 
 			values_string = null;
 
-			if (KitUtil.getFloatValuesFromString(ref values_string, str_[i], ','))
+			if (KitUtil.getFloatValuesFromString(ref values_string, str_[i], ',') && areValidCupValues(values_string))
 			{
 				for (int j = 0; j < 10; ++j)
 				{

@@ -103,10 +103,9 @@ public class KitAnimationTransitions
             return;
         }
 
-        // The true argument runs the cancelled tween's onComplete, which already decrements the
-        // count and deactivates the object. The lines after this decrement again, and the count is
-        // clamped at zero.
-        LeanTween.cancel(tween.id, true);
+        // The false argument skips the cancelled tween's onComplete, so the count is decremented
+        // once, by the lines after this.
+        LeanTween.cancel(tween.id, false);
         incAnimating(-1, obj_.name);
         mObjectTweens[obj_] = null;
 
@@ -185,6 +184,8 @@ public class KitAnimationTransitions
         {
             cancelTween(obj_);
             from = getFirstChildScale(obj_);
+            // cancelTween deactivates the object; it stays active while it shrinks or grows back.
+            obj_.SetActive(true);
         }
 
         LTDescr t = LeanTween.value(obj_, from, to, duration_);

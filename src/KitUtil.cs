@@ -137,7 +137,7 @@ public class KitUtil
 	}
 
 	// Set current value smoothly to target.
-	public static void setSmoothly(Vector3 v_, Vector3 to_, float k_)
+	public static void setSmoothly(ref Vector3 v_, Vector3 to_, float k_)
 	{
 		v_ += (to_ - v_) * k_;
 	}

@@ -960,7 +960,7 @@ public class Profile
 		fVolumeSound = StorageBase.loadFloat( sID_fVolumeSound , fVolumeSound );
 		fVolumeMusic = StorageBase.loadFloat( sID_fVolumeMusic , fVolumeMusic );
 
-		bMinimap = StorageBase.loadBool( sID_bMinimap , true );
+		bMinimap = StorageBase.loadBool( sID_bMinimap , bMinimap );
 
 		nTutorialShownPedals = StorageBase.loadInt( sID_bTutorialShownPedals , 0 );
 		nTutorialShownUpgrades = StorageBase.loadInt( sID_bTutorialShownUpgrades , 0 );

@@ -266,8 +266,8 @@ public class ShopManager
          Storage.saveProfile();
          
          // The car's price comes from the last coin transaction, taken to be the charge made in
-         // buyAttempt.
-         int priceForCar = -Profile.getLastCoinTransaction();
+         // buyAttempt; a car bought with real money spent no coins.
+         int priceForCar = item_.getCurrency() == ShopItem.CurrencyType.Money ? 0 : -Profile.getLastCoinTransaction();
          
          PluginFuse.event_SpendCurrency(car_index, -1, -1, -1, false, priceForCar);
          PluginFuse.event_CurrencySpendByStage(true, false, false, priceForCar);
@@ -293,7 +293,7 @@ public class ShopManager
          
          Storage.saveProfile();
          
-         PluginFuse.event_SpendCurrency(-1, level_index, -1, -1, false, -Profile.getLastCoinTransaction());
+         PluginFuse.event_SpendCurrency(-1, level_index, -1, -1, false, item_.getCurrency() == ShopItem.CurrencyType.Money ? 0 : -Profile.getLastCoinTransaction());
       }
       else if (type == ShopItem.Type.CurrencyPack)
       {

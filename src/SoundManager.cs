@@ -121,9 +121,10 @@ public class SoundManager : MonoBehaviour
 
    private static void startMusicWithFade(AudioClip clip_, float seek_, float pitch_, float volume_)
    {
-      if(nFadeMusicFrameCounter > 0)
+      // A fade-out still running would stop the music started here, so it is cut short.
+      if(nFadeMusicFrameCounter > 0 && fFadeMusicDirection == -1f)
       {
-         return;
+         stopMusicImmediate();
       }
 
       if(startMusicImmediate(clip_, seek_, pitch_, 0f))
@@ -136,7 +137,9 @@ public class SoundManager : MonoBehaviour
 
    private static void stopMusicWithFade()
    {
-      if(nFadeMusicFrameCounter > 0)
+      // A fade-out already running is kept; a fade-in still running turns into this fade-out
+      // from its current volume.
+      if(nFadeMusicFrameCounter > 0 && fFadeMusicDirection == -1f)
       {
          return;
       }

@@ -204,13 +204,6 @@ public class Strings
         sWatchNotAvailable = "Ad not available to watch, try later!";
 
         sAchievementDescriptionChangeCarColor = "Change the color of your car";
-        // These three read sCarNames before the language branch below replaces that array. So the
-        // car name used is the one from the previous call, or an empty string on the very first
-        // call. After switching from German to French, for example, the achievement text still
-        // shows the German car name until changeLanguage runs again.
-        sAchievementDescriptionBlackCar = "Own a black " + sCarNames[9];
-        sAchievementDescriptionWhiteCar = "Own a white " + sCarNames[4];
-        sAchievementDescriptionRedCar = "Own a red " + sCarNames[6];
 
         sAchievements = "Achievements";
 
@@ -357,7 +350,7 @@ public class Strings
             sDetails = "Details";
             
             // Car names are indexed by car index from 0 to 9. Indices 4, 6 and 9 are also used by
-            // the colour achievements above.
+            // the colour achievements after the language branches.
             sCarNames = new string[]
             {
                 "Voyage",
@@ -1017,7 +1010,7 @@ public class Strings
 
             sNewCup = "新しいカップ！";
 
-            sWinThisCup = "このカップに<1>で勝利しよう <1>";
+            sWinThisCup = "このカップに<1>で勝利しよう";
 
             sCupAlreadyWon = "すでにこのカップに勝利している！";
 
@@ -2302,6 +2295,12 @@ public class Strings
             KitDebugInfo.e("Unknown language");
         }
 
+        // These three read sCarNames after the language branch above has replaced that array, so
+        // they name the cars in the new language.
+        sAchievementDescriptionBlackCar = "Own a black " + sCarNames[9];
+        sAchievementDescriptionWhiteCar = "Own a white " + sCarNames[4];
+        sAchievementDescriptionRedCar = "Own a red " + sCarNames[6];
+
         // Runs after all strings are final, so achievement text rebuilt from them picks up the new
         // language.
         AchievementsManager.onLanguageUpdate();
@@ -2481,8 +2480,7 @@ public class Strings
         // Both branches pick sWinThisCup, so first_ has no effect on the result.
         string s = first_ ? sWinThisCup : sWinThisCup;
     
-        // Every <1> is replaced. The Japanese text contains <1> twice, so the distance appears
-        // twice.
+        // Every <1> is replaced; each language's text holds it once.
         return s.Replace("<1>", Util.getDistanceFormattedKM(distance_, false));
     }
 

@@ -58,6 +58,11 @@ public class UIAnimationCoins
 
         if (coins_old_ < coins_current_)
         {
+            // The running tween is replaced, so only the new one updates the counter.
+            if (pTweenIncrement != null)
+            {
+                LeanTween.cancel(pTweenIncrement.id, false);
+            }
             pTweenIncrement = LeanTween.value(UIManager.pThis.gameObject, coins_old_, coins_current_, duration_);
             pTweenIncrement.setOnUpdate(onUpdate);
             pTweenIncrement.setOnComplete(onComplete);

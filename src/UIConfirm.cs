@@ -100,9 +100,8 @@ public class UIConfirm : UIBaseModule
         mDelegateYes = delegate_yes_or_ok_;
         mDelegateNo = delegate_no_;
 
-        // Checks against an empty string only, so a null "no" label still lays out two buttons.
-        // Both no-label cases show the single centred button only when the label is exactly empty.
-        if(button_no_ != string.Empty) {
+        // A null or empty "no" label shows the single centred button, as for a confirm.
+        if(!string.IsNullOrEmpty(button_no_)) {
             buttonYes.localPosition = anchorButtonLeft.localPosition;
             buttonYes.gameObject.SetActive(true);
             buttonNo.localPosition = anchorButtonRight.localPosition;
@@ -126,6 +125,8 @@ public class UIConfirm : UIBaseModule
 
     public void onClickYes()
     {
+        // A second tap while the close is pending does nothing, so the callback runs once.
+        if(fTimeRequestClose > 0f) return;
         // The close is requested before the callback runs. A callback that opens another confirm
         // resets the timer and keeps the new dialog visible.
         requestClose();
@@ -137,6 +138,7 @@ public class UIConfirm : UIBaseModule
 
     public void onClickNo()
     {
+        if(fTimeRequestClose > 0f) return;
         requestClose();
         
         if(mDelegateNo != null) {

@@ -187,9 +187,10 @@ public class UICustomizeOpen : UIBaseModule
             if (nCoinsMissing == 0)
             {
                 // Both ratios are saved even if only one slider changed, since the unchanged one
-                // equals its saved value.
-                float fRatio1 = getSliderRatio(sliderColor1);
-                float fRatio2 = getSliderRatio(sliderColor2);
+                // equals its saved value. A colour never picked (its handle hidden) stays -1, the
+                // car's default colour.
+                float fRatio1 = handle1.enabled ? getSliderRatio(sliderColor1) : -1;
+                float fRatio2 = handle2.enabled ? getSliderRatio(sliderColor2) : -1;
                 Profile.setCarCustomColorRatio(nCarIndex, 0, fRatio1);
                 Profile.setCarCustomColorRatio(nCarIndex, 1, fRatio2);
                 AchievementsManager.onChangeCarColor(nCarIndex, fRatio1, fRatio2);
@@ -282,9 +283,9 @@ public class UICustomizeOpen : UIBaseModule
         nCarIndex = Profile.getLastCarLoaded();
         float fRatio1 = Profile.getCarCustomColorSliderRatio(nCarIndex, 0);
         float fRatio2 = Profile.getCarCustomColorSliderRatio(nCarIndex, 1);
-        // A -1 in either slot means no saved custom colours, so both colours fall back to the car
-        // defaults.
-        if ((fRatio1 == -1) || (fRatio2 == -1))
+        // A -1 in both slots means no saved custom colours, so both colours fall back to the car
+        // defaults. A -1 in one slot keeps that colour's default and its handle hidden.
+        if ((fRatio1 == -1) && (fRatio2 == -1))
         {
             fRatioChangedReference[0] = -1;
             fRatioChangedReference[1] = -1;
@@ -305,8 +306,12 @@ public class UICustomizeOpen : UIBaseModule
             setSliderRatio(sliderColor1, fRatio1);
             setSliderRatio(sliderColor2, fRatio2);
 
-            handle1.enabled = true;
-            handle2.enabled = true;
+            // The preview starts from the saved colours, as the car shows them.
+            mColorsTemporary[0] = fRatio1 == -1 ? pCar.mCustomColorsDefault[0] : CarCustomize.getColorFromSpectrum(fRatio1, pCar.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[nCarIndex]);
+            mColorsTemporary[1] = fRatio2 == -1 ? pCar.mCustomColorsDefault[1] : CarCustomize.getColorFromSpectrum(fRatio2, pCar.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[nCarIndex]);
+
+            handle1.enabled = fRatio1 != -1;
+            handle2.enabled = fRatio2 != -1;
         }
 
         buttonCancel.SetActive(false);

@@ -688,7 +688,6 @@ public class UIHUD : UIBaseModule
 
 	public void onCheckpoint()
 	{
-		KitAnimationTransitions.animate(checkpointContainer.gameObject, true);
 		CarManager.pCarLoaded.setFuelConsumptionFactor(0);
 
 		int nCoinsEarnedAtCheckpoint = Score.getCoinsEarnedAtCheckpoint();
@@ -698,6 +697,8 @@ public class UIHUD : UIBaseModule
 		// Cup and new-best celebrations are left running, because a checkpoint can happen while
 		// they are on screen. Coins, refuel and the flashes are restarted.
 		stopTweens(false, false);
+		// Shown after stopTweens, whose cancelled refuel completion hides the banner.
+		KitAnimationTransitions.animate(checkpointContainer.gameObject, true);
 
 		// The coin count-up lasts longer at higher multipliers, running from the minimum duration
 		// at multiplier 1 to the maximum at the highest multiplier.
@@ -713,20 +714,19 @@ public class UIHUD : UIBaseModule
 
 		UIParticles.onCheckpoint(true);
 		UIManager.pThis.moduleVignette.onCheckpoint();
-		// startFuelUp must come last. It cancels any earlier refuel, whose completion would
-		// otherwise hide the checkpoint banner that was just shown.
+		// startFuelUp comes last; stopTweens has already ended any earlier refuel.
 		this.startFuelUp();
 	}
 
 	/// <summary>
-	/// Ends the new-best celebration at once by running its completion by hand, so a cup banner
-	/// never overlaps it.
+	/// Ends the new-best celebration at once by cancelling its tween with its completion, so a cup
+	/// banner never overlaps it.
 	/// </summary>
 	public void forceBestOff()
 	{
 		if(pTweenNewBest != null)
 		{
-			onTweenNewBestComplete();
+			LeanTween.cancel(pTweenNewBest.id, true);
 		}
 	}
 

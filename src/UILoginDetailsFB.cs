@@ -16,7 +16,7 @@ public class UILoginDetailsFB : UIBaseModule
     public Text buttonText;
 
     //--------------------------------------------------------------
-    public void initialize()
+    public override void initialize()
     {
         //UI elements
         KitUtil.enhance(message1.gameObject, false, true, true, UIManager.pThis.mColorText1, true);

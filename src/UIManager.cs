@@ -1410,7 +1410,12 @@ public class UIManager : MonoBehaviour
 
 					break;
 				case UILocation.Levels: 
-					moduleBack.onClick();
+					
+					if (KitAnimationTransitions.isShown(moduleBack.gameObject))
+					{
+						moduleBack.onClick();
+					}
+
 					break;
 				case UILocation.Main: 
 					showConfirmExit();

@@ -544,6 +544,8 @@ public class UITutorials : UIBaseModule
         if (bShowingAutoSelectLevel)
         {
             bShowingAutoSelectLevel = false;
+            // The prompt's scroll to its track is dropped if it has not run yet.
+            fTimeRequestSelectLevel = 0.0f;
             KitDebugInfo.d("UITutorials.flagShownAndHide: bShowingAutoSelectLevel");
         }
 

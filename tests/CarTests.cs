@@ -81,6 +81,8 @@ public class CarTests
         Scenes.start(1f, "");
         Assert.Equal(1, Profile.getLastCarLoaded());
         Assert.Equal(bought, CarManager.pCarLoaded.mCustomMaterial[0].color);
+        // Only the body's colour was picked and paid: the spoiler keeps the car's own colour.
+        Assert.Equal(CarManager.pCarLoaded.mCustomColorsDefault[1], CarManager.pCarLoaded.mCustomMaterial[1].color);
         Assert.DoesNotContain("Exception", errors.ToString());
     }
 }

@@ -239,4 +239,20 @@ public class HelperTests
         StandIn.run(0.5f);
         Assert.Equal(new Vector3(1f, 1f, 1f), child.localScale);
     }
+
+    [Fact]
+    public void APanelsTransitionTurnedBackCountsAsRunningUntilItEndsWhileAnotherPanelFinishesFirst()
+    {
+        ShopTests.startAtGarage();
+        Transform child;
+        GameObject first = makePanel(out child), second = makePanel(out child);
+
+        KitAnimationTransitions.animate(first, true);
+        KitAnimationTransitions.animate(second, true);
+        StandIn.run(0.1f);
+        KitAnimationTransitions.animate(first, false);
+        StandIn.run(0.35f);                         // the second's show is over, the first's hide is not
+
+        Assert.True(KitAnimationTransitions.isAnimating());
+    }
 }

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shipped level files, and the world editor's rebuild through Storage.saveLevel and loadLevel.</summary>
+/// <summary>The shipped level files, the world editor's rebuild through Storage.saveLevel and loadLevel, and the tracks' cup distances.</summary>
 public class LevelTests
 {
     /// <summary>What a level load reaches: scene 1's objects, and the world parts that GameManager.Start initializes.</summary>
@@ -91,5 +93,20 @@ public class LevelTests
         Assert.NotSame(loaded, World.mMiddlePath);
         for (int i = 0; i < loaded.mPoints.Count; i++)
             Assert.True(loaded.mPoints[i] == World.mMiddlePath.mPoints[i], "point " + i);
+    }
+
+    [Fact]
+    public void ARemoteCupDistanceRowThatIsShortOrNotPositiveKeepsTheTracksDistances()
+    {
+        loadDefines();
+        float track0 = DefinesRemote.getDistanceRequiredForCup(0, 9), track1 = DefinesRemote.getDistanceRequiredForCup(1, 0);
+        var remote = new Dictionary<string, string> { { "cupDistancesLevel01", "03, 06, 07" },
+                                                      { "cupDistancesLevel02", "0, 08, 08, 08, 12, 10, 10, 17, 13, 19" } };
+
+        // What the remote configuration hands DefinesRemote when the garage opens.
+        typeof(DefinesRemote).GetMethod("initializeFromFuse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { remote });
+
+        Assert.Equal(track0, DefinesRemote.getDistanceRequiredForCup(0, 9));
+        Assert.Equal(track1, DefinesRemote.getDistanceRequiredForCup(1, 0));
     }
 }

@@ -282,6 +282,8 @@ public class ScreenTests
         languages.onClickGerman();
         Assert.True(check(languages.nameGerman));
         Assert.False(check(languages.nameEnglish));
+        languages.onClickJapanese();
+        Assert.Equal("Own a black " + Strings.sCarNames[9], AchievementsManager.mMisc[3].getDescription());
         languages.onClickFrench();
         Assert.True(check(languages.nameFrench));
         Assert.False(check(languages.nameGerman));
@@ -313,6 +315,21 @@ public class ScreenTests
         time = Time.time;
         StandIn.run(1f);
         Assert.Equal(time, Time.time);
+    }
+
+    [Fact]
+    public void ASecondTapOnYesWhileTheConfirmClosesDoesNotRunItsActionAgain()
+    {
+        startAtMain();
+        int runs = 0;
+        ui.moduleConfirm.showConfirm(Strings.sOpenBrowser, 0, false, () => runs++, null, Strings.sYes, Strings.sNo);
+        StandIn.run(1f);
+
+        ui.moduleConfirm.onClickYes();
+        ui.moduleConfirm.onClickYes();
+        StandIn.run(1f);
+        Assert.Equal(1, runs);
+        Assert.False(shown(ui.moduleConfirm));
     }
 
     static int buttonSounds()
