@@ -33,10 +33,13 @@ public class CarCustomize
 
 	/// <summary>
 	/// The 0..1 slider is split into sevenths: six hue ramps (red, yellow, green, cyan, blue,
-	/// magenta, back to red), then black for half a seventh, then white for the rest.
+	/// magenta, back to red), then black for half a seventh, then white for the rest. A ratio of
+	/// -1, a colour never picked, gives the default colour itself.
 	/// </summary>
 	public static Color getColorFromSpectrum(float ratio_, Color default_, float min_while_level_)
 	{
+		if (ratio_ == -1) return default_;
+
 		float a, b, c, d, e, f, g;
 		Color co = Color.white;
 		float delta;
@@ -151,8 +154,8 @@ public class CarCustomize
 			ref Color col_body = ref colors[0];
 			ref Color col_spoiler = ref colors[1];
 
-			col_body = ratio_body == -1 ? car_.mCustomColorsDefault[0] : CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
-			col_spoiler = ratio_spoiler == -1 ? car_.mCustomColorsDefault[1] : CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
+			col_body = CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
+			col_spoiler = CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
 
 			applyColors(car_, colors);
 		}

@@ -307,8 +307,8 @@ public class UICustomizeOpen : UIBaseModule
             setSliderRatio(sliderColor2, fRatio2);
 
             // The preview starts from the saved colours, as the car shows them.
-            mColorsTemporary[0] = fRatio1 == -1 ? pCar.mCustomColorsDefault[0] : CarCustomize.getColorFromSpectrum(fRatio1, pCar.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[nCarIndex]);
-            mColorsTemporary[1] = fRatio2 == -1 ? pCar.mCustomColorsDefault[1] : CarCustomize.getColorFromSpectrum(fRatio2, pCar.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[nCarIndex]);
+            mColorsTemporary[0] = CarCustomize.getColorFromSpectrum(fRatio1, pCar.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[nCarIndex]);
+            mColorsTemporary[1] = CarCustomize.getColorFromSpectrum(fRatio2, pCar.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[nCarIndex]);
 
             handle1.enabled = fRatio1 != -1;
             handle2.enabled = fRatio2 != -1;
