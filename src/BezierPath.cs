@@ -109,7 +109,7 @@ public class BezierPath
 		if (mPoints == null) return 0;
 		// Integer division; with a leading position point, 1 + 3n points give n curves, e.g. 7
 		// points give 2.
-		return ((int) (mPoints.Count / 3));
+		return mPoints.Count / 3;
 	}
 	
 	public bool isPositionPoint(int index_)

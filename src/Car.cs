@@ -1391,7 +1391,7 @@ public class Car : MonoBehaviour
 	public int getHealth()
 	{
 		int	result = (int)fHealth;
-		if ((float)fHealth > 0 && result == 0) result = 1;
+		if (fHealth > 0 && result == 0) result = 1;
 		return result;
 	}
 

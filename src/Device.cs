@@ -129,7 +129,7 @@ public class Device
 			float aspect_ = (float) width_in_ / (float) height_in_;
 
 			width_out_ = 1024;
-			height_out_ = (int)((float)width_out_ / aspect_);
+			height_out_ = (int)(width_out_ / aspect_);
 		}
 		else
 		{

@@ -349,9 +349,9 @@ public class GameCamera : MonoBehaviour
                 // Throttle builds 0.6 per step only above speed 10, so full zoom takes 25 steps;
                 // release empties it by 1 per step.
                 fEffectZoomAccFramesPressed += fEffectZoomAccFramesIncStep;
-                if (fEffectZoomAccFramesPressed >= (float)nEffectZoomAccFramesPressedMax)
+                if (fEffectZoomAccFramesPressed >= nEffectZoomAccFramesPressedMax)
                 {
-                    fEffectZoomAccFramesPressed = (float)nEffectZoomAccFramesPressedMax;
+                    fEffectZoomAccFramesPressed = nEffectZoomAccFramesPressedMax;
                 }
             }
         }
@@ -367,9 +367,9 @@ public class GameCamera : MonoBehaviour
         if (car.mController.isBrakeInputThisFrame())
         {
             fEffectZoomBrakeFramesPressed += fEffectZoomBrakeFramesIncStep;
-            if (fEffectZoomBrakeFramesPressed >= (float)nEffectZoomBrakeFramesPressedMax)
+            if (fEffectZoomBrakeFramesPressed >= nEffectZoomBrakeFramesPressedMax)
             {
-                fEffectZoomBrakeFramesPressed = (float)nEffectZoomBrakeFramesPressedMax;
+                fEffectZoomBrakeFramesPressed = nEffectZoomBrakeFramesPressedMax;
             }
         }
         else
@@ -381,8 +381,8 @@ public class GameCamera : MonoBehaviour
             }
         }
 
-        fAcc = (float)fEffectZoomAccFramesPressed / (float)nEffectZoomAccFramesPressedMax;
-        fBrake = (float)fEffectZoomBrakeFramesPressed / (float)nEffectZoomBrakeFramesPressedMax;
+        fAcc = fEffectZoomAccFramesPressed / nEffectZoomAccFramesPressedMax;
+        fBrake = fEffectZoomBrakeFramesPressed / nEffectZoomBrakeFramesPressedMax;
 
         // Full throttle gives -0.07 and full brake +0.05; holding both gives -0.02.
         fEffectZoom = fEffectZoomMinAcc + fAcc * fEffectZoomMaxAcc + fBrake * fEffectZoomMaxBrake;
@@ -1110,7 +1110,7 @@ public class GameCamera : MonoBehaviour
             mCamPosTarget -=
                 toSide
                 * fPushToSide
-                * (float)KitUtil.getSign(dot)
+                * KitUtil.getSign(dot)
                 * fKeepCamOnTheSidesK;
         }
 

@@ -113,7 +113,7 @@ public class ParticleSystemsCar : MonoBehaviour
 		
 		// Emission is scaled by the track grip and then the debug extra grip is added, so with
 		// slip ratio zero the rate can still be above zero; the result is truncated to int.
-		thisEmission = (int)(((float)thisEmission) * World.getTrackGrip() + DebugInfo.bExtraRoadGrip);
+		thisEmission = (int)(thisEmission * World.getTrackGrip() + DebugInfo.bExtraRoadGrip);
 
 		// Emission is left enabled even when the rate works out to zero; the rate alone decides
 		// whether particles appear.
@@ -426,14 +426,14 @@ public class ParticleSystemsCar : MonoBehaviour
 	{
 		float thisSpeed = pCar.getCurrentSpeed();
 		
-		if ( thisSpeed < (float) nDamageSpeedMin )
+		if ( thisSpeed < nDamageSpeedMin )
 		{
 			pDamage.enableEmission = false;
 			return;
 		}
 		
 		// range from fDamageDurationMin to fDamageDurationMin + fDamageDurationRange
-		float thisRatio = (thisSpeed - (float)nDamageSpeedMin) / (nDamageSpeedMax - nDamageSpeedMin);
+		float thisRatio = (thisSpeed - nDamageSpeedMin) / (nDamageSpeedMax - nDamageSpeedMin);
 		fDamageDuration = fDamageDurationMin + thisRatio * fDamageDurationRange;
 		pDamage.emissionRate = nDamageEmit;
 		pDamage.enableEmission = true;

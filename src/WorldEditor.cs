@@ -243,7 +243,7 @@ public class WorldEditor : MonoBehaviour
 		// get() wraps the index modulo the point count, so get(y2) reads point 0 and the ramp ends
 		// at the track's start height.
 		float h2 = World.mMiddleDiscrete.get (y2).y;
-		float dh = (float)(h2-h1) / (float)(y2 - y1);
+		float dh = (h2-h1) / (y2 - y1);
 		float h  = h1;
 		for (i = y1; i < y2; ++i) {
 			World.mMiddleDiscrete.mPoints[i].y = h;

@@ -39,7 +39,7 @@ public class WorldModulationSkybox {
 		if(fTime > 0.0f) {
 			float fTimeElapsed = (Time.time - fTime);
 			if(bStateChanging) {
-				float fFactorR = (float)fTimeElapsed / fDuration; 
+				float fFactorR = fTimeElapsed / fDuration; 
 				if(fFactorR > 1) {
 					fFactorR = 1;
 				}

@@ -38,7 +38,7 @@ public class WorldModulationTrack {
 		// Linear step over the shrink span. For example, going from 10 to 6 over 40 indices
 		// changes the width by -0.1 per point. A delta of 0 divides by zero in float and gives an
 		// infinite or NaN step.
-		float fWidthDelta = (float)(width_end_-width_start_)/index_shrink_delta_; 
+		float fWidthDelta = (width_end_-width_start_)/index_shrink_delta_; 
 		fWidth = width_start_;
 
 		nIndexShrinkStart = index_shrink_start_;

@@ -43,7 +43,7 @@ public class WorldProps {
         // Both directions are flat and unit length, so the cross magnitude is the sine of the turn
         // angle: the default 0.062 is roughly a 3.6 degree turn.
         bool isCurve_ = (cross.magnitude > WorldProperties.fPropsCurveDetectionCrossMagnitude);
-        bool isInside_ = ( ((float)sign_ * P.GetDistanceToPoint(point_prev)) > 0f );
+        bool isInside_ = ( (sign_ * P.GetDistanceToPoint(point_prev)) > 0f );
 		
         return isCurve_ && isInside_;
 	}
@@ -63,11 +63,11 @@ public class WorldProps {
 		point_ = p1_ + seg_dir_p1_ * center_factor_;
 		// Pushes the prop sideways toward or away from the middle line, by perp_sign_ times a
 		// random offset drawn from perp_var_min_ and perp_var_range_.
-		point_ += dir_ * (float)perp_sign_ * KitRand.randFloat(perp_var_min_, perp_var_range_);
+		point_ += dir_ * perp_sign_ * KitRand.randFloat(perp_var_min_, perp_var_range_);
 		obj_.transform.position = point_;
 		obj_.transform.rotation = Quaternion.LookRotation(seg_dir_p1_);
 		if (rot_random_) {
-			obj_.transform.Rotate(new Vector3(0, (float)KitRand.randInt(0, 180), 0));
+			obj_.transform.Rotate(new Vector3(0, KitRand.randInt(0, 180), 0));
 		}
 		else {
 			obj_.transform.Rotate(new Vector3(0, rot_, 0));
