@@ -637,9 +637,9 @@ public class Car : MonoBehaviour
 			fSpeedFactor			= Defines.fSpeedReductionFactorAtSpeedMinSoft;
 			fSpeedFactor			+= fSpeedRatioToMaxSpeed * (Defines.fSpeedReductionFactorAtSpeedMaxSoft - Defines.fSpeedReductionFactorAtSpeedMinSoft);
 			fShake					= 0;
-			// Soft hits use at least the gear-down ratio (0.8) for the shockwave, so even slow
-			// soft hits push props hard.
-			fCarSpeed				= Mathf.Clamp(fSpeedRatioToTopSpeed, fNeedleRatioGearDown, 1.0f);
+			// Soft hits use a speed ratio of at least 0.8 for the shockwave, so even slow soft hits
+			// push props hard.
+			fCarSpeed				= Mathf.Clamp(fSpeedRatioToTopSpeed, 0.8f, 1.0f);
 		}
 
 		// Speed cut applies even in demo and no-damage modes; only dents and health loss are
@@ -1554,8 +1554,8 @@ public class Car : MonoBehaviour
 	public	bool		isJumping()
 	{
 		float	h = (centerOfMass.position - mClosestSegPointBody1).y;
-		// Uses the tilt damping constant 0.95 as the height threshold.
-		return	h > fBodyTiltSteerDamping;
+		// Jumping once the centre of mass is more than 0.95 above the closest track point.
+		return	h > 0.95f;
 	}
 
 	public void debug_resetOnRoad()

@@ -667,7 +667,7 @@ public class GameCamera : MonoBehaviour
             )
         {
             // Mouse deltas are clamped to 10 pixels per step on each axis.
-            const float fMax = fEffectZoomMinSpeed;
+            const float fMax = 10f;
 
             float dx = Input.mousePosition.x - mGarageDragMousePosOld.x;
             if (dx < -fMax)
@@ -1006,27 +1006,27 @@ public class GameCamera : MonoBehaviour
         {
             case 0:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 1:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 2:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 3:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 4:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 5:
@@ -1036,22 +1036,22 @@ public class GameCamera : MonoBehaviour
                 }
             case 6:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 7:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 8:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 9:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             default:
@@ -1290,7 +1290,7 @@ public class GameCamera : MonoBehaviour
     public void shake(float ratio_)
     {
         // duration from 0.3 to 0.7
-        fShakeDuration = fFixCarOutsideFactorTargetStep + ratio_ * (0.7f - fFixCarOutsideFactorTargetStep);
+        fShakeDuration = 0.3f + ratio_ * (0.7f - 0.3f);
 
         fShakeAmountInitial = fShakeAmountMin + ratio_ * (fShakeAmountMax - fShakeAmountMin);
 
@@ -1308,7 +1308,7 @@ public class GameCamera : MonoBehaviour
 
     public void setGarageRotateFactorSlow()
     {
-        fGarageAroundRotateFactor = fSmoothFactorDemo;
+        fGarageAroundRotateFactor = 0.2f;
     }
 
     //----------------------
@@ -1391,7 +1391,7 @@ public class GameCamera : MonoBehaviour
             {
                 // After the pedal tutorial has been shown, the start offset is 25% of the full
                 // pose.
-                mCamPos = Vector3.Lerp(Vector3.zero, mCamPosTarget, fShakeAmountMin); // small camera - otherwise too heavy
+                mCamPos = Vector3.Lerp(Vector3.zero, mCamPosTarget, 0.25f); // small camera - otherwise too heavy
             }
             else
             {

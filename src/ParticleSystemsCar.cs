@@ -407,8 +407,7 @@ public class ParticleSystemsCar : MonoBehaviour
 	
 	public void onAccelerate()
 	{
-		// Uses the skid speed threshold as the minimum speed for the accelerate effect too.
-		if ( pCar.getCurrentSpeed() < fSkidsMinSpeed )
+		if ( pCar.getCurrentSpeed() < nAccelerateMinSpeed )
 		{
 			pAccelerate.enableEmission = false;
 			return;
