@@ -246,8 +246,8 @@ public class Car : MonoBehaviour
 
 		// The steer search looks only from the last index forward (0 back, 4 ahead), so the sensor
 		// index can never move backwards along the track. The body search looks 4 both ways.
-		getClosestSegment(ref nClosestSegPointSteerIndex1,	ref mClosestSegPointSteer1, ref mClosestSegPointSteer2, ref mClosestSegDirNormSteer, nClosestSegPointSteerIndex1,	steerSensor.position,	0, 4	);
-		getClosestSegment(ref nClosestSegPointBodyIndex1,	ref mClosestSegPointBody1,	ref mClosestSegPointBody2,	ref mClosestSegDirNormBody,	nClosestSegPointBodyIndex1,		transform.position,		4, 4	);
+		getClosestSegment(ref nClosestSegPointSteerIndex1,	ref mClosestSegPointSteer1, ref mClosestSegPointSteer2, ref mClosestSegDirNormSteer, nClosestSegPointSteerIndex1,	steerSensor.position,	0, Defines.nGetClosestPointOffset	);
+		getClosestSegment(ref nClosestSegPointBodyIndex1,	ref mClosestSegPointBody1,	ref mClosestSegPointBody2,	ref mClosestSegDirNormBody,	nClosestSegPointBodyIndex1,		transform.position,		Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset	);
 
 		// Horizontal perpendicular of the facing, giving sideways speed; the y term is kept, so it
 		// is not exactly perpendicular on slopes.
@@ -1101,7 +1101,7 @@ public class Car : MonoBehaviour
 		setWheelCollidersPositions();
 
 		// The facing is searched around the body index, which is near the car wherever it was placed.
-		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, 4, 4);
+		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset);
 		
 		// The car faces against the track's point order, so the track is driven from higher
 		// indices to lower ones.
@@ -1253,14 +1253,14 @@ public class Car : MonoBehaviour
 
 	public void OnCollisionEnter(Collision col_)
 	{
-		if (col_.gameObject.tag == "Impact Car High")
+		if (col_.gameObject.tag == Defines.sTagImpactCarHigh)
 		{
 			if (col_.contacts.Length > 0)
 			{
 				applyDamage(true, col_.contacts[0].point, -1, -1);
 			}
 		}
-		else if (col_.gameObject.tag == "Impact Car Low")
+		else if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 			KitDebugInfo.e("Low impact must be trigger");
 		}
@@ -1268,19 +1268,19 @@ public class Car : MonoBehaviour
 
 	public void OnTriggerEnter(Collider col_)
 	{
-		if (col_.gameObject.tag == "Impact Car Low")
+		if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 			applyDamage(false, col_.transform.position, -1, -1);
 		}
-		else if (col_.gameObject.tag == "Impact Car High")
+		else if (col_.gameObject.tag == Defines.sTagImpactCarHigh)
 		{
 			KitDebugInfo.e("High impact must be collision");
 		}
-		else if (col_.gameObject.tag == "Checkpoint")
+		else if (col_.gameObject.tag == Defines.sTagCheckpoint)
 		{
 			WorldSpecials.onCheckpoint(col_.gameObject);
 		}
-		else if (col_.gameObject.tag == "Best")
+		else if (col_.gameObject.tag == Defines.sTagBest)
 		{
 			WorldSpecials.onNewBest(col_.gameObject);
 		}
@@ -1288,7 +1288,7 @@ public class Car : MonoBehaviour
 
 	public void OnTriggerStay(Collider col_)
 	{
-		if (col_.gameObject.tag == "Impact Car Low")
+		if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 		}
 	}
@@ -1307,9 +1307,9 @@ public class Car : MonoBehaviour
 
 		fCurrentAccelerateRatio = pedal_press_;
 
-		if (Time.time - fTimeSinceLastSlowdown < 2.0f)
+		if (Time.time - fTimeSinceLastSlowdown < Defines.fOfftrackSlowdownBlockAccelerationTime)
 		{
-			fCurrentAccelerateRatio *= 0.6f;
+			fCurrentAccelerateRatio *= Defines.fOfftrackSlowdownBlockAccelerationFactor;
 		}
 	}
 
@@ -1340,10 +1340,10 @@ public class Car : MonoBehaviour
 		if (fCurrentSpeed < 0)
 		{
 			// A tiny negative speed still shows the gear, to avoid flicker around zero.
-			if (Mathf.Abs(fCurrentSpeed) > 0.01f) return "R";
+			if (Mathf.Abs(fCurrentSpeed) > 0.01f) return Defines.sGearReverse;
 		}
 
-		if (nCurrentGear == 0) return "N";
+		if (nCurrentGear == 0) return Defines.sGearNone;
 
 		return nCurrentGear.ToString();
 	}
@@ -1428,7 +1428,7 @@ public class Car : MonoBehaviour
 		{
 			// In time mode fuel drains at a fixed rate set by the debug force value, ignoring the
 			// car and any pause.
-			fGameSpeednessFactor = DebugInfo.fForceFuelConsumption * 1.0f / 50.0f;
+			fGameSpeednessFactor = DebugInfo.fForceFuelConsumption * 1.0f / Defines.nFixedFPS;
 		}
 		else
 		{
@@ -1568,7 +1568,7 @@ public class Car : MonoBehaviour
 
 		// Resets onto the body index and keeps the same facing rule as reset.
 		transform.position	= World.mMiddleDiscrete.get(nClosestSegPointBodyIndex1) + new Vector3(0, fCarInitialHeight, 0);
-		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, 4, 4);
+		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset);
 		transform.rotation			= Quaternion.LookRotation(-closest_dir_norm);
 		rigidbody.velocity			= Vector3.zero;
 		rigidbody.angularVelocity	= Vector3.zero;
