@@ -88,7 +88,7 @@ public class BezierDiscretization
 					t += t_step_;
 					seed_pt = BezierPath.findPointOnCurve(path_.mPoints[c], path_.mPoints[c+1], path_.mPoints[c+2], path_.mPoints[c+3], t);
 					++safe_index2;
-					if (safe_index2 == 1000)
+					if (safe_index2 == Defines.nLoopSafe)
 					{
 						KitDebugInfo.e("safe_index2: increase Defines.nLoopSafe or is this an infinite loop?");
 						break;
@@ -102,7 +102,7 @@ public class BezierDiscretization
 				if (t < 1.0f)
 					list.Add(seed_pt);
 				++safe_index1;
-				if (safe_index1 == 1000)
+				if (safe_index1 == Defines.nLoopSafe)
 				{
 					KitDebugInfo.e("safe_index1: increase Defines.nLoopSafe or is this an infinite loop?");
 					break;

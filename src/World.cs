@@ -146,7 +146,7 @@ public class World
 			onDisablePiece(i);
 		
 		// Four layer containers, matching the four prop layers per piece.
-		for (i = 0; i < 4; i++)
+		for (i = 0; i < Defines.nPropsLayers; i++)
 			Util.destroyAllChildren(Defines.pThis.instancesLayers[i]);
 		
 		for (i = 0; i < GraphicsSettings.nWorldPieces; i++)
@@ -254,7 +254,7 @@ public class World
 
         int level_index = Profile.getLastLevelLoaded();
 
-		if (level_index < 0 || level_index >= 10)
+		if (level_index < 0 || level_index >= Defines.nLevels)
 			return;
 		
 		if (garage == false)
@@ -274,7 +274,7 @@ public class World
 		}
 
         // Samples every 4 units, which getDistance relies on when turning indices into distances.
-        mMiddleDiscrete.discretizeByLength(mMiddlePath, 4f, 0.0025f);
+        mMiddleDiscrete.discretizeByLength(mMiddlePath, Defines.fDiscreteLength, Defines.fDiscreteLengthStep);
 
         // Add some up and down to the path
         if (!garage)
@@ -376,7 +376,7 @@ public class World
 	public static float getDistance(int index_disc_)
 	{
 		// One discrete step equals 4 units, e.g. index 10 is 40 units.
-		return ((index_disc_) * 4f);
+		return ((index_disc_) * Defines.fDiscreteLength);
 	}
 
 	public static float getTrackGrip()
@@ -386,12 +386,12 @@ public class World
 
 	public static int getInitialCarSpawnIndexGarage(int car_index_)
 	{
-		return (15 + car_index_ * CarManager.nCarPositionDiscIndexStep);
+		return (Defines.nIndexOffsetSpawnCar + car_index_ * CarManager.nCarPositionDiscIndexStep);
 	}
 
 	public static int getInitialCarSpawnIndexLevel(int level_index_)
 	{
-        return 15;
+        return Defines.nIndexOffsetSpawnCar;
     }
 
 	public static void update()

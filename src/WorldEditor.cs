@@ -726,7 +726,7 @@ public class WorldEditor : MonoBehaviour
             GameManager.pThis.reset();
 		} else {
 			// we still need to update the discretized path even if number <= 2
-			World.mMiddleDiscrete.discretizeByLength(mPath, 4.0f, 0.0025f);
+			World.mMiddleDiscrete.discretizeByLength(mPath, Defines.fDiscreteLength, Defines.fDiscreteLengthStep);
 		}
 	}
 }

@@ -277,8 +277,8 @@ public class WorldFade
 		for (n = GraphicsSettings.nWorldPieces, j = 0; j < n; j++) {
 			piece = World.mPieces[j];
 			
-			for (k = 0; k < 4; k++) {
-				for (int l = 0; l < 3; l++) {
+			for (k = 0; k < Defines.nPropsLayers; k++) {
+				for (int l = 0; l < Defines.nPropsPerLayer; l++) {
 					fadePool(piece.mPoolsLayers[k, l]);
 				}
 			}
@@ -296,26 +296,26 @@ public class WorldFade
 	
 	public static void setModeMain()
 	{
-		nLengthCar1Front = 27;
-		nLength1To0Front = 5;
-		nLengthCar1Back = 8;
-		nLength1To0Back = 5;
+		nLengthCar1Front = Defines.nLengthCar1FrontMain;
+		nLength1To0Front = Defines.nLength1To0FrontMain;
+		nLengthCar1Back = Defines.nLengthCar1BackMain;
+		nLength1To0Back = Defines.nLength1To0BackMain;
 	}
 
 	public static void setModeGame()
 	{
 		nLengthCar1Front = GraphicsSettings.nLengthCar1FrontGame;
-		nLength1To0Front = 2;
-		nLengthCar1Back = 7;
-		nLength1To0Back = 1;
+		nLength1To0Front = Defines.nLength1To0FrontGame;
+		nLengthCar1Back = Defines.nLengthCar1BackGame;
+		nLength1To0Back = Defines.nLength1To0BackGame;
 	}
 
 	public static void setModeGarage()
 	{
-		nLengthCar1Front = 20;
-		nLength1To0Front = 5;
-		nLengthCar1Back = 20;
-		nLength1To0Back = 5;
+		nLengthCar1Front = Defines.nLengthCar1FrontGarage;
+		nLength1To0Front = Defines.nLength1To0FrontGarage;
+		nLengthCar1Back = Defines.nLengthCar1BackGarage;
+		nLength1To0Back = Defines.nLength1To0BackGarage;
 	}
 
 	public static void update()

@@ -28,13 +28,13 @@ public class WorldModulationProps {
 	/// Both arrays are sized for 4 layers by 2 sides, matching the loops below.
 	/// </summary>
 	public static void initialize() {
-		fPropLayerChance = new float[4, 2];
-		nLayersScaleSetIndex = new int[4];
+		fPropLayerChance = new float[Defines.nPropsLayers, 2];
+		nLayersScaleSetIndex = new int[Defines.nPropsLayers];
 	}
 
 	public static void reset() {
 		setChanceStyle(WorldProperties.mModulationPropsStyleNormal);
-		for(int layer_ = 0; layer_ < 4; ++layer_) {
+		for(int layer_ = 0; layer_ < Defines.nPropsLayers; ++layer_) {
 			nLayersScaleSetIndex[layer_] = 0;
 		}
 		
@@ -80,7 +80,7 @@ public class WorldModulationProps {
 		string sLayers = string.Empty;
 		
 		WorldProperties.ModulationPropsStyle.Chance c0;
-		for(int layer_index_ = 0; layer_index_ < 4; ++layer_index_) {
+		for(int layer_index_ = 0; layer_index_ < Defines.nPropsLayers; ++layer_index_) {
 			c0 = style_.mLayersToApplyTo[0, layer_index_];
 			if(c0 == WorldProperties.ModulationPropsStyle.Chance.High) {
 				sLayers += "H";
@@ -95,7 +95,7 @@ public class WorldModulationProps {
 
 		sLayers += " ";
 
-		for(int layer_index_ = 0; layer_index_ < 4; ++layer_index_) {
+		for(int layer_index_ = 0; layer_index_ < Defines.nPropsLayers; ++layer_index_) {
 			c0 = style_.mLayersToApplyTo[1, layer_index_];
 			if(c0 == WorldProperties.ModulationPropsStyle.Chance.High) {
 				sLayers += "H";
@@ -108,7 +108,7 @@ public class WorldModulationProps {
 			}
 		}
 		sLayers += " ";
-		for(int layer_index_ = 0; layer_index_ < 4; ++layer_index_) {
+		for(int layer_index_ = 0; layer_index_ < Defines.nPropsLayers; ++layer_index_) {
 			sLayers += nLayersScaleSetIndex[layer_index_];
 		}
 		return sLayers;
@@ -118,7 +118,7 @@ public class WorldModulationProps {
 		WorldProperties.ModulationPropsStyle.Chance c;
 		float fFactor;
 		float fValue;
-		for(int layer_index_ = 0; layer_index_ < 4; ++layer_index_) {
+		for(int layer_index_ = 0; layer_index_ < Defines.nPropsLayers; ++layer_index_) {
 			for(int side_index = 0; side_index < 2; ++side_index) {
 				c = style_.mLayersToApplyTo[side_index, layer_index_];
 				if(c == WorldProperties.ModulationPropsStyle.Chance.High) {
@@ -192,7 +192,7 @@ public class WorldModulationProps {
 				nCounterMax = KitRand.randInt(mStyle.nMin, mStyle.nRange);
 
 				if(bCycledThroughStylesOnce) {
-					for(int layer_ = 0; layer_ < 4; ++layer_) {
+					for(int layer_ = 0; layer_ < Defines.nPropsLayers; ++layer_) {
 						// Only High or Normal chance on either side counts as active for flipping
 						// the layer's scale set between 0 and 1.
 						bool bLeftActive = mStyle.mLayersToApplyTo[0, layer_] != WorldProperties.ModulationPropsStyle.Chance.Zero && mStyle.mLayersToApplyTo[0, layer_] != WorldProperties.ModulationPropsStyle.Chance.Low;

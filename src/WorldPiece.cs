@@ -491,9 +491,9 @@ public class WorldPiece : MonoBehaviour
 	/// </summary>
 	public void reset()
 	{
-        mPoolsLayers = new ObjectPool[4, 3];
-        for (int i = 0; i < 4; i++)
-            for (int j = 0; j < 3; j++)
+        mPoolsLayers = new ObjectPool[Defines.nPropsLayers, Defines.nPropsPerLayer];
+        for (int i = 0; i < Defines.nPropsLayers; i++)
+            for (int j = 0; j < Defines.nPropsPerLayer; j++)
                 mPoolsLayers[i, j] = new ObjectPool(WorldProperties.nPropsPoolsSize[i], WorldProperties.pLayerPrefabs[i, j], Defines.pThis.instancesLayers[i], string.Empty);
 
 		nDiscIndexStart = 0;
@@ -536,7 +536,7 @@ public class WorldPiece : MonoBehaviour
 		
 		// Uses 3 side strips in the collider, whatever nSideStrips is. Each side array must hold
 		// at least 4 rows.
-		createCollider(ref vertices_track0_, ref vertices_track1_, collider_size, 3);
+		createCollider(ref vertices_track0_, ref vertices_track1_, collider_size, Defines.nSideStripsCollisionMesh);
 
         nDiscIndexStart = index_start_;
         nDiscIndexEnd = index_end_;

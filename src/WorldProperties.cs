@@ -31,7 +31,7 @@ public class WorldProperties {
 
 		public ModulationPropsStyle()
 		{
-			mLayersToApplyTo = new Chance[2, 4];
+			mLayersToApplyTo = new Chance[2, Defines.nPropsLayers];
 			bFixCamera = new bool[2];
 			reset();
 		}
@@ -41,7 +41,7 @@ public class WorldProperties {
 		/// </summary>
 		public void reset()
 		{
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < Defines.nPropsLayers; i++) {
 				mLayersToApplyTo[0, i] = Chance.n;
 				mLayersToApplyTo[1, i] = Chance.n;
 			}
@@ -57,7 +57,7 @@ public class WorldProperties {
 		/// </summary>
 		public void zero()
 		{
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < Defines.nPropsLayers; i++) {
 				mLayersToApplyTo[0, i] = Chance.Zero;
 				mLayersToApplyTo[1, i] = Chance.Zero;
 			}
@@ -211,7 +211,7 @@ public class WorldProperties {
 		if (string.IsNullOrEmpty(s)) {
 			return null;
 		}
-		if (s == "(none)") {
+		if (s == Defines.sNameNone) {
 			return null;
 		}
 		return Util.loadPrefab(folder_ + s);
@@ -222,7 +222,7 @@ public class WorldProperties {
 	/// </summary>
 	static void savePrefabName(BinaryWriter writer_, GameObject obj_)
 	{
-		string s = "(none)";
+		string s = Defines.sNameNone;
 		if (obj_ != null) {		// only if not null
 			s = obj_.name;
 		}
@@ -241,10 +241,10 @@ public class WorldProperties {
 		mSideCurveCamber[0] = new AnimationCurve();
 		mSideCurveCamber[1] = new AnimationCurve();
 
-		pLayerPrefabs = new GameObject[4, 3];
+		pLayerPrefabs = new GameObject[Defines.nPropsLayers, Defines.nPropsPerLayer];
 
-		mLayers = new LayerProperties[4];
-		for (int i = 0; i < 4; i++) {
+		mLayers = new LayerProperties[Defines.nPropsLayers];
+		for (int i = 0; i < Defines.nPropsLayers; i++) {
 			mLayers[i] = new LayerProperties();
 		}
 
@@ -306,7 +306,7 @@ public class WorldProperties {
 			writer_.Write(fSideCurveCamberFactor[i]);
 			writer_.Write(fSideCurveCamberAmp[i]);
 			Util.saveAnimationCurve(mSideCurveCamber[i], writer_);
-			for (int j = 0; j < 4; j++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
 				writer_.Write(mLayers[j].fPropLayerPerpVarMin[i]);
 				writer_.Write(mLayers[j].fPropLayerPerpVarRange[i]);
 				writer_.Write(mLayers[j].nPropLayerIndexStep[i]);
@@ -320,7 +320,7 @@ public class WorldProperties {
 			}
 		}
 		// Scale settings sit after both sides since they are one set per layer, not per side.
-		for (int j = 0; j < 4; j++) {
+		for (int j = 0; j < Defines.nPropsLayers; j++) {
 			writer_.Write(mLayers[j].bScale);
 			writer_.Write(mLayers[j].fScaleMin[0]);
 			writer_.Write(mLayers[j].fScaleRange[0]);
@@ -337,7 +337,7 @@ public class WorldProperties {
 			writer_.Write(mModulationPropsStyles[i].nMin);
 			writer_.Write(mModulationPropsStyles[i].nRange);
 			
-			for (int k = 0; k < 4 ; k++) {
+			for (int k = 0; k < Defines.nPropsLayers ; k++) {
 				// Enum stored as a 32-bit int, read back with a plain cast, so out-of-range values
 				// are not rejected.
 				writer_.Write((int)mModulationPropsStyles[i].mLayersToApplyTo[0, k]);
@@ -349,12 +349,12 @@ public class WorldProperties {
 		writer_.Write(mModulationPropsStyleNormal.bFixCamera[1]);
 		writer_.Write(mModulationPropsStyleNormal.nMin);
 		writer_.Write(mModulationPropsStyleNormal.nRange);		
-		for (int k = 0; k < 4 ; k++) {
+		for (int k = 0; k < Defines.nPropsLayers ; k++) {
 			writer_.Write((int)mModulationPropsStyleNormal.mLayersToApplyTo[0, k]);
 			writer_.Write((int)mModulationPropsStyleNormal.mLayersToApplyTo[1, k]);
 		}
 		
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < Defines.nPropsLayers; i++) {
 			writer_.Write(nPropsPoolsSize[i]);
 		}
 		Util.saveMaterial(writer_, pMaterialTrack);
@@ -364,8 +364,8 @@ public class WorldProperties {
 		Util.saveColor(writer_, mColorAmbientLight);
 		Util.saveColor(writer_, mSkyboxColor1);
 		Util.saveColor(writer_, mSkyboxColor2);
-		for (int i = 0; i < 4; i++) {
-			for (int j = 0; j < 3; j++) {
+		for (int i = 0; i < Defines.nPropsLayers; i++) {
+			for (int j = 0; j < Defines.nPropsPerLayer; j++) {
 				savePrefabName(writer_, pLayerPrefabs[i, j]);
 			}
 		}
@@ -427,7 +427,7 @@ public class WorldProperties {
 			fSideCurveCamberAmp[i] = reader_.ReadSingle();
 			Util.loadAnimationCurve(ref mSideCurveCamber[i], reader_);
 			
-			for (int j = 0; j < 4; j++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
 				mLayers[j].fPropLayerPerpVarMin[i] = reader_.ReadSingle();
 				mLayers[j].fPropLayerPerpVarRange[i] = reader_.ReadSingle();
 				mLayers[j].nPropLayerIndexStep[i] = reader_.ReadInt32();
@@ -440,7 +440,7 @@ public class WorldProperties {
 				mLayers[j].bNotCurve[i] = reader_.ReadBoolean();
 			}
 		}
-		for (int j = 0; j < 4; j++) {
+		for (int j = 0; j < Defines.nPropsLayers; j++) {
 			mLayers[j].bScale = reader_.ReadBoolean();
 			mLayers[j].fScaleMin[0] = reader_.ReadSingle();
 			mLayers[j].fScaleRange[0] = reader_.ReadSingle();
@@ -454,7 +454,7 @@ public class WorldProperties {
 			mModulationPropsStyles[i].bFixCamera[1] = reader_.ReadBoolean();
 			mModulationPropsStyles[i].nMin = reader_.ReadInt32();
 			mModulationPropsStyles[i].nRange = reader_.ReadInt32();
-			for (int k = 0; k < 4 ; k++) {
+			for (int k = 0; k < Defines.nPropsLayers ; k++) {
 				mModulationPropsStyles[i].mLayersToApplyTo[0, k] = (ModulationPropsStyle.Chance)reader_.ReadInt32();
 				mModulationPropsStyles[i].mLayersToApplyTo[1, k] = (ModulationPropsStyle.Chance)reader_.ReadInt32();
 			}
@@ -465,26 +465,26 @@ public class WorldProperties {
 		mModulationPropsStyleNormal.bFixCamera[1] = reader_.ReadBoolean();
 		mModulationPropsStyleNormal.nMin = reader_.ReadInt32();
 		mModulationPropsStyleNormal.nRange = reader_.ReadInt32();
-		for (int k = 0; k < 4 ; k++) {
+		for (int k = 0; k < Defines.nPropsLayers ; k++) {
 			mModulationPropsStyleNormal.mLayersToApplyTo[0, k] = (ModulationPropsStyle.Chance)reader_.ReadInt32();
 			mModulationPropsStyleNormal.mLayersToApplyTo[1, k] = (ModulationPropsStyle.Chance)reader_.ReadInt32();
 		}
 		
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < Defines.nPropsLayers; i++) {
 			nPropsPoolsSize[i] = reader_.ReadInt32();
 		}
-		pMaterialTrack = Util.loadMaterial(reader_, "Materials/Track/");
-		pMaterialSide = Util.loadMaterial(reader_, "Materials/Side/");
-		pMaterialSkybox = Util.loadMaterial(reader_, "Materials/Skybox/");
+		pMaterialTrack = Util.loadMaterial(reader_, Defines.sPathMaterialsTrack);
+		pMaterialSide = Util.loadMaterial(reader_, Defines.sPathMaterialsSide);
+		pMaterialSkybox = Util.loadMaterial(reader_, Defines.sPathMaterialsSkybox);
 		mColorLight = Util.loadColor(reader_);
 		mColorAmbientLight = Util.loadColor(reader_);
 		mSkyboxColor1 = Util.loadColor(reader_);
 		mSkyboxColor2 = Util.loadColor(reader_);
 		// Created new here so slots left over from a previous level never remain.
-		pLayerPrefabs = new GameObject[4, 3];
-		for (int i = 0; i < 4; i++) {
-			for (int j = 0; j < 3; j++) {
-				pLayerPrefabs[i, j] = loadPrefabNameAndObject(reader_, "Prefabs/Props/");
+		pLayerPrefabs = new GameObject[Defines.nPropsLayers, Defines.nPropsPerLayer];
+		for (int i = 0; i < Defines.nPropsLayers; i++) {
+			for (int j = 0; j < Defines.nPropsPerLayer; j++) {
+				pLayerPrefabs[i, j] = loadPrefabNameAndObject(reader_, Defines.sPathProps);
 			}
 		}
 		// Consumes the trailing empty prefab slot written by saveLevel.

@@ -7,7 +7,7 @@ public class WorldProps {
 	/// Indexed [side, layer]; carries the leftover step from one piece into the next so spacing
 	/// stays even across piece borders.
 	/// </summary>
-	public static int[,] nIndexStepOffset = new int[2, 4];
+	public static int[,] nIndexStepOffset = new int[2, Defines.nPropsLayers];
 	
 	private static Plane P = new Plane();
 	private static Vector3 dir_prev, dir_next, cross, dir;
@@ -164,7 +164,7 @@ public class WorldProps {
 			}
 			// Near the start of a level, outside the garage, one configured layer is kept off
 			// every side except the initial pose side.
-			if (i < 100) {
+			if (i < Defines.nNoHighPropsLeyerAtStartSegmentsTestBelow) {
 				int nLevelIndex = Profile.getLastLevelLoaded();
 				if (i < Defines.nNoHighPropsLeyerAtStartSegments[nLevelIndex]) {
 					if (!Storage.inGarage()) {
@@ -227,7 +227,7 @@ public class WorldProps {
 	public static void reset()
 	{
 		for (int i = 0; i < 2; i++) {
-			for (int j = 0; j < 4; j++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
 				nIndexStepOffset[i, j] = 0;
 			}
 		}
@@ -245,16 +245,16 @@ public class WorldProps {
 		getClosestPieces(ref piece1, ref piece2);
 
 		if (piece1 != null) {
-			for (int layer = 0; layer < 4; layer++) {
-				for (int j = 0; j < 3; j++) {
+			for (int layer = 0; layer < Defines.nPropsLayers; layer++) {
+				for (int j = 0; j < Defines.nPropsPerLayer; j++) {
 					shockwave(piece1.mPoolsLayers[layer, j], min_, range_, center_, radius_);
 				}
 			}
 		}
 
 		if (piece2 != null) {
-			for (int layer = 0; layer < 4; layer++) {
-				for (int j = 0; j < 3; j++) {
+			for (int layer = 0; layer < Defines.nPropsLayers; layer++) {
+				for (int j = 0; j < Defines.nPropsPerLayer; j++) {
 					shockwave(piece2.mPoolsLayers[layer, j], min_, range_, center_, radius_);
 				}
 			}
@@ -266,7 +266,7 @@ public class WorldProps {
 		if (DebugInfo.bNoProps) {
 			return;
 		}
-		for (int j = 0; j < 4; j++) {
+		for (int j = 0; j < Defines.nPropsLayers; j++) {
 			// Left side uses sign -1 and right +1, matching the inside test in isCurve and the
 			// side push in setTransform.
 			onWorldPieceEnable(piece_, j, 0, -1, ref nIndexStepOffset[0, j]);	// left
@@ -277,8 +277,8 @@ public class WorldProps {
 	public static void onWorldPieceDisable(WorldPiece piece_)
 	{
 		if (piece_.mPoolsLayers != null) {
-			for (int j = 0; j < 4; j++) {
-				for (int k = 0; k < 3; k++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
+				for (int k = 0; k < Defines.nPropsPerLayer; k++) {
 					piece_.mPoolsLayers[j, k].disableAll();
 				}
 			}

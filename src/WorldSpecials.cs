@@ -26,10 +26,10 @@ public class WorldSpecials {
 	private static void setNoProps(int disc_index_, bool set_) {
 		// Clears props on discs from index-3 up to index+2 (end is exclusive), clamped at 0, so
 		// props don't overlap the special.
-		int b = disc_index_ - 3;
+		int b = disc_index_ - Defines.nCheckpointNoPropsNearIndexRange;
 		if(b < 0)
 			b = 0;
-		int e = disc_index_ + 3;
+		int e = disc_index_ + Defines.nCheckpointNoPropsNearIndexRange;
 		for(int i=b; i<e; i++)
 			World.setNoProps(i, set_);
 	}
@@ -164,9 +164,9 @@ public class WorldSpecials {
 	}
 
 	public static void initialize() {
-		WorldSpecials.mCheckpoints = new ObjectPool(5, Defines.pThis.prefabCheckpoint, Defines.pThis.instancesSpecials, string.Empty);
+		WorldSpecials.mCheckpoints = new ObjectPool(Defines.nCheckpointsPoolSize, Defines.pThis.prefabCheckpoint, Defines.pThis.instancesSpecials, string.Empty);
 		WorldSpecials.mBest = new ObjectPool(1, Defines.pThis.prefabBest, Defines.pThis.instancesSpecials, string.Empty);
-		WorldSpecials.mDiscIndexSpawn = new int[100];
+		WorldSpecials.mDiscIndexSpawn = new int[Defines.nMaxCheckpointsPerTrack];
 		WorldSpecials.bDisabled = false;
 		WorldSpecials.bReachedBest = false;
 	}
