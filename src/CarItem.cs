@@ -23,7 +23,7 @@ public class CarItem : ShopItem
 	
 	    if ( DebugInfo.nForceUserCarUpgrades_MinAcc_MaxSpeed == true )
 	    {
-	        mUpgrades[0/*speed*/].debug_forceUpgrades(7);
+	        mUpgrades[0/*speed*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[1/*fuel*/].debug_forceUpgrades(0);
 	        mUpgrades[2/*acc*/].debug_forceUpgrades(0);
 	        mUpgrades[3/*damage*/].debug_forceUpgrades(0);
@@ -33,40 +33,40 @@ public class CarItem : ShopItem
 	    {
 	        mUpgrades[0/*speed*/].debug_forceUpgrades(0);
 	        mUpgrades[1/*fuel*/].debug_forceUpgrades(0);
-	        mUpgrades[2/*acc*/].debug_forceUpgrades(7);
+	        mUpgrades[2/*acc*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[3/*damage*/].debug_forceUpgrades(0);
 	    }
 	
 	    if ( DebugInfo.nForceUserCarUpgrades_MaxAcc_MaxSpeed == true )
 	    {
-	        mUpgrades[0/*speed*/].debug_forceUpgrades(7);
+	        mUpgrades[0/*speed*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[1/*fuel*/].debug_forceUpgrades(0);
-	        mUpgrades[2/*acc*/].debug_forceUpgrades(7);
+	        mUpgrades[2/*acc*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[3/*damage*/].debug_forceUpgrades(0);
 	    }
 		
 	    if ( DebugInfo.nForceUserCarUpgradesFuelMaxRestMax == true )
 	    {
-	        mUpgrades[0/*speed*/].debug_forceUpgrades(7);
-	        mUpgrades[1/*fuel*/].debug_forceUpgrades(7);
-	        mUpgrades[2/*acc*/].debug_forceUpgrades(7);
-	        mUpgrades[3/*damage*/].debug_forceUpgrades(7);
+	        mUpgrades[0/*speed*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
+	        mUpgrades[1/*fuel*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
+	        mUpgrades[2/*acc*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
+	        mUpgrades[3/*damage*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	    }
 
 	    if ( DebugInfo.nForceUserCarUpgradesFuelMaxRestMin == true )
 	    {
 	        mUpgrades[0/*speed*/].debug_forceUpgrades(0);
-	        mUpgrades[1/*fuel*/].debug_forceUpgrades(7);
+	        mUpgrades[1/*fuel*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[2/*acc*/].debug_forceUpgrades(0);
 	        mUpgrades[3/*damage*/].debug_forceUpgrades(0);
 	    }
 		
 	    if ( DebugInfo.nForceUserCarUpgradesFuelMinRestMax == true )
 	    {
-	        mUpgrades[0/*speed*/].debug_forceUpgrades(7);
+	        mUpgrades[0/*speed*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	        mUpgrades[1/*fuel*/].debug_forceUpgrades(0);
-	        mUpgrades[2/*acc*/].debug_forceUpgrades(7);
-	        mUpgrades[3/*damage*/].debug_forceUpgrades(7);
+	        mUpgrades[2/*acc*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
+	        mUpgrades[3/*damage*/].debug_forceUpgrades(Defines.nMaxCarUpgrades);
 	    }
 
 	    if ( DebugInfo.nForceUserCarUpgradesFuelMinRestMin == true )

@@ -167,7 +167,7 @@ public class CarManager : MonoBehaviour
         {
             index_car_ = DebugInfo.nForceLoadCar;
         }
-        if ( index_car_ < 0 || index_car_ >= 10 )
+        if ( index_car_ < 0 || index_car_ >= Defines.nCars )
         {
             KitDebugInfo.e("Bad index: " + index_car_);
             return;
@@ -191,7 +191,7 @@ public class CarManager : MonoBehaviour
         {
             pCarPrefab = null;
 
-            string thisPrefab = "Prefabs/Cars/Car_" + index_car_;
+            string thisPrefab = Defines.sCarPrefabsPath + index_car_;
 
 			pCarPrefab = (Car)Resources.Load(thisPrefab, typeof(Car));
 

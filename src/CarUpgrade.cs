@@ -20,8 +20,8 @@ public class CarUpgrade
         if ( n_ < 0 )
             n_ = 0;
 
-        if ( n_ > 7 )
-            n_ = 7;
+        if ( n_ > Defines.nMaxCarUpgrades )
+            n_ = Defines.nMaxCarUpgrades;
 
         nUpgrades = n_;
     }
@@ -37,7 +37,7 @@ public class CarUpgrade
     /// </summary>
     public float getUpgradeRatio()
     {
-        float fRatio = (float)nUpgrades / 7;
+        float fRatio = (float)nUpgrades / Defines.nMaxCarUpgrades;
 
         // bad value
         if (fRatio < 0.0f || fRatio > 1.0f)
@@ -54,7 +54,7 @@ public class CarUpgrade
 
     public bool isMaxUpgraded()
     {
-        return nUpgrades == 7;
+        return nUpgrades == Defines.nMaxCarUpgrades;
     }
 
     public int getPriceForNextUpgrade(int car_index_)

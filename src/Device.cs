@@ -124,11 +124,11 @@ public class Device
 		if (height_in_ < 1) { return; }
 
 		// Limit max
-		if (limit_max_ && width_in_ > 1024)
+		if (limit_max_ && width_in_ > Defines.nMaxScreenWidth)
 		{
 			float aspect_ = (float) width_in_ / (float) height_in_;
 
-			width_out_ = 1024;
+			width_out_ = Defines.nMaxScreenWidth;
 			height_out_ = (int)(width_out_ / aspect_);
 		}
 		else

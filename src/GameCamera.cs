@@ -738,7 +738,7 @@ public class GameCamera : MonoBehaviour
 
         // A side counts as high only if its elevation exceeds the track elevation by more than 1
         // unit; otherwise -1 means no fix.
-        if ((wp.fMaxSideElevation[nSide] - wp.fMaxTrackElevation) > 1f)
+        if ((wp.fMaxSideElevation[nSide] - wp.fMaxTrackElevation) > Defines.fFixElevationDeltaTest)
         {
             return nSide;
         }
@@ -1351,7 +1351,7 @@ public class GameCamera : MonoBehaviour
         else
         if (mode_ == Mode.Demo)
         {
-            fDistCarCamFactor = 0.4f;
+            fDistCarCamFactor = fDistCarCamFactorDemo;
             fDistCarCamFactorInitial = fDistCarCamFactorDemo;
 
             fSmoothFactorXZMin = fSmoothFactorXZMax = fSmoothFactorDemo;

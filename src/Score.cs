@@ -358,7 +358,7 @@ public class Score
       
       nCheckpointIndex++;
       // Holds the index below 100, which also keeps the multiplier bounded if the cap is higher.
-      if (nCheckpointIndex == 100)
+      if (nCheckpointIndex == Defines.nMaxCheckpointsPerTrack)
       {
          KitDebugInfo.e("Reached max checkpoints");
          nCheckpointIndex = 99;
@@ -527,7 +527,7 @@ public class Score
       }
       
       // fuel can become zero just right in this frame, so the check must be here and not above:
-      if ((fFuel == 0) && (Mathf.Abs(car.getCurrentSpeed()) < 4f) && !bOutOfFuelAndLowSpeed)
+      if ((fFuel == 0) && (Mathf.Abs(car.getCurrentSpeed()) < Defines.fOutOfFuelSpeedBelowDeath) && !bOutOfFuelAndLowSpeed)
       {
          bOutOfFuelAndLowSpeed = true;
          onDeath(DeathMode.OutOfFuel);

@@ -22,7 +22,7 @@ public class Tools
         float fDistance;
 
         string[] lines = UIManager.pThis.textFile.text.Split('\n');
-        mDistances = new int[10, 10];
+        mDistances = new int[Defines.nLevels, Defines.nCars];
         foreach (string line in lines)
         {
             if (line.IndexOf(sSearchReached) == -1)
@@ -59,10 +59,10 @@ public class Tools
 
 
         s = string.Empty;
-        for (nCupIndex = 0; nCupIndex < 10; nCupIndex++)
+        for (nCupIndex = 0; nCupIndex < Defines.nLevels; nCupIndex++)
         {
             s += "\"";
-            for (nCarIndex2 = 0; nCarIndex2 < 10; nCarIndex2++)
+            for (nCarIndex2 = 0; nCarIndex2 < Defines.nCars; nCarIndex2++)
             {
                 s += mDistances[nCupIndex, nCarIndex2].ToString("00") + (nCarIndex2 < 9 ? ", " : string.Empty);
             }
