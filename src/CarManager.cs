@@ -45,32 +45,26 @@ public class CarManager : MonoBehaviour
     private static void debug_PrintInfo(Car car_, int index_)
     {	
 		string thisString = String.Empty;
-		thisString += String.Empty;
 		thisString += Strings.getCarName(index_, false) + " upgrades=";
-		string thisTemp = thisString;
-		thisString = thisTemp + "[speed=" + Profile.getCarUpgrade(
+		thisString += "[speed=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexSpeed ).getUpgrade() + "=" + 
 			car_.getTopSpeed();
 
-		thisTemp = thisString;
-		thisString = thisTemp + ", fuel=" + Profile.getCarUpgrade(
+		thisString += ", fuel=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexFuel ).getUpgrade() + "=" + 
 			car_.getFuel();
 		
-		thisTemp = thisString;
-		thisString = thisTemp + ", acceleration=" + Profile.getCarUpgrade(
+		thisString += ", acceleration=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexAcceleration ).getUpgrade() + "=" + 
 			car_.getAcceleration();
 		
-		thisTemp = thisString;
-		thisString = thisTemp + ", damage=" + Profile.getCarUpgrade(
+		thisString += ", damage=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexDamage ).getUpgrade() + "=" + 
 			car_.getHealthMax();
 
 		thisString += "], ";
 		
-		thisTemp = thisString;
-		thisString = thisTemp + "brake=" + car_.getBrake() + ", grip=" + 
+		thisString += "brake=" + car_.getBrake() + ", grip=" + 
 				car_.getSidewaysGrip() + ", antiroll=" + car_.getAntiroll();
 		thisString += ", airborne=" + car_.getHandling().fForcedDownforceAirborne;
 		KitDebugInfo.d(String.Empty + thisString);
