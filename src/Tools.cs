@@ -16,8 +16,8 @@ public class Tools
         string sSearchCar = "car";
         KitDebugInfo.d("=== BEGIN === Tools.dispayCupDistancesFromRuns");
 
-        int nRawDistance, nDistance, nStarIndex, nCarIndex, nCupMax, nCarMax, nCupIndex, nCarIndex2;
-        string s, num;
+        int nRawDistance, nDistance, nValueStart, nValueEnd, nLevelIndex, nCarIndex, nLevel, nCar;
+        string s, sValue;
         int[,] mDistances;
         float fDistance;
 
@@ -28,45 +28,45 @@ public class Tools
             if (line.IndexOf(sSearchReached) == -1)
                 continue;
 
-            nStarIndex = line.IndexOf(sSearchReached) + sSearchReached.Length;
-            nCarIndex = line.IndexOf(sSearchEarned, nStarIndex);
+            nValueStart = line.IndexOf(sSearchReached) + sSearchReached.Length;
+            nValueEnd = line.IndexOf(sSearchEarned, nValueStart);
             // The offsets skip the separator after each keyword and the characters before the next
             // keyword. They depend on the exact line layout.
-            num = line.Substring(nStarIndex + 1, nCarIndex - nStarIndex - 4);
-            num = num.Replace(",", string.Empty);
-            Int32.TryParse(num, out nRawDistance);
+            sValue = line.Substring(nValueStart + 1, nValueEnd - nValueStart - 4);
+            sValue = sValue.Replace(",", string.Empty);
+            Int32.TryParse(sValue, out nRawDistance);
             // The first 1000 of the raw distance is subtracted, and the rest is rounded to
             // thousands. For example, 12,600 gives 11.6, which rounds to 12.
             fDistance = (nRawDistance - 1000) / 1000.0f;
             nDistance = (int)Mathf.Round(fDistance);
 
 
-            nStarIndex = line.IndexOf(sSearchLevel) + sSearchLevel.Length;
-            nCarIndex = line.IndexOf(sSearchCar, nStarIndex);
-            num = line.Substring(nStarIndex + 1, nCarIndex - nStarIndex - 2);
-            Int32.TryParse(num, out nCupMax);
+            nValueStart = line.IndexOf(sSearchLevel) + sSearchLevel.Length;
+            nValueEnd = line.IndexOf(sSearchCar, nValueStart);
+            sValue = line.Substring(nValueStart + 1, nValueEnd - nValueStart - 2);
+            Int32.TryParse(sValue, out nLevelIndex);
 
 
-            nStarIndex = line.IndexOf(sSearchCar) + sSearchCar.Length;
-            nCarIndex = line.IndexOf(",", nStarIndex);
-            num = line.Substring(nStarIndex + 1, nCarIndex - nStarIndex - 1);
-            Int32.TryParse(num, out nCarMax);
+            nValueStart = line.IndexOf(sSearchCar) + sSearchCar.Length;
+            nValueEnd = line.IndexOf(",", nValueStart);
+            sValue = line.Substring(nValueStart + 1, nValueEnd - nValueStart - 1);
+            Int32.TryParse(sValue, out nCarIndex);
 
             // A level or car outside 0 to 9 throws here. When a parse fails, the value is 0 and
             // the entry goes to row or column 0.
-            mDistances[nCupMax, nCarMax] = nDistance;
+            mDistances[nLevelIndex, nCarIndex] = nDistance;
         }
 
 
         s = string.Empty;
-        for (nCupIndex = 0; nCupIndex < Defines.nLevels; nCupIndex++)
+        for (nLevel = 0; nLevel < Defines.nLevels; nLevel++)
         {
             s += "\"";
-            for (nCarIndex2 = 0; nCarIndex2 < Defines.nCars; nCarIndex2++)
+            for (nCar = 0; nCar < Defines.nCars; nCar++)
             {
-                s += mDistances[nCupIndex, nCarIndex2].ToString("00") + (nCarIndex2 < 9 ? ", " : string.Empty);
+                s += mDistances[nLevel, nCar].ToString("00") + (nCar < 9 ? ", " : string.Empty);
             }
-            s += "\", // Level " + nCupIndex.ToString("00") + "\n";
+            s += "\", // Level " + nLevel.ToString("00") + "\n";
         }
         KitDebugInfo.d("Cup Distances in Km:\n" + s + "\n");
         KitDebugInfo.d("=== END === Tools.dispayCupDistancesFromRuns");
