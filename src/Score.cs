@@ -48,7 +48,7 @@ public class Score
    private static float fTimeLastChallenge      = 0f;
    
    private static int debug_Percent = 0;
-   private static int old_PercentOld = 0;
+   private static int debug_PercentOld = 0;
    private static int debug_getTrackPercent()
    {
       // Percentage of the track covered, from the nearest segment point over the total points; for
@@ -60,10 +60,10 @@ public class Score
       debug_Percent = debug_getTrackPercent();
       // Prints only when the percentage has moved by at least one, so the log gets about one line
       // per percent.
-      if (debug_Percent - old_PercentOld >= 1)
+      if (debug_Percent - debug_PercentOld >= 1)
       {
          KitDebugInfo.d("track loop: " + debug_Percent.ToString("F2") + "%, index=" + CarManager.pCarLoaded.getClosestSegPointBodyIndex() + ", max=" + World.mMiddleDiscrete.mPoints.Length);
-         old_PercentOld = debug_Percent;
+         debug_PercentOld = debug_Percent;
       }
    }
    
@@ -75,7 +75,7 @@ public class Score
       }
       
       string s = string.Empty;
-      string s2 = string.Empty;
+      string sUpgrades = string.Empty;
       
       int car_index = Profile.getLastCarLoaded();
       
@@ -84,11 +84,11 @@ public class Score
       int debug_Percentage_FillTank_Down = (int)(100.0f * DebugInfo.nDistanceFillTankDown / getDistance());
       int debug_Percentage_FillTank_Range = debug_Percentage_FillTank_Down - debug_Percentage_FillTank_Up;
       
-      s2 = "[" + Profile.getCarUpgrade(car_index, 0).getUpgrade();
-      s2 += " " + Profile.getCarUpgrade(car_index, 1).getUpgrade();
-      s2 += " " + Profile.getCarUpgrade(car_index, 2).getUpgrade();
-      s2 += " " + Profile.getCarUpgrade(car_index, 3).getUpgrade();
-      s2 += "]";
+      sUpgrades = "[" + Profile.getCarUpgrade(car_index, 0).getUpgrade();
+      sUpgrades += " " + Profile.getCarUpgrade(car_index, 1).getUpgrade();
+      sUpgrades += " " + Profile.getCarUpgrade(car_index, 2).getUpgrade();
+      sUpgrades += " " + Profile.getCarUpgrade(car_index, 3).getUpgrade();
+      sUpgrades += "]";
       
       s = "lvl " + Profile.getLastValidSelectedLevel().ToString("D2");
       s += " car " + Profile.getLastCarLoaded().ToString("D2");
@@ -96,7 +96,7 @@ public class Score
       s += ", reached=" + Util.getDistanceFormatted(getDistance());
       s += ", earned=" + KitUtil.getNumberFormatted(nCoinsEarned);
       s += ", loop=" + debug_getTrackPercent() + "%";
-      s += ", upgrades=" + s2;
+      s += ", upgrades=" + sUpgrades;
       s += ", Tank%=" + debug_Percentage_FillTank_Up + "-" + debug_Percentage_FillTank_Down + " (" + debug_Percentage_FillTank_Range + ")";
       s += ", index=" + CarManager.pCarLoaded.getClosestSegPointBodyIndex();
       
@@ -184,7 +184,7 @@ public class Score
       // for debug purposes only:
       debug_Percent = 0;
       // Set to -1 so that the first track percentage, even 0, is printed.
-      old_PercentOld = -1;
+      debug_PercentOld = -1;
       
       fChallenge = 0f;
       fChallengeOld = 0f;
