@@ -121,18 +121,18 @@ public class World
 	{
 		mPieces = new WorldPiece[GraphicsSettings.nWorldPieces];
 		
-		GameObject obj;
+		GameObject go;
 		for (int i = 0; i < GraphicsSettings.nWorldPieces; i++) {
-			obj = UnityEngine.Object.Instantiate(Defines.pThis.prefabWorldPiece) as GameObject;
+			go = UnityEngine.Object.Instantiate(Defines.pThis.prefabWorldPiece) as GameObject;
 			
-			if (obj == null) {
+			if (go == null) {
 				KitDebugInfo.e("Cannot instantiate");
 				return;
 			}
 			
-			obj.transform.parent = Defines.pThis.instancesWorldPieces.transform;
-			obj.SetActive(false);
-			mPieces[i] = obj.GetComponent<WorldPiece>();
+			go.transform.parent = Defines.pThis.instancesWorldPieces.transform;
+			go.SetActive(false);
+			mPieces[i] = go.GetComponent<WorldPiece>();
 		}
 		
 		setGravity(Defines.fGravity);

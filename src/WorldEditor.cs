@@ -94,13 +94,13 @@ public class WorldEditor : MonoBehaviour
 	private bool
 	getXOZWorldPointFromMouse (ref Vector3 p_world, Vector2 p_mouse_, Camera from_camera_)
 	{
-		float ddd = 0.0f;
+		float distance = 0.0f;
 		// The mouse y is flipped against pixelHeight before the ray is built, so the caller's
 		// p_mouse_ must have its origin at the top.
 		p_mouse_ = new Vector3 (p_mouse_.x, from_camera_.pixelHeight - p_mouse_.y, 0.0f);
 		Ray rd = from_camera_.ScreenPointToRay (p_mouse_);
-		if (planeXOZ.Raycast (rd, out ddd)) {
-			p_world = rd.GetPoint (ddd);
+		if (planeXOZ.Raycast (rd, out distance)) {
+			p_world = rd.GetPoint (distance);
 			return true;
 		}
 
@@ -232,20 +232,20 @@ public class WorldEditor : MonoBehaviour
 	{
 		int i;
 		int n = 100;
-        int y2 = World.mMiddleDiscrete.numPoints();
-		if (y2 == 0) return;
+        int index_end = World.mMiddleDiscrete.numPoints();
+		if (index_end == 0) return;
 		// Evens out the height over the last n = 100 discrete points, a linear ramp from h1 to h2.
-		// Example: y2 = 250 gives y1 = 150.
-		int y1 = y2 - n;
-		if (y1 < 0)
-			y1 = 0;
-		float h1 = World.mMiddleDiscrete.get (y1).y;
-		// get() wraps the index modulo the point count, so get(y2) reads point 0 and the ramp ends
-		// at the track's start height.
-		float h2 = World.mMiddleDiscrete.get (y2).y;
-		float dh = (h2-h1) / (y2 - y1);
+		// Example: index_end = 250 gives index_start = 150.
+		int index_start = index_end - n;
+		if (index_start < 0)
+			index_start = 0;
+		float h1 = World.mMiddleDiscrete.get (index_start).y;
+		// get() wraps the index modulo the point count, so get(index_end) reads point 0 and the ramp
+		// ends at the track's start height.
+		float h2 = World.mMiddleDiscrete.get (index_end).y;
+		float dh = (h2-h1) / (index_end - index_start);
 		float h  = h1;
-		for (i = y1; i < y2; ++i) {
+		for (i = index_start; i < index_end; ++i) {
 			World.mMiddleDiscrete.mPoints[i].y = h;
 			h += dh;
 		}

@@ -88,7 +88,7 @@ public class WorldProps {
 		}
 
 		PropObject script;
-		GameObject obj;
+		GameObject prop;
 		float d, alpha;
 		int n = pool_.mList.nItems;
 		for (int j = 0; j < n; j++) {
@@ -96,14 +96,14 @@ public class WorldProps {
 				KitDebugInfo.e("Null object, pool: " + pool_.sDebugID);
 				continue;
 			}
-			obj = pool_.mList.mList[j].pData.mObject;
-			d = (obj.transform.position - center_).magnitude;
+			prop = pool_.mList.mList[j].pData.mObject;
+			d = (prop.transform.position - center_).magnitude;
 			if (d > radius_) {
 				continue;
 			}
 			// A zero radius_ only gets here when d is also zero, giving 0/0.
 			alpha = d / radius_;
-			script = obj.GetComponent<PropObject>();
+			script = prop.GetComponent<PropObject>();
 			if (script != null) {
 				script.startAnimation(alpha * min_, alpha * range_);
 			}
@@ -144,7 +144,7 @@ public class WorldProps {
 		bool curve = WorldProperties.mLayers[layer_].bCurve[side_index_];
 		bool not_curve = WorldProperties.mLayers[layer_].bNotCurve[side_index_];
 		PooledObject pooledObject;
-		GameObject obj;
+		GameObject prop;
 
 		bool scale = WorldProperties.mLayers[layer_].bScale;
 
@@ -201,18 +201,18 @@ public class WorldProps {
 			}
 			
 			pooledObject.nUserData = i;
-			obj = pooledObject.mObject;
+			prop = pooledObject.mObject;
 			if (center_factor_random) {
 				center_factor = KitRand.randFloat(0f, 1f);
 			}
 			// Points are passed as next then current, so props face back along the discretization;
 			// the middle line is sampled at i + 1.
-			setTransform(obj, mDisc.get(i + 1), mDisc.get(i), perp_var_min, perp_var_range, center_factor, sign_, rot_random, rot, i + 1);
+			setTransform(prop, mDisc.get(i + 1), mDisc.get(i), perp_var_min, perp_var_range, center_factor, sign_, rot_random, rot, i + 1);
 			if (scale) {
 				int i_scale_seed = WorldModulationProps.nLayersScaleSetIndex[layer_];
 				float scale_min = WorldProperties.mLayers[layer_].fScaleMin[i_scale_seed];
 				float scale_range = WorldProperties.mLayers[layer_].fScaleRange[i_scale_seed];
-				obj.transform.localScale = new Vector3(1f, 1f, 1f) * KitRand.randFloat(scale_min, scale_range);
+				prop.transform.localScale = new Vector3(1f, 1f, 1f) * KitRand.randFloat(scale_min, scale_range);
 			}
 
 		}

@@ -124,12 +124,12 @@ public class WorldSpecials {
 		int safe_loop_counter = 0;
 		int safe_loop_max = 10000;
 
-		float tmp;
+		float angle;
 		float sum_twistness = 0;
 
 		while(true) {
-			tmp = World.getDirectionsAtPointAngle(disc_index_now_);
-			sum_twistness += fRoadTwistnessBase + tmp * fRoadTwistnessAngleFactor;
+			angle = World.getDirectionsAtPointAngle(disc_index_now_);
+			sum_twistness += fRoadTwistnessBase + angle * fRoadTwistnessAngleFactor;
 			if(sum_twistness > sum_until_next_) {
 				return disc_index_now_;
 			}
@@ -200,10 +200,10 @@ public class WorldSpecials {
 		Vector3 v = CarManager.pCarLoaded.getBodyCenter();
 		// The roof collider is enabled only when the car body is more than fDeltaYEnableRoof above
 		// the checkpoint.
-		float n1 = v.y - tr.position.y;
-		bool b1 = n1 > fDeltaYEnableRoof;
-		checkpoint_script.enableRoofCollider(b1);
-		KitDebugInfo.d("onCheckpoint: enabled roof: " + b1);
+		float delta_y = v.y - tr.position.y;
+		bool enable_roof = delta_y > fDeltaYEnableRoof;
+		checkpoint_script.enableRoofCollider(enable_roof);
+		KitDebugInfo.d("onCheckpoint: enabled roof: " + enable_roof);
 
 		// 3) Store player data:
 		Score.onCheckpoint(checkpoint_pooled.nUserData);
