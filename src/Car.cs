@@ -233,12 +233,12 @@ public class Car : MonoBehaviour
 	/// </summary>
 	void updateDirectionsAndSpeed()
 	{
-		Vector3				mWheelColliderVelocity = rigidbody.velocity; mWheelColliderVelocity.y = 0;
+		Vector3				velocity_flat = rigidbody.velocity; velocity_flat.y = 0;
 		
 		mCarDirNorm				= steerSensor.position - transform.position; mCarDirNorm.Normalize();
 		fCurrentSpeedOld	= fCurrentSpeed;
 		// Compute speed as dot product of velocity with respect to the u vector.
-		fCurrentSpeed			= Vector3.Dot(mCarDirNorm, mWheelColliderVelocity);
+		fCurrentSpeed			= Vector3.Dot(mCarDirNorm, velocity_flat);
 
 		// The sensor is placed from the closest body point of the previous step, so its position
 		// lags one step behind.
@@ -255,7 +255,7 @@ public class Car : MonoBehaviour
 		vecD1.x =  -mCarDirNorm.z;
 		vecD1.z =   mCarDirNorm.x;
 		vecD1.y =   mCarDirNorm.y;
-		fCurrentSpeedTangential = Vector3.Dot(vecD1, mWheelColliderVelocity);
+		fCurrentSpeedTangential = Vector3.Dot(vecD1, velocity_flat);
 	}
 
 	/// <summary>

@@ -82,11 +82,11 @@ public class CarUpgrade
 		bool thisPositiveResult = false;
         // Keeps the higher of the current and stored levels; a missing key reads as 0 and changes
         // nothing.
-        int nTemp = StorageBase.loadInt(prefix_ + "c", 0);
+        int nUpgradesStored = StorageBase.loadInt(prefix_ + "c", 0);
 
-        if ( nUpgrades < nTemp )
+        if ( nUpgrades < nUpgradesStored )
 		{
-            nUpgrades = nTemp;
+            nUpgrades = nUpgradesStored;
 			thisPositiveResult = true;
 		}
 		

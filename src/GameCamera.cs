@@ -172,7 +172,7 @@ public class GameCamera : MonoBehaviour
     private static float fFixCamBelowGroundMinDistance = 10;
     private static float fFixCamBelowGroundFactor = 0.5f;
     private static float fFixCamBelowGroundMinSpeed = 6;
-    private static int fFixCamBelowGroundIndexOffset = 10;
+    private static int nFixCamBelowGroundIndexOffset = 10;
 
     // keep camX & camZ right orientation when track bends right
     private static float fKeepCamOnTheSidesDotLimit = 0.5f;
@@ -1336,14 +1336,14 @@ public class GameCamera : MonoBehaviour
         if (mode_ == Mode.Garage)
         {
             Vector3 bodyPos = CarManager.pCarLoaded.getBodyCenter();
-            float fQuarterSec01 = 1f;
+            float fSmoothFactorSnap = 1f;
             Vector3 carDirNorm = CarManager.pCarLoaded.getCarDirNorm();
 
             Vector3 pos = bodyPos + new Vector3(0, 2, 0) - carDirNorm * 6f;
             Vector3 lookPos = bodyPos + new Vector3(0, -2, 0);
 
             // Factors of 1 snap the camera to the pose at once instead of easing.
-            updateCameraSmoothly(pos, lookPos, fQuarterSec01, fQuarterSec01, fQuarterSec01, fQuarterSec01);
+            updateCameraSmoothly(pos, lookPos, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap);
 
             mCamPosTarget = CarManager.pCarLoaded.getBodyCenter();
             fGarageAroundAngle = 0f;
@@ -1363,10 +1363,10 @@ public class GameCamera : MonoBehaviour
             mCamPosTarget = getCamPosInitial();
 
             Vector3 bodyPos = CarManager.pCarLoaded.getBodyCenter();
-            float fQuarterSec01 = 1f;
+            float fSmoothFactorSnap = 1f;
             Vector3 carDirNorm = CarManager.pCarLoaded.getCarDirNorm();
             Vector3 pos = bodyPos + new Vector3(0, 14, 0) + carDirNorm * 12;
-            updateCameraSmoothly(pos, bodyPos, fQuarterSec01, fQuarterSec01, fQuarterSec01, fQuarterSec01);
+            updateCameraSmoothly(pos, bodyPos, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap);
         }
         else
         if (mode_ == Mode.Game)
@@ -1480,8 +1480,8 @@ public class GameCamera : MonoBehaviour
 
             // Checked 10 track points ahead and 10 behind so crests on either side lift the
             // camera.
-            updateFixCameraBelowGround(fFixCamBelowGroundIndexOffset);
-            updateFixCameraBelowGround(-fFixCamBelowGroundIndexOffset);
+            updateFixCameraBelowGround(nFixCamBelowGroundIndexOffset);
+            updateFixCameraBelowGround(-nFixCamBelowGroundIndexOffset);
 
             updateMaintainCameraDistance();
 
