@@ -151,11 +151,9 @@ public class CarCustomize
 		else
 		{
 			Color[] colors = new Color[2] { Color.white, Color.white };
-			ref Color col_body = ref colors[0];
-			ref Color col_spoiler = ref colors[1];
 
-			col_body = CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
-			col_spoiler = CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
+			colors[0] = CarCustomize.getColorFromSpectrum(ratio_body, car_.mCustomColorsDefault[0], Defines.fMinimumWhiteLevel[car_index_]);
+			colors[1] = CarCustomize.getColorFromSpectrum(ratio_spoiler, car_.mCustomColorsDefault[1], Defines.fMinimumWhiteLevel[car_index_]);
 
 			applyColors(car_, colors);
 		}
