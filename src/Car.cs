@@ -292,14 +292,14 @@ public class Car : MonoBehaviour
 		}
 
 
-		float	fConst1 = fTopSpeed * fSteeringCorrectionFactorSpeedMinRatio;
-		float	fConst2 = fTopSpeed * fSteeringCorrectionFactorSpeedMaxRatio;
+		float	fSensorSpeedMin = fTopSpeed * fSteeringCorrectionFactorSpeedMinRatio;
+		float	fSensorSpeedMax = fTopSpeed * fSteeringCorrectionFactorSpeedMaxRatio;
 
-		if (fCurrentSpeed < fConst1)
+		if (fCurrentSpeed < fSensorSpeedMin)
 		{
 			b = 0;
 		}
-		else if (fCurrentSpeed > fConst2)
+		else if (fCurrentSpeed > fSensorSpeedMax)
 		{
 			b = 1;
 		}
@@ -307,7 +307,7 @@ public class Car : MonoBehaviour
 		{
 			// With the default ratios 0 and 1 this is fCurrentSpeed / fTopSpeed; if both ratios
 			// were equal this would divide by zero.
-			b = (fCurrentSpeed - fConst1)/(fConst2 - fConst1);
+			b = (fCurrentSpeed - fSensorSpeedMin)/(fSensorSpeedMax - fSensorSpeedMin);
 		}
 
 		c = mHandling.fSteeringDistanceSensorMin + b * (mHandling.fSteeringDistanceSensorMax - mHandling.fSteeringDistanceSensorMin);

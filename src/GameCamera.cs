@@ -400,14 +400,14 @@ public class GameCamera : MonoBehaviour
         }
 
         Vector3 carPos = CarManager.pCarLoaded.getBodyCenter();
-        Vector3 body_pos = pCamera.WorldToViewportPoint(carPos);
+        Vector3 viewport_pos = pCamera.WorldToViewportPoint(carPos);
         float fMargin01 = fFixCarOutsideMargin01;
         // Each of the four values is the distance from the car's viewport position to one inset
         // edge; a negative value means the car crossed that 13% margin.
-        float dx0 = body_pos.x - fMargin01;
-        float dx1 = 1f - fMargin01 - body_pos.x;
-        float dy0 = body_pos.y - fMargin01;
-        float dy1 = 1f - fMargin01 - body_pos.y;
+        float dx0 = viewport_pos.x - fMargin01;
+        float dx1 = 1f - fMargin01 - viewport_pos.x;
+        float dy0 = viewport_pos.y - fMargin01;
+        float dy1 = 1f - fMargin01 - viewport_pos.y;
 
         float min_dist01 = 0;
 
