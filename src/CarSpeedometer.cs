@@ -35,8 +35,8 @@ public class CarSpeedometer
 		float v = fVariation * speed_ratio_to_top_speed_;
 		if (gear_change_on_) v *= 0.5f;
 
-		// The range -v..2v leans upward; at top speed the jitter spans -6 to 12 degrees, half that
-		// during a gear change.
+		// randFloat takes a minimum and a range, so the jitter runs from -v to v: -6 to 6 degrees at
+		// top speed, half that during a gear change.
 		fAngle += KitRand.randFloat(-v, 2*v);
 	}
 

@@ -1492,9 +1492,9 @@ public class GameCamera : MonoBehaviour
             //--------
 
             nEffectRollCamBySpeedCounter++;
-            // Every 6th physics step picks a new random roll target in [-1.4, 2.8), so the range
-            // is not centred on zero; updateCameraSmoothly eases toward it at 0.15 per step and
-            // scales it by speed ratio.
+            // Every 6th physics step picks a new random roll target from -1.4 up to 1.4 (randFloat
+            // takes a minimum and a range); updateCameraSmoothly eases toward it at 0.15 per step
+            // and scales it by speed ratio.
             if (nEffectRollCamBySpeedCounter % nEffectRollCamBySpeedCounterMax == 0)
             {
                 fEffectRollCamBySpeedAngleTarget = KitRand.randFloat(-fEffectRollCamBySpeedRange, fEffectRollCamBySpeedRange * 2f);

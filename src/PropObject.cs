@@ -27,7 +27,7 @@ public class PropObject : MonoBehaviour
 
 	public void Awake()
 	{
-		// Both bounds are equal, so every instance gets the same step.
+		// A minimum of 0.1 and a range of 0.1: each instance gets a step from 0.1 up to 0.2.
 		fAngleStep = KitRand.randFloat(+0.1f, +0.1f);
     }
 	

@@ -79,7 +79,7 @@ public class Score
       
       int car_index = Profile.getLastCarLoaded();
       
-      // Divides by the run distance; after a zero-distance run the integer division throws.
+      // Divides by the run distance in float; after a zero-distance run the quotient is not finite.
       int debug_Percentage_FillTank_Up = (int)(100.0f * DebugInfo.nDistanceFillTankUp / getDistance());
       int debug_Percentage_FillTank_Down = (int)(100.0f * DebugInfo.nDistanceFillTankDown / getDistance());
       int debug_Percentage_FillTank_Range = debug_Percentage_FillTank_Down - debug_Percentage_FillTank_Up;
