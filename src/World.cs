@@ -292,10 +292,10 @@ public class World
         {
             nInitialSpawnIndex = getInitialCarSpawnIndexLevel(level_index);
 
-            nIndexMin = nInitialSpawnIndex - 1;
+            nIndexMin = nInitialSpawnIndex - Defines.nWorldSegmentsNoPropsNearAvatar;
             if (nIndexMin < 0) nIndexMin = 0;
             
-            nIndexMax = nInitialSpawnIndex + 1;
+            nIndexMax = nInitialSpawnIndex + Defines.nWorldSegmentsNoPropsNearAvatar;
             if (nIndexMax > nPath) nIndexMax = (int) nPath;
 
             // Marks the points next to the spawn, spawn-1 and spawn itself, as false.
