@@ -300,14 +300,13 @@ public class ParticleSystemsCar : MonoBehaviour
 		thisOffset = Vector3.zero;
 		
 		// accelerate particle
-		int thisIndexCar = car_index_;
 		// Each car index picks which accelerate prefab it uses and its start colour, so both
 		// Defines arrays must hold an entry for every car index.
-		int thisIndexAccelerate = Defines.pThis.indexPrefabParticleSystemAccelerate[thisIndexCar];
+		int thisIndexAccelerate = Defines.pThis.indexPrefabParticleSystemAccelerate[car_index_];
 		thisPrefab = Defines.pThis.prefabParticleSystemAccelerate[thisIndexAccelerate];
 		
 		pAccelerate = Util.attachChildWithParticleSystem(pCar.hookParticleSystemsBack.transform, thisPrefab, thisOffset);
-		pAccelerate.startColor = Defines.pThis.mParticleSystemAccelerateStartColor[thisIndexCar];
+		pAccelerate.startColor = Defines.pThis.mParticleSystemAccelerateStartColor[car_index_];
 		
 		// start prefab
 		thisPrefab = Defines.pThis.prefabParticleSystemStart;
