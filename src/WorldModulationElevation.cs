@@ -23,11 +23,11 @@ public class WorldModulationElevation {
 		int n_hills_counter;
 		float hill_step, hill_radius, hill_angle;
 		State nState;
-		int n_level_ = Profile.getLastLevelLoaded();
-		if(n_level_ == -1) {
+		int n_level = Profile.getLastLevelLoaded();
+		if(n_level == -1) {
 			return;
 		}
-		hill_radius_min_ *= Defines.fAmplifyBumpsBigger[n_level_];
+		hill_radius_min_ *= Defines.fAmplifyBumpsBigger[n_level];
 
 		n_hills_counter = 0;
 		n_hills_current = 0;
@@ -335,12 +335,12 @@ public class WorldModulationElevation {
 		int index_radius;
 		float height;
 		bool bMakeRamp;
-		int n_level_ = Profile.getLastLevelLoaded();
-		if(n_level_ == -1) {
+		int n_level = Profile.getLastLevelLoaded();
+		if(n_level == -1) {
 			return;
 		}
 
-		height_min_ *= Defines.fAmplifyBumpsSmaller[n_level_];
+		height_min_ *= Defines.fAmplifyBumpsSmaller[n_level];
 
 		for(int i = 0, max = indices_.Length; i < max; ++i) {
 			index_radius = KitRand.randInt(index_radius_min_, index_radius_range_);

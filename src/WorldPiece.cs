@@ -508,8 +508,8 @@ public class WorldPiece : MonoBehaviour
 	public bool create(int index_start_, int index_end_, ref float side_tex_coord0_, ref float side_tex_coord1_,
         ref float side_elevation_curve_x_intial0_, ref float side_elevation_curve_x_intial1_, ref float track_tex_coord_, int piece_index_)
 	{
-		Vector3[] vertices_track0_ = null;
-		Vector3[] vertices_track1_ = null;
+		Vector3[] vertices_side0 = null;
+		Vector3[] vertices_side1 = null;
 		
 		// No middle path means nothing is built and all meshes keep their previous state.
 		if(World.mMiddleDiscrete.isNull())
@@ -525,9 +525,9 @@ public class WorldPiece : MonoBehaviour
 			return false;
 		}
 		
-		createSide(index_start_, index_end_, out vertices_track0_, 0, World.mSideDiscrete[0], WorldProperties.nSideStrips[0], 1f, 1f, false,
+		createSide(index_start_, index_end_, out vertices_side0, 0, World.mSideDiscrete[0], WorldProperties.nSideStrips[0], 1f, 1f, false,
             -WorldProperties.fSideSkewStep[0], -WorldProperties.fSideSkewStep[0], ref side_tex_coord0_, ref side_elevation_curve_x_intial0_);
-		createSide(index_start_, index_end_, out vertices_track1_, 1, World.mSideDiscrete[1], WorldProperties.nSideStrips[1], 1f, 1f, true,
+		createSide(index_start_, index_end_, out vertices_side1, 1, World.mSideDiscrete[1], WorldProperties.nSideStrips[1], 1f, 1f, true,
             WorldProperties.fSideSkewStep[1], WorldProperties.fSideSkewStep[1], ref side_tex_coord1_, ref side_elevation_curve_x_intial1_);
 
 		// mSideDiscrete[0] acts as the right edge and [1] as the left, matching the order used by
@@ -536,7 +536,7 @@ public class WorldPiece : MonoBehaviour
 		
 		// Uses 3 side strips in the collider, whatever nSideStrips is. Each side array must hold
 		// at least 4 rows.
-		createCollider(ref vertices_track0_, ref vertices_track1_, collider_size, Defines.nSideStripsCollisionMesh);
+		createCollider(ref vertices_side0, ref vertices_side1, collider_size, Defines.nSideStripsCollisionMesh);
 
         nDiscIndexStart = index_start_;
         nDiscIndexEnd = index_end_;
