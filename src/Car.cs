@@ -233,12 +233,12 @@ public class Car : MonoBehaviour
 	/// </summary>
 	void updateDirectionsAndSpeed()
 	{
-		Vector3				mWheelColliderVelocity = rigidbody.velocity; mWheelColliderVelocity.y = 0;
+		Vector3				velocity_flat = rigidbody.velocity; velocity_flat.y = 0;
 		
 		mCarDirNorm				= steerSensor.position - transform.position; mCarDirNorm.Normalize();
 		fCurrentSpeedOld	= fCurrentSpeed;
 		// Compute speed as dot product of velocity with respect to the u vector.
-		fCurrentSpeed			= Vector3.Dot(mCarDirNorm, mWheelColliderVelocity);
+		fCurrentSpeed			= Vector3.Dot(mCarDirNorm, velocity_flat);
 
 		// The sensor is placed from the closest body point of the previous step, so its position
 		// lags one step behind.
@@ -246,8 +246,8 @@ public class Car : MonoBehaviour
 
 		// The steer search looks only from the last index forward (0 back, 4 ahead), so the sensor
 		// index can never move backwards along the track. The body search looks 4 both ways.
-		getClosestSegment(ref nClosestSegPointSteerIndex1,	ref mClosestSegPointSteer1, ref mClosestSegPointSteer2, ref mClosestSegDirNormSteer, nClosestSegPointSteerIndex1,	steerSensor.position,	0, 4	);
-		getClosestSegment(ref nClosestSegPointBodyIndex1,	ref mClosestSegPointBody1,	ref mClosestSegPointBody2,	ref mClosestSegDirNormBody,	nClosestSegPointBodyIndex1,		transform.position,		4, 4	);
+		getClosestSegment(ref nClosestSegPointSteerIndex1,	ref mClosestSegPointSteer1, ref mClosestSegPointSteer2, ref mClosestSegDirNormSteer, nClosestSegPointSteerIndex1,	steerSensor.position,	0, Defines.nGetClosestPointOffset	);
+		getClosestSegment(ref nClosestSegPointBodyIndex1,	ref mClosestSegPointBody1,	ref mClosestSegPointBody2,	ref mClosestSegDirNormBody,	nClosestSegPointBodyIndex1,		transform.position,		Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset	);
 
 		// Horizontal perpendicular of the facing, giving sideways speed; the y term is kept, so it
 		// is not exactly perpendicular on slopes.
@@ -255,7 +255,7 @@ public class Car : MonoBehaviour
 		vecD1.x =  -mCarDirNorm.z;
 		vecD1.z =   mCarDirNorm.x;
 		vecD1.y =   mCarDirNorm.y;
-		fCurrentSpeedTangential = Vector3.Dot(vecD1, mWheelColliderVelocity);
+		fCurrentSpeedTangential = Vector3.Dot(vecD1, velocity_flat);
 	}
 
 	/// <summary>
@@ -292,14 +292,14 @@ public class Car : MonoBehaviour
 		}
 
 
-		float	fConst1 = fTopSpeed * fSteeringCorrectionFactorSpeedMinRatio;
-		float	fConst2 = fTopSpeed * fSteeringCorrectionFactorSpeedMaxRatio;
+		float	fSensorSpeedMin = fTopSpeed * fSteeringCorrectionFactorSpeedMinRatio;
+		float	fSensorSpeedMax = fTopSpeed * fSteeringCorrectionFactorSpeedMaxRatio;
 
-		if (fCurrentSpeed < fConst1)
+		if (fCurrentSpeed < fSensorSpeedMin)
 		{
 			b = 0;
 		}
-		else if (fCurrentSpeed > fConst2)
+		else if (fCurrentSpeed > fSensorSpeedMax)
 		{
 			b = 1;
 		}
@@ -307,7 +307,7 @@ public class Car : MonoBehaviour
 		{
 			// With the default ratios 0 and 1 this is fCurrentSpeed / fTopSpeed; if both ratios
 			// were equal this would divide by zero.
-			b = (fCurrentSpeed - fConst1)/(fConst2 - fConst1);
+			b = (fCurrentSpeed - fSensorSpeedMin)/(fSensorSpeedMax - fSensorSpeedMin);
 		}
 
 		c = mHandling.fSteeringDistanceSensorMin + b * (mHandling.fSteeringDistanceSensorMax - mHandling.fSteeringDistanceSensorMin);
@@ -637,9 +637,9 @@ public class Car : MonoBehaviour
 			fSpeedFactor			= Defines.fSpeedReductionFactorAtSpeedMinSoft;
 			fSpeedFactor			+= fSpeedRatioToMaxSpeed * (Defines.fSpeedReductionFactorAtSpeedMaxSoft - Defines.fSpeedReductionFactorAtSpeedMinSoft);
 			fShake					= 0;
-			// Soft hits use at least the gear-down ratio (0.8) for the shockwave, so even slow
-			// soft hits push props hard.
-			fCarSpeed				= Mathf.Clamp(fSpeedRatioToTopSpeed, fNeedleRatioGearDown, 1.0f);
+			// Soft hits use a speed ratio of at least 0.8 for the shockwave, so even slow soft hits
+			// push props hard.
+			fCarSpeed				= Mathf.Clamp(fSpeedRatioToTopSpeed, 0.8f, 1.0f);
 		}
 
 		// Speed cut applies even in demo and no-damage modes; only dents and health loss are
@@ -1101,7 +1101,7 @@ public class Car : MonoBehaviour
 		setWheelCollidersPositions();
 
 		// The facing is searched around the body index, which is near the car wherever it was placed.
-		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, 4, 4);
+		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset);
 		
 		// The car faces against the track's point order, so the track is driven from higher
 		// indices to lower ones.
@@ -1253,14 +1253,14 @@ public class Car : MonoBehaviour
 
 	public void OnCollisionEnter(Collision col_)
 	{
-		if (col_.gameObject.tag == "Impact Car High")
+		if (col_.gameObject.tag == Defines.sTagImpactCarHigh)
 		{
 			if (col_.contacts.Length > 0)
 			{
 				applyDamage(true, col_.contacts[0].point, -1, -1);
 			}
 		}
-		else if (col_.gameObject.tag == "Impact Car Low")
+		else if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 			KitDebugInfo.e("Low impact must be trigger");
 		}
@@ -1268,19 +1268,19 @@ public class Car : MonoBehaviour
 
 	public void OnTriggerEnter(Collider col_)
 	{
-		if (col_.gameObject.tag == "Impact Car Low")
+		if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 			applyDamage(false, col_.transform.position, -1, -1);
 		}
-		else if (col_.gameObject.tag == "Impact Car High")
+		else if (col_.gameObject.tag == Defines.sTagImpactCarHigh)
 		{
 			KitDebugInfo.e("High impact must be collision");
 		}
-		else if (col_.gameObject.tag == "Checkpoint")
+		else if (col_.gameObject.tag == Defines.sTagCheckpoint)
 		{
 			WorldSpecials.onCheckpoint(col_.gameObject);
 		}
-		else if (col_.gameObject.tag == "Best")
+		else if (col_.gameObject.tag == Defines.sTagBest)
 		{
 			WorldSpecials.onNewBest(col_.gameObject);
 		}
@@ -1288,7 +1288,7 @@ public class Car : MonoBehaviour
 
 	public void OnTriggerStay(Collider col_)
 	{
-		if (col_.gameObject.tag == "Impact Car Low")
+		if (col_.gameObject.tag == Defines.sTagImpactCarLow)
 		{
 		}
 	}
@@ -1307,9 +1307,9 @@ public class Car : MonoBehaviour
 
 		fCurrentAccelerateRatio = pedal_press_;
 
-		if (Time.time - fTimeSinceLastSlowdown < 2.0f)
+		if (Time.time - fTimeSinceLastSlowdown < Defines.fOfftrackSlowdownBlockAccelerationTime)
 		{
-			fCurrentAccelerateRatio *= 0.6f;
+			fCurrentAccelerateRatio *= Defines.fOfftrackSlowdownBlockAccelerationFactor;
 		}
 	}
 
@@ -1340,10 +1340,10 @@ public class Car : MonoBehaviour
 		if (fCurrentSpeed < 0)
 		{
 			// A tiny negative speed still shows the gear, to avoid flicker around zero.
-			if (Mathf.Abs(fCurrentSpeed) > 0.01f) return "R";
+			if (Mathf.Abs(fCurrentSpeed) > 0.01f) return Defines.sGearReverse;
 		}
 
-		if (nCurrentGear == 0) return "N";
+		if (nCurrentGear == 0) return Defines.sGearNone;
 
 		return nCurrentGear.ToString();
 	}
@@ -1391,7 +1391,7 @@ public class Car : MonoBehaviour
 	public int getHealth()
 	{
 		int	result = (int)fHealth;
-		if ((float)fHealth > 0 && result == 0) result = 1;
+		if (fHealth > 0 && result == 0) result = 1;
 		return result;
 	}
 
@@ -1428,7 +1428,7 @@ public class Car : MonoBehaviour
 		{
 			// In time mode fuel drains at a fixed rate set by the debug force value, ignoring the
 			// car and any pause.
-			fGameSpeednessFactor = DebugInfo.fForceFuelConsumption * 1.0f / 50.0f;
+			fGameSpeednessFactor = DebugInfo.fForceFuelConsumption * 1.0f / Defines.nFixedFPS;
 		}
 		else
 		{
@@ -1554,8 +1554,8 @@ public class Car : MonoBehaviour
 	public	bool		isJumping()
 	{
 		float	h = (centerOfMass.position - mClosestSegPointBody1).y;
-		// Uses the tilt damping constant 0.95 as the height threshold.
-		return	h > fBodyTiltSteerDamping;
+		// Jumping once the centre of mass is more than 0.95 above the closest track point.
+		return	h > 0.95f;
 	}
 
 	public void debug_resetOnRoad()
@@ -1568,7 +1568,7 @@ public class Car : MonoBehaviour
 
 		// Resets onto the body index and keeps the same facing rule as reset.
 		transform.position	= World.mMiddleDiscrete.get(nClosestSegPointBodyIndex1) + new Vector3(0, fCarInitialHeight, 0);
-		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, 4, 4);
+		getClosestSegment(ref index_local, ref closest1, ref closest2, ref closest_dir_norm, nClosestSegPointBodyIndex1, transform.position, Defines.nGetClosestPointOffset, Defines.nGetClosestPointOffset);
 		transform.rotation			= Quaternion.LookRotation(-closest_dir_norm);
 		rigidbody.velocity			= Vector3.zero;
 		rigidbody.angularVelocity	= Vector3.zero;

@@ -45,32 +45,26 @@ public class CarManager : MonoBehaviour
     private static void debug_PrintInfo(Car car_, int index_)
     {	
 		string thisString = String.Empty;
-		thisString += String.Empty;
 		thisString += Strings.getCarName(index_, false) + " upgrades=";
-		string thisTemp = thisString;
-		thisString = thisTemp + "[speed=" + Profile.getCarUpgrade(
+		thisString += "[speed=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexSpeed ).getUpgrade() + "=" + 
 			car_.getTopSpeed();
 
-		thisTemp = thisString;
-		thisString = thisTemp + ", fuel=" + Profile.getCarUpgrade(
+		thisString += ", fuel=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexFuel ).getUpgrade() + "=" + 
 			car_.getFuel();
 		
-		thisTemp = thisString;
-		thisString = thisTemp + ", acceleration=" + Profile.getCarUpgrade(
+		thisString += ", acceleration=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexAcceleration ).getUpgrade() + "=" + 
 			car_.getAcceleration();
 		
-		thisTemp = thisString;
-		thisString = thisTemp + ", damage=" + Profile.getCarUpgrade(
+		thisString += ", damage=" + Profile.getCarUpgrade(
 			index_, CarUpgrade.pIndexDamage ).getUpgrade() + "=" + 
 			car_.getHealthMax();
 
 		thisString += "], ";
 		
-		thisTemp = thisString;
-		thisString = thisTemp + "brake=" + car_.getBrake() + ", grip=" + 
+		thisString += "brake=" + car_.getBrake() + ", grip=" + 
 				car_.getSidewaysGrip() + ", antiroll=" + car_.getAntiroll();
 		thisString += ", airborne=" + car_.getHandling().fForcedDownforceAirborne;
 		KitDebugInfo.d(String.Empty + thisString);
@@ -167,7 +161,7 @@ public class CarManager : MonoBehaviour
         {
             index_car_ = DebugInfo.nForceLoadCar;
         }
-        if ( index_car_ < 0 || index_car_ >= 10 )
+        if ( index_car_ < 0 || index_car_ >= Defines.nCars )
         {
             KitDebugInfo.e("Bad index: " + index_car_);
             return;
@@ -191,7 +185,7 @@ public class CarManager : MonoBehaviour
         {
             pCarPrefab = null;
 
-            string thisPrefab = "Prefabs/Cars/Car_" + index_car_;
+            string thisPrefab = Defines.sCarPrefabsPath + index_car_;
 
 			pCarPrefab = (Car)Resources.Load(thisPrefab, typeof(Car));
 

@@ -172,7 +172,7 @@ public class GameCamera : MonoBehaviour
     private static float fFixCamBelowGroundMinDistance = 10;
     private static float fFixCamBelowGroundFactor = 0.5f;
     private static float fFixCamBelowGroundMinSpeed = 6;
-    private static int fFixCamBelowGroundIndexOffset = 10;
+    private static int nFixCamBelowGroundIndexOffset = 10;
 
     // keep camX & camZ right orientation when track bends right
     private static float fKeepCamOnTheSidesDotLimit = 0.5f;
@@ -349,9 +349,9 @@ public class GameCamera : MonoBehaviour
                 // Throttle builds 0.6 per step only above speed 10, so full zoom takes 25 steps;
                 // release empties it by 1 per step.
                 fEffectZoomAccFramesPressed += fEffectZoomAccFramesIncStep;
-                if (fEffectZoomAccFramesPressed >= (float)nEffectZoomAccFramesPressedMax)
+                if (fEffectZoomAccFramesPressed >= nEffectZoomAccFramesPressedMax)
                 {
-                    fEffectZoomAccFramesPressed = (float)nEffectZoomAccFramesPressedMax;
+                    fEffectZoomAccFramesPressed = nEffectZoomAccFramesPressedMax;
                 }
             }
         }
@@ -367,9 +367,9 @@ public class GameCamera : MonoBehaviour
         if (car.mController.isBrakeInputThisFrame())
         {
             fEffectZoomBrakeFramesPressed += fEffectZoomBrakeFramesIncStep;
-            if (fEffectZoomBrakeFramesPressed >= (float)nEffectZoomBrakeFramesPressedMax)
+            if (fEffectZoomBrakeFramesPressed >= nEffectZoomBrakeFramesPressedMax)
             {
-                fEffectZoomBrakeFramesPressed = (float)nEffectZoomBrakeFramesPressedMax;
+                fEffectZoomBrakeFramesPressed = nEffectZoomBrakeFramesPressedMax;
             }
         }
         else
@@ -381,8 +381,8 @@ public class GameCamera : MonoBehaviour
             }
         }
 
-        fAcc = (float)fEffectZoomAccFramesPressed / (float)nEffectZoomAccFramesPressedMax;
-        fBrake = (float)fEffectZoomBrakeFramesPressed / (float)nEffectZoomBrakeFramesPressedMax;
+        fAcc = fEffectZoomAccFramesPressed / nEffectZoomAccFramesPressedMax;
+        fBrake = fEffectZoomBrakeFramesPressed / nEffectZoomBrakeFramesPressedMax;
 
         // Full throttle gives -0.07 and full brake +0.05; holding both gives -0.02.
         fEffectZoom = fEffectZoomMinAcc + fAcc * fEffectZoomMaxAcc + fBrake * fEffectZoomMaxBrake;
@@ -400,14 +400,14 @@ public class GameCamera : MonoBehaviour
         }
 
         Vector3 carPos = CarManager.pCarLoaded.getBodyCenter();
-        Vector3 body_pos = pCamera.WorldToViewportPoint(carPos);
+        Vector3 viewport_pos = pCamera.WorldToViewportPoint(carPos);
         float fMargin01 = fFixCarOutsideMargin01;
         // Each of the four values is the distance from the car's viewport position to one inset
         // edge; a negative value means the car crossed that 13% margin.
-        float dx0 = body_pos.x - fMargin01;
-        float dx1 = 1f - fMargin01 - body_pos.x;
-        float dy0 = body_pos.y - fMargin01;
-        float dy1 = 1f - fMargin01 - body_pos.y;
+        float dx0 = viewport_pos.x - fMargin01;
+        float dx1 = 1f - fMargin01 - viewport_pos.x;
+        float dy0 = viewport_pos.y - fMargin01;
+        float dy1 = 1f - fMargin01 - viewport_pos.y;
 
         float min_dist01 = 0;
 
@@ -667,7 +667,7 @@ public class GameCamera : MonoBehaviour
             )
         {
             // Mouse deltas are clamped to 10 pixels per step on each axis.
-            const float fMax = fEffectZoomMinSpeed;
+            const float fMax = 10f;
 
             float dx = Input.mousePosition.x - mGarageDragMousePosOld.x;
             if (dx < -fMax)
@@ -738,7 +738,7 @@ public class GameCamera : MonoBehaviour
 
         // A side counts as high only if its elevation exceeds the track elevation by more than 1
         // unit; otherwise -1 means no fix.
-        if ((wp.fMaxSideElevation[nSide] - wp.fMaxTrackElevation) > 1f)
+        if ((wp.fMaxSideElevation[nSide] - wp.fMaxTrackElevation) > Defines.fFixElevationDeltaTest)
         {
             return nSide;
         }
@@ -1006,27 +1006,27 @@ public class GameCamera : MonoBehaviour
         {
             case 0:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 1:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 2:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 3:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 4:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 5:
@@ -1036,22 +1036,22 @@ public class GameCamera : MonoBehaviour
                 }
             case 6:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 7:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 8:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             case 9:
                 {
-                    fExtra = fGarageAroundAngleY;
+                    fExtra = 20;
                     break;
                 }
             default:
@@ -1110,7 +1110,7 @@ public class GameCamera : MonoBehaviour
             mCamPosTarget -=
                 toSide
                 * fPushToSide
-                * (float)KitUtil.getSign(dot)
+                * KitUtil.getSign(dot)
                 * fKeepCamOnTheSidesK;
         }
 
@@ -1290,7 +1290,7 @@ public class GameCamera : MonoBehaviour
     public void shake(float ratio_)
     {
         // duration from 0.3 to 0.7
-        fShakeDuration = fFixCarOutsideFactorTargetStep + ratio_ * (0.7f - fFixCarOutsideFactorTargetStep);
+        fShakeDuration = 0.3f + ratio_ * (0.7f - 0.3f);
 
         fShakeAmountInitial = fShakeAmountMin + ratio_ * (fShakeAmountMax - fShakeAmountMin);
 
@@ -1308,7 +1308,7 @@ public class GameCamera : MonoBehaviour
 
     public void setGarageRotateFactorSlow()
     {
-        fGarageAroundRotateFactor = fSmoothFactorDemo;
+        fGarageAroundRotateFactor = 0.2f;
     }
 
     //----------------------
@@ -1336,14 +1336,14 @@ public class GameCamera : MonoBehaviour
         if (mode_ == Mode.Garage)
         {
             Vector3 bodyPos = CarManager.pCarLoaded.getBodyCenter();
-            float fQuarterSec01 = 1f;
+            float fSmoothFactorSnap = 1f;
             Vector3 carDirNorm = CarManager.pCarLoaded.getCarDirNorm();
 
             Vector3 pos = bodyPos + new Vector3(0, 2, 0) - carDirNorm * 6f;
             Vector3 lookPos = bodyPos + new Vector3(0, -2, 0);
 
             // Factors of 1 snap the camera to the pose at once instead of easing.
-            updateCameraSmoothly(pos, lookPos, fQuarterSec01, fQuarterSec01, fQuarterSec01, fQuarterSec01);
+            updateCameraSmoothly(pos, lookPos, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap);
 
             mCamPosTarget = CarManager.pCarLoaded.getBodyCenter();
             fGarageAroundAngle = 0f;
@@ -1351,7 +1351,7 @@ public class GameCamera : MonoBehaviour
         else
         if (mode_ == Mode.Demo)
         {
-            fDistCarCamFactor = 0.4f;
+            fDistCarCamFactor = fDistCarCamFactorDemo;
             fDistCarCamFactorInitial = fDistCarCamFactorDemo;
 
             fSmoothFactorXZMin = fSmoothFactorXZMax = fSmoothFactorDemo;
@@ -1363,10 +1363,10 @@ public class GameCamera : MonoBehaviour
             mCamPosTarget = getCamPosInitial();
 
             Vector3 bodyPos = CarManager.pCarLoaded.getBodyCenter();
-            float fQuarterSec01 = 1f;
+            float fSmoothFactorSnap = 1f;
             Vector3 carDirNorm = CarManager.pCarLoaded.getCarDirNorm();
             Vector3 pos = bodyPos + new Vector3(0, 14, 0) + carDirNorm * 12;
-            updateCameraSmoothly(pos, bodyPos, fQuarterSec01, fQuarterSec01, fQuarterSec01, fQuarterSec01);
+            updateCameraSmoothly(pos, bodyPos, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap, fSmoothFactorSnap);
         }
         else
         if (mode_ == Mode.Game)
@@ -1391,7 +1391,7 @@ public class GameCamera : MonoBehaviour
             {
                 // After the pedal tutorial has been shown, the start offset is 25% of the full
                 // pose.
-                mCamPos = Vector3.Lerp(Vector3.zero, mCamPosTarget, fShakeAmountMin); // small camera - otherwise too heavy
+                mCamPos = Vector3.Lerp(Vector3.zero, mCamPosTarget, 0.25f); // small camera - otherwise too heavy
             }
             else
             {
@@ -1480,8 +1480,8 @@ public class GameCamera : MonoBehaviour
 
             // Checked 10 track points ahead and 10 behind so crests on either side lift the
             // camera.
-            updateFixCameraBelowGround(fFixCamBelowGroundIndexOffset);
-            updateFixCameraBelowGround(-fFixCamBelowGroundIndexOffset);
+            updateFixCameraBelowGround(nFixCamBelowGroundIndexOffset);
+            updateFixCameraBelowGround(-nFixCamBelowGroundIndexOffset);
 
             updateMaintainCameraDistance();
 
@@ -1492,9 +1492,9 @@ public class GameCamera : MonoBehaviour
             //--------
 
             nEffectRollCamBySpeedCounter++;
-            // Every 6th physics step picks a new random roll target in [-1.4, 2.8), so the range
-            // is not centred on zero; updateCameraSmoothly eases toward it at 0.15 per step and
-            // scales it by speed ratio.
+            // Every 6th physics step picks a new random roll target from -1.4 up to 1.4 (randFloat
+            // takes a minimum and a range); updateCameraSmoothly eases toward it at 0.15 per step
+            // and scales it by speed ratio.
             if (nEffectRollCamBySpeedCounter % nEffectRollCamBySpeedCounterMax == 0)
             {
                 fEffectRollCamBySpeedAngleTarget = KitRand.randFloat(-fEffectRollCamBySpeedRange, fEffectRollCamBySpeedRange * 2f);

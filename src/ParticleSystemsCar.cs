@@ -113,7 +113,7 @@ public class ParticleSystemsCar : MonoBehaviour
 		
 		// Emission is scaled by the track grip and then the debug extra grip is added, so with
 		// slip ratio zero the rate can still be above zero; the result is truncated to int.
-		thisEmission = (int)(((float)thisEmission) * World.getTrackGrip() + DebugInfo.bExtraRoadGrip);
+		thisEmission = (int)(thisEmission * World.getTrackGrip() + DebugInfo.bExtraRoadGrip);
 
 		// Emission is left enabled even when the rate works out to zero; the rate alone decides
 		// whether particles appear.
@@ -300,14 +300,13 @@ public class ParticleSystemsCar : MonoBehaviour
 		thisOffset = Vector3.zero;
 		
 		// accelerate particle
-		int thisIndexCar = car_index_;
 		// Each car index picks which accelerate prefab it uses and its start colour, so both
 		// Defines arrays must hold an entry for every car index.
-		int thisIndexAccelerate = Defines.pThis.indexPrefabParticleSystemAccelerate[thisIndexCar];
+		int thisIndexAccelerate = Defines.pThis.indexPrefabParticleSystemAccelerate[car_index_];
 		thisPrefab = Defines.pThis.prefabParticleSystemAccelerate[thisIndexAccelerate];
 		
 		pAccelerate = Util.attachChildWithParticleSystem(pCar.hookParticleSystemsBack.transform, thisPrefab, thisOffset);
-		pAccelerate.startColor = Defines.pThis.mParticleSystemAccelerateStartColor[thisIndexCar];
+		pAccelerate.startColor = Defines.pThis.mParticleSystemAccelerateStartColor[car_index_];
 		
 		// start prefab
 		thisPrefab = Defines.pThis.prefabParticleSystemStart;
@@ -407,8 +406,7 @@ public class ParticleSystemsCar : MonoBehaviour
 	
 	public void onAccelerate()
 	{
-		// Uses the skid speed threshold as the minimum speed for the accelerate effect too.
-		if ( pCar.getCurrentSpeed() < fSkidsMinSpeed )
+		if ( pCar.getCurrentSpeed() < nAccelerateMinSpeed )
 		{
 			pAccelerate.enableEmission = false;
 			return;
@@ -426,14 +424,14 @@ public class ParticleSystemsCar : MonoBehaviour
 	{
 		float thisSpeed = pCar.getCurrentSpeed();
 		
-		if ( thisSpeed < (float) nDamageSpeedMin )
+		if ( thisSpeed < nDamageSpeedMin )
 		{
 			pDamage.enableEmission = false;
 			return;
 		}
 		
 		// range from fDamageDurationMin to fDamageDurationMin + fDamageDurationRange
-		float thisRatio = (thisSpeed - (float)nDamageSpeedMin) / (nDamageSpeedMax - nDamageSpeedMin);
+		float thisRatio = (thisSpeed - nDamageSpeedMin) / (nDamageSpeedMax - nDamageSpeedMin);
 		fDamageDuration = fDamageDurationMin + thisRatio * fDamageDurationRange;
 		pDamage.emissionRate = nDamageEmit;
 		pDamage.enableEmission = true;

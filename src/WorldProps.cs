@@ -7,7 +7,7 @@ public class WorldProps {
 	/// Indexed [side, layer]; carries the leftover step from one piece into the next so spacing
 	/// stays even across piece borders.
 	/// </summary>
-	public static int[,] nIndexStepOffset = new int[2, 4];
+	public static int[,] nIndexStepOffset = new int[2, Defines.nPropsLayers];
 	
 	private static Plane P = new Plane();
 	private static Vector3 dir_prev, dir_next, cross, dir;
@@ -43,7 +43,7 @@ public class WorldProps {
         // Both directions are flat and unit length, so the cross magnitude is the sine of the turn
         // angle: the default 0.062 is roughly a 3.6 degree turn.
         bool isCurve_ = (cross.magnitude > WorldProperties.fPropsCurveDetectionCrossMagnitude);
-        bool isInside_ = ( ((float)sign_ * P.GetDistanceToPoint(point_prev)) > 0f );
+        bool isInside_ = ( (sign_ * P.GetDistanceToPoint(point_prev)) > 0f );
 		
         return isCurve_ && isInside_;
 	}
@@ -63,11 +63,11 @@ public class WorldProps {
 		point_ = p1_ + seg_dir_p1_ * center_factor_;
 		// Pushes the prop sideways toward or away from the middle line, by perp_sign_ times a
 		// random offset drawn from perp_var_min_ and perp_var_range_.
-		point_ += dir_ * (float)perp_sign_ * KitRand.randFloat(perp_var_min_, perp_var_range_);
+		point_ += dir_ * perp_sign_ * KitRand.randFloat(perp_var_min_, perp_var_range_);
 		obj_.transform.position = point_;
 		obj_.transform.rotation = Quaternion.LookRotation(seg_dir_p1_);
 		if (rot_random_) {
-			obj_.transform.Rotate(new Vector3(0, (float)KitRand.randInt(0, 180), 0));
+			obj_.transform.Rotate(new Vector3(0, KitRand.randInt(0, 180), 0));
 		}
 		else {
 			obj_.transform.Rotate(new Vector3(0, rot_, 0));
@@ -88,7 +88,7 @@ public class WorldProps {
 		}
 
 		PropObject script;
-		GameObject obj;
+		GameObject prop;
 		float d, alpha;
 		int n = pool_.mList.nItems;
 		for (int j = 0; j < n; j++) {
@@ -96,14 +96,14 @@ public class WorldProps {
 				KitDebugInfo.e("Null object, pool: " + pool_.sDebugID);
 				continue;
 			}
-			obj = pool_.mList.mList[j].pData.mObject;
-			d = (obj.transform.position - center_).magnitude;
+			prop = pool_.mList.mList[j].pData.mObject;
+			d = (prop.transform.position - center_).magnitude;
 			if (d > radius_) {
 				continue;
 			}
 			// A zero radius_ only gets here when d is also zero, giving 0/0.
 			alpha = d / radius_;
-			script = obj.GetComponent<PropObject>();
+			script = prop.GetComponent<PropObject>();
 			if (script != null) {
 				script.startAnimation(alpha * min_, alpha * range_);
 			}
@@ -144,7 +144,7 @@ public class WorldProps {
 		bool curve = WorldProperties.mLayers[layer_].bCurve[side_index_];
 		bool not_curve = WorldProperties.mLayers[layer_].bNotCurve[side_index_];
 		PooledObject pooledObject;
-		GameObject obj;
+		GameObject prop;
 
 		bool scale = WorldProperties.mLayers[layer_].bScale;
 
@@ -164,7 +164,7 @@ public class WorldProps {
 			}
 			// Near the start of a level, outside the garage, one configured layer is kept off
 			// every side except the initial pose side.
-			if (i < 100) {
+			if (i < Defines.nNoHighPropsLeyerAtStartSegmentsTestBelow) {
 				int nLevelIndex = Profile.getLastLevelLoaded();
 				if (i < Defines.nNoHighPropsLeyerAtStartSegments[nLevelIndex]) {
 					if (!Storage.inGarage()) {
@@ -201,18 +201,18 @@ public class WorldProps {
 			}
 			
 			pooledObject.nUserData = i;
-			obj = pooledObject.mObject;
+			prop = pooledObject.mObject;
 			if (center_factor_random) {
 				center_factor = KitRand.randFloat(0f, 1f);
 			}
 			// Points are passed as next then current, so props face back along the discretization;
 			// the middle line is sampled at i + 1.
-			setTransform(obj, mDisc.get(i + 1), mDisc.get(i), perp_var_min, perp_var_range, center_factor, sign_, rot_random, rot, i + 1);
+			setTransform(prop, mDisc.get(i + 1), mDisc.get(i), perp_var_min, perp_var_range, center_factor, sign_, rot_random, rot, i + 1);
 			if (scale) {
 				int i_scale_seed = WorldModulationProps.nLayersScaleSetIndex[layer_];
 				float scale_min = WorldProperties.mLayers[layer_].fScaleMin[i_scale_seed];
 				float scale_range = WorldProperties.mLayers[layer_].fScaleRange[i_scale_seed];
-				obj.transform.localScale = new Vector3(1f, 1f, 1f) * KitRand.randFloat(scale_min, scale_range);
+				prop.transform.localScale = new Vector3(1f, 1f, 1f) * KitRand.randFloat(scale_min, scale_range);
 			}
 
 		}
@@ -227,7 +227,7 @@ public class WorldProps {
 	public static void reset()
 	{
 		for (int i = 0; i < 2; i++) {
-			for (int j = 0; j < 4; j++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
 				nIndexStepOffset[i, j] = 0;
 			}
 		}
@@ -245,16 +245,16 @@ public class WorldProps {
 		getClosestPieces(ref piece1, ref piece2);
 
 		if (piece1 != null) {
-			for (int layer = 0; layer < 4; layer++) {
-				for (int j = 0; j < 3; j++) {
+			for (int layer = 0; layer < Defines.nPropsLayers; layer++) {
+				for (int j = 0; j < Defines.nPropsPerLayer; j++) {
 					shockwave(piece1.mPoolsLayers[layer, j], min_, range_, center_, radius_);
 				}
 			}
 		}
 
 		if (piece2 != null) {
-			for (int layer = 0; layer < 4; layer++) {
-				for (int j = 0; j < 3; j++) {
+			for (int layer = 0; layer < Defines.nPropsLayers; layer++) {
+				for (int j = 0; j < Defines.nPropsPerLayer; j++) {
 					shockwave(piece2.mPoolsLayers[layer, j], min_, range_, center_, radius_);
 				}
 			}
@@ -266,7 +266,7 @@ public class WorldProps {
 		if (DebugInfo.bNoProps) {
 			return;
 		}
-		for (int j = 0; j < 4; j++) {
+		for (int j = 0; j < Defines.nPropsLayers; j++) {
 			// Left side uses sign -1 and right +1, matching the inside test in isCurve and the
 			// side push in setTransform.
 			onWorldPieceEnable(piece_, j, 0, -1, ref nIndexStepOffset[0, j]);	// left
@@ -277,8 +277,8 @@ public class WorldProps {
 	public static void onWorldPieceDisable(WorldPiece piece_)
 	{
 		if (piece_.mPoolsLayers != null) {
-			for (int j = 0; j < 4; j++) {
-				for (int k = 0; k < 3; k++) {
+			for (int j = 0; j < Defines.nPropsLayers; j++) {
+				for (int k = 0; k < Defines.nPropsPerLayer; k++) {
 					piece_.mPoolsLayers[j, k].disableAll();
 				}
 			}
