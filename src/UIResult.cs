@@ -207,9 +207,9 @@ public class UIResult : UIBaseModule
 		rewardMessage.text = message_;
 		// The hidden sizer text sets the layout size. Short messages use a fixed 17-character
 		// filler so the reward box never shrinks below that width.
-		if (message_.Length < "AAAAAAAAAAAAAAAAA".Length)
+		if (message_.Length < sRewardSizerMinLengthText.Length)
 		{
-			rewardMessageSizer.text = "AAAAAAAAAAAAAAAAA";
+			rewardMessageSizer.text = sRewardSizerMinLengthText;
 		}
 		else
 		{
@@ -261,7 +261,7 @@ public class UIResult : UIBaseModule
 		float a = 0f;
 		// Distances under 15 are set at once and not counted up, because a count-up over so few
 		// units would look like a stall.
-		if (distance_now_ < 15f)
+		if (distance_now_ < fMinDistanceCount)
 		{
 			a = distance_now_;
 		}
@@ -312,14 +312,14 @@ public class UIResult : UIBaseModule
 
 	private void startTweenCup()
 	{
-		pTweenCup = LeanTween.value(base.gameObject, 0f, 1f, 1.25f);
+		pTweenCup = LeanTween.value(base.gameObject, 0f, 1f, fCupMoveDuration);
 		pTweenCup.setEase(mCupMoveType);
 		pTweenCup.setOnUpdate(onTweenCupUpdate);
 		pTweenCup.setOnComplete(onTweenCupComplete);
 		cupToMove.rectTransform.localPosition = cup.transform.localPosition;
 		cupToMove.rectTransform.localScale = new Vector3(1f, 1f, 1f);
 		cupToMove.transform.rotation = Quaternion.identity;
-		cupToMove.transform.Rotate(0f, 0f, -7f);
+		cupToMove.transform.Rotate(0f, 0f, -fCupRotationStep);
 		cupToMove.enabled = true;
 		// Defaults the sign to 1 before getCupPosition may overwrite it through ref.
 		nCupPositionSign = 1;
@@ -337,7 +337,7 @@ public class UIResult : UIBaseModule
 		cupToMove.rectTransform.localScale = new Vector3(num, num, 1f);
 		// The rotation step grows as the cup shrinks. Its direction comes from the sign returned
 		// for the target slot.
-		cupToMove.transform.Rotate(0f, 0f, (float)(-nCupPositionSign) * 7f * (1f - num));
+		cupToMove.transform.Rotate(0f, 0f, -nCupPositionSign * fCupRotationStep * (1f - num));
 	}
 
 	private void onTweenCupComplete()
@@ -699,23 +699,23 @@ public class UIResult : UIBaseModule
 		rewardTitle.text = Strings.sReward;
 		rewardAmount.text = "0";
 		setRewardText(AfterRunRewardInfo.sMessage[0]);
-		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, 0.42f);
+		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, fDurationRewardScale);
 		SoundManager.onSwoosh();
 	}
 
 	private void delegate_CountReward1()
 	{
-		pTweenRewardCount = LeanTween.value(base.gameObject, 0f, AfterRunRewardInfo.nReward[0], 1.4f);
+		pTweenRewardCount = LeanTween.value(base.gameObject, 0f, AfterRunRewardInfo.nReward[0], fDurationRewardCoins);
 		pTweenRewardCount.setEase(UIDefines.mCoinIncrementEase);
 		pTweenRewardCount.setOnUpdate(onTweenCountRewardUpdate);
 		pTweenRewardCount.setOnComplete(onTweenCountRewardComplete);
-		Profile.addCoins(AfterRunRewardInfo.nReward[0], 1.4f);
+		Profile.addCoins(AfterRunRewardInfo.nReward[0], fDurationRewardCoins);
 		bAddedCoinsReward1 = true;
 	}
 
 	private void delegate_HideReward1()
 	{
-		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale0, 0.42f);
+		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale0, fDurationRewardScale);
 		SoundManager.onSwoosh();
 	}
 
@@ -724,23 +724,23 @@ public class UIResult : UIBaseModule
 		rewardTitle.text = Strings.sReward;
 		rewardAmount.text = "0";
 		setRewardText(AfterRunRewardInfo.sMessage[1]);
-		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, 0.42f);
+		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale1, fDurationRewardScale);
 		SoundManager.onSwoosh();
 	}
 
 	private void delegate_CountReward2()
 	{
-		pTweenRewardCount = LeanTween.value(base.gameObject, 0f, AfterRunRewardInfo.nReward[1], 1.4f);
+		pTweenRewardCount = LeanTween.value(base.gameObject, 0f, AfterRunRewardInfo.nReward[1], fDurationRewardCoins);
 		pTweenRewardCount.setEase(UIDefines.mCoinIncrementEase);
 		pTweenRewardCount.setOnUpdate(onTweenCountRewardUpdate);
 		pTweenRewardCount.setOnComplete(onTweenCountRewardComplete);
-		Profile.addCoins(AfterRunRewardInfo.nReward[1], 1.4f);
+		Profile.addCoins(AfterRunRewardInfo.nReward[1], fDurationRewardCoins);
 		bAddedCoinsReward2 = true;
 	}
 
 	private void delegate_HideReward2()
 	{
-		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale0, 0.42f);
+		pTweenRewardScale = KitAnimation.animateScale(rewardContainer.gameObject, mScale0, fDurationRewardScale);
 		SoundManager.onSwoosh();
 	}
 
@@ -748,11 +748,11 @@ public class UIResult : UIBaseModule
 	{
 		if (rewardOtherContainer2 != null)
 		{
-			pTweenOtherScale2 = KitAnimation.animateScale(rewardOtherContainer2.gameObject, mScale1, 0.42f);
+			pTweenOtherScale2 = KitAnimation.animateScale(rewardOtherContainer2.gameObject, mScale1, fDurationRewardScale);
 		}
 		if (rewardOtherContainer3 != null)
 		{
-			pTweenOtherScale3 = KitAnimation.animateScale(rewardOtherContainer3.gameObject, mScale1, 0.42f);
+			pTweenOtherScale3 = KitAnimation.animateScale(rewardOtherContainer3.gameObject, mScale1, fDurationRewardScale);
 		}
 	}
 
@@ -1165,7 +1165,7 @@ public class UIResult : UIBaseModule
 		}
 		// Polls the player's rank every 2.2 seconds, at most three times per showing; a time of -1
 		// stops the loop. The first request goes out 2.2 seconds after show, never at once.
-		if (fRequestLeaderboardDataTimeGameServices > 0f && Time.time - fRequestLeaderboardDataTimeGameServices > 2.2f)
+		if (fRequestLeaderboardDataTimeGameServices > 0f && Time.time - fRequestLeaderboardDataTimeGameServices > fRequestLeaderboardDataAfter)
 		{
 			fRequestLeaderboardDataTimeGameServices = Time.time;
 			requestLeaderboardDataGameServices();
@@ -1173,7 +1173,7 @@ public class UIResult : UIBaseModule
 			KitDebugInfo.d2("UIresult.FixedUpdate: nRequestLeaderboardDataCounterGameServices=" + nRequestLeaderboardDataCounterGameServices);
 			// After three requests the loop stops even if no rank has come back, so the loading
 			// text can stay on screen.
-			if ((float)nRequestLeaderboardDataCounterGameServices == 3f)
+			if (nRequestLeaderboardDataCounterGameServices == nRequestLeaderboardDataCounterMax)
 			{
 				requestLeaderboardDataLoopStopGameServices();
 			}
