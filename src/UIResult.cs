@@ -233,19 +233,19 @@ public class UIResult : UIBaseModule
 	/// </summary>
 	private void arrangeContainers(bool logged_gs_)
 	{
-		float jPos;
+		float x;
 		if (!logged_gs_)
 		{
-			jPos = 18f;
+			x = 18f;
 			backgroundContainer.gameObject.SetActive(false);
 		}
 		else
 		{
-			jPos = 195f;
+			x = 195f;
 			backgroundContainer.gameObject.SetActive(true);
 		}
-		earnedContainer.localPosition = new Vector3(jPos, earnedContainer.localPosition.y, earnedContainer.localPosition.z);
-		reachedContainer.localPosition = new Vector3(jPos, reachedContainer.localPosition.y, reachedContainer.localPosition.z);
+		earnedContainer.localPosition = new Vector3(x, earnedContainer.localPosition.y, earnedContainer.localPosition.z);
+		reachedContainer.localPosition = new Vector3(x, reachedContainer.localPosition.y, reachedContainer.localPosition.z);
 	}
 
 	private void jiggle()
@@ -258,14 +258,14 @@ public class UIResult : UIBaseModule
 
 	private void startTweenDistance(float distance_now_)
 	{
-		float a = 0f;
+		float from = 0f;
 		// Distances under 15 are set at once and not counted up, because a count-up over so few
 		// units would look like a stall.
 		if (distance_now_ < fMinDistanceCount)
 		{
-			a = distance_now_;
+			from = distance_now_;
 		}
-		pTweenDistance = LeanTween.value(base.gameObject, a, distance_now_, UIDefines.fResultIncrementDuration);
+		pTweenDistance = LeanTween.value(base.gameObject, from, distance_now_, UIDefines.fResultIncrementDuration);
 		pTweenDistance.setEase(UIDefines.mCoinIncrementEase);
 		pTweenDistance.setOnUpdate(onTweenDistanceUpdate);
 		pTweenDistance.setOnComplete(onTweenDistanceComplete);
@@ -330,14 +330,14 @@ public class UIResult : UIBaseModule
 
 	private void onTweenCupUpdate(float f_)
 	{
-		Vector3 vector = mCupPosStart + (mCupPosEnd - mCupPosStart) * f_;
-		cupToMove.transform.position = vector;
+		Vector3 position = mCupPosStart + (mCupPosEnd - mCupPosStart) * f_;
+		cupToMove.transform.position = position;
 		// Shrinks the cup from scale 1 to 0.2 over the tween; at f=0.5 the scale is 0.6.
-		float num = 1f + -0.8f * f_;
-		cupToMove.rectTransform.localScale = new Vector3(num, num, 1f);
+		float scale = 1f + -0.8f * f_;
+		cupToMove.rectTransform.localScale = new Vector3(scale, scale, 1f);
 		// The rotation step grows as the cup shrinks. Its direction comes from the sign returned
 		// for the target slot.
-		cupToMove.transform.Rotate(0f, 0f, -nCupPositionSign * fCupRotationStep * (1f - num));
+		cupToMove.transform.Rotate(0f, 0f, -nCupPositionSign * fCupRotationStep * (1f - scale));
 	}
 
 	private void onTweenCupComplete()
@@ -505,23 +505,23 @@ public class UIResult : UIBaseModule
 				this.best.text = Strings.sBest + " " + Util.getDistanceFormatted(best);
 			}
 			int distanceRequiredForCup = (int)DefinesRemote.getDistanceRequiredForCup(nIndexLevel, nIndexCar);
-			bool flag = Profile.hasCup(nIndexLevel, nIndexCar);
+			bool has_cup = Profile.hasCup(nIndexLevel, nIndexCar);
 			// The cup counts as new only if it was not held before the run and is held now. In
 			// that case the progress bar slot is blocked so the moving cup can fill it later.
-			bool cup_on_ = (Score.hadCupBeforeStarting() ? false : flag);
+			bool cup_new = (Score.hadCupBeforeStarting() ? false : has_cup);
 			reachedLabel.text = Strings.sYouReached;
 			earnedLabel.text = Strings.sYouEarned;
 			watchToGet.text = Strings.sWatchToGet.ToUpper();
 			updateDoubleCoinsDescription();
 			watchNotAvailable.text = Strings.sWatchNotAvailable;
-			if (cup_on_)
+			if (cup_new)
 			{
 				UIManager.pThis.moduleProgress.setCupBlocked(nIndexLevel, nIndexCar);
 				UIManager.pThis.moduleProgress.updateUI();
 				UIManager.pThis.moduleGameTitle1.updateUI();
 				showCup(show_: true, cup_on_: false, cup_new_: false, 0);
 			}
-			else if (flag)
+			else if (has_cup)
 			{
 				showCup(show_: true, cup_on_: true, cup_new_: false, 0);
 			}
@@ -544,7 +544,7 @@ public class UIResult : UIBaseModule
 				onTweenEarnedInRunUpdate(0f);
 				// Picks one of six fixed sequences by cup and reward count. Each sequence's
 				// delegates line up one-to-one with its times array.
-				if (cup_on_)
+				if (cup_new)
 				{
 					if (AfterRunRewardInfo.hasTwoRewards())
 					{
@@ -598,18 +598,18 @@ public class UIResult : UIBaseModule
 			KitUtil.cleanUpMemory();
 			Storage.saveProfile();
 			UIPopTheOffer.hideBubble();
-			int num = Profile.getLastLevelLoaded();
-			if (num != -1)
+			int level = Profile.getLastLevelLoaded();
+			if (level != -1)
 			{
-				KitDebugInfo.d2("UIResult.endSequence: nRankMe=" + nRankMe[num] + ", nRankMeOld=" + nRankMeOld[num] + ", level=" + num);
-				int num2 = nRankMe[num];
-				int num3 = nRankMeOld[num];
+				KitDebugInfo.d2("UIResult.endSequence: nRankMe=" + nRankMe[level] + ", nRankMeOld=" + nRankMeOld[level] + ", level=" + level);
+				int rank = nRankMe[level];
+				int rank_old = nRankMeOld[level];
 				// Stores the new rank as the baseline only when it is the first known rank or a
 				// better (lower) one than before. A worse rank keeps the old baseline, so a later
 				// gain is still measured from the best seen.
-				if ((num3 == 0 && num2 > 0) || (num3 > 0 && num2 > 0 && num3 > num2))
+				if ((rank_old == 0 && rank > 0) || (rank_old > 0 && rank > 0 && rank_old > rank))
 				{
-					nRankMeOld[num] = nRankMe[num];
+					nRankMeOld[level] = nRankMe[level];
 					KitDebugInfo.d2("UIResult.endSequence: SET OLD=NEW");
 				}
 			}
@@ -623,30 +623,30 @@ public class UIResult : UIBaseModule
 	/// </summary>
 	private void makeSureWeAddedAllCoins()
 	{
-		int num = 0;
+		int to_add = 0;
 		if (!bAddedCoinsReward1 && AfterRunRewardInfo.hasReward(0))
 		{
-			num += AfterRunRewardInfo.nReward[0];
+			to_add += AfterRunRewardInfo.nReward[0];
 			bAddedCoinsReward1 = true;
 		}
 		if (!bAddedCoinsReward2 && AfterRunRewardInfo.hasReward(1))
 		{
-			num += AfterRunRewardInfo.nReward[1];
+			to_add += AfterRunRewardInfo.nReward[1];
 			bAddedCoinsReward2 = true;
 		}
 		if (!bAddedCoinsEarnedInRun)
 		{
-			num += nEarnedInRun;
+			to_add += nEarnedInRun;
 			// Adds the run coins to the shown total too, since the count-up that would have done
 			// so never started.
 			nEarnedInRunAndAds += nEarnedInRun;
 			bAddedCoinsEarnedInRun = true;
 		}
-		if (num > 0)
+		if (to_add > 0)
 		{
-			Profile.addCoins(num, 0f);
+			Profile.addCoins(to_add, 0f);
 		}
-		KitDebugInfo.d("UIResult.makeSureWeAddedAllCoins: to_add=" + num);
+		KitDebugInfo.d("UIResult.makeSureWeAddedAllCoins: to_add=" + to_add);
 	}
 
 	/// <summary>
@@ -764,7 +764,7 @@ public class UIResult : UIBaseModule
 		bAddedCoinsEarnedInRun = true;
 	}
 
-	private void delegate_CupApear()
+	private void delegate_CupAppear()
 	{
 		showCup(show_: true, cup_on_: true, cup_new_: true, 0);
 	}
@@ -776,24 +776,24 @@ public class UIResult : UIBaseModule
 
 	private void scaleItemsByDevice()
 	{
-		float num;
+		float scale;
 		if (Device.isRatio1_iPhone5())
 		{
-			num = 1f;
+			scale = 1f;
 		}
 		else if (Device.isRatio2_GS2())
 		{
-			num = 1f;
+			scale = 1f;
 		}
 		else if (Device.isRatio3_iPhone4())
 		{
-			num = 0.78f;
+			scale = 0.78f;
 		}
 		else
 		{
-			num = 0.75f;
+			scale = 0.75f;
 		}
-		rewardContainerToScale.localScale = new Vector3(num, num, 1f);
+		rewardContainerToScale.localScale = new Vector3(scale, scale, 1f);
 	}
 
 	private void requestLeaderboardDataLoopStartGameServices()
@@ -839,21 +839,21 @@ public class UIResult : UIBaseModule
 		KitUtil.enhance(leaderboardInfo3.gameObject, false, true, false, UIManager.pThis.mColorText1, true, 1.2f);
 		KitUtil.enhance(showLeaderboard.gameObject, false, true, false, UIManager.pThis.mColorText1, true, 1f);
 		KitUtil.enhance(loading.gameObject, false, true, false, UIManager.pThis.mColorText1, true, 1f);
-		float num = 1.6f;
-		KitUtil.enhance(watchToGet.gameObject, false, true, true, UIManager.pThis.mColorText1, true, num);
-		KitUtil.enhance(doubleCoinsDescription.gameObject, false, true, true, UIManager.pThis.mColorText2, true, num);
-		KitUtil.enhance(watchAmount.gameObject, false, true, true, UIManager.pThis.mColorText2, true, num);
+		float text_scale = 1.6f;
+		KitUtil.enhance(watchToGet.gameObject, false, true, true, UIManager.pThis.mColorText1, true, text_scale);
+		KitUtil.enhance(doubleCoinsDescription.gameObject, false, true, true, UIManager.pThis.mColorText2, true, text_scale);
+		KitUtil.enhance(watchAmount.gameObject, false, true, true, UIManager.pThis.mColorText2, true, text_scale);
 		KitUtil.enhance(rewardTitle.gameObject, false, true, true, UIManager.pThis.mColorText2, true, 1.3f);
 		KitUtil.enhance(rewardAmount.gameObject, false, true, true, UIManager.pThis.mColorText2, true, 1.3f);
-		float num2 = 0.5f;
+		float time_first = 0.5f;
 		// Each time is paired with the delegate at the same index, so the two arrays must keep
 		// equal length and order. The final 0.01 entry shows the extra reward items almost at once
 		// after the last hide.
-		float[] cTimes = new float[10] { num2, 1.4f, 1f, 1.8f, 0.4f, 2.5f, 0.4f, 0.4f, 3.5f, 0.01f };
+		float[] cTimes = new float[10] { time_first, 1.4f, 1f, 1.8f, 0.4f, 2.5f, 0.4f, 0.4f, 3.5f, 0.01f };
 		KitTimedStatesDelegateEnd[] cDelegates = new KitTimedStatesDelegateEnd[10]
 		{
 			delegate_CountDistanceAndEarned,
-			delegate_CupApear,
+			delegate_CupAppear,
 			delegate_CupMove,
 			delegate_AppearReward1,
 			delegate_CountReward1,
@@ -866,11 +866,11 @@ public class UIResult : UIBaseModule
 		mTimedStates_TwoRewardsCup = new KitTimedStates(cTimes, cDelegates);
 		// Same as the two-reward sequence with the second reward's three steps and their times
 		// removed.
-		float[] cTimes2 = new float[7] { num2, 1.4f, 1f, 1.8f, 0.4f, 3.5f, 0.01f };
+		float[] cTimes2 = new float[7] { time_first, 1.4f, 1f, 1.8f, 0.4f, 3.5f, 0.01f };
 		KitTimedStatesDelegateEnd[] cDelegates2 = new KitTimedStatesDelegateEnd[7]
 		{
 			delegate_CountDistanceAndEarned,
-			delegate_CupApear,
+			delegate_CupAppear,
 			delegate_CupMove,
 			delegate_AppearReward1,
 			delegate_CountReward1,
@@ -878,17 +878,17 @@ public class UIResult : UIBaseModule
 			delegate_AppearOther
 		};
 		mTimedStates_OneRewardCup = new KitTimedStates(cTimes2, cDelegates2);
-		float[] cTimes3 = new float[3] { num2, 1.4f, 1f };
+		float[] cTimes3 = new float[3] { time_first, 1.4f, 1f };
 		KitTimedStatesDelegateEnd[] cDelegates3 = new KitTimedStatesDelegateEnd[3]
 		{
 			delegate_CountDistanceAndEarned,
-			delegate_CupApear,
+			delegate_CupAppear,
 			delegate_CupMove
 		};
 		mTimedStates_NoRewardsCup = new KitTimedStates(cTimes3, cDelegates3);
 		// The no-cup variants replace the cup appear and cup move steps (1.4 and 1 seconds) with a
 		// single 2 second pause before the first reward.
-		float[] cTimes4 = new float[8] { num2, 2f, 0.4f, 2.5f, 0.4f, 0.4f, 3.5f, 0.01f };
+		float[] cTimes4 = new float[8] { time_first, 2f, 0.4f, 2.5f, 0.4f, 0.4f, 3.5f, 0.01f };
 		KitTimedStatesDelegateEnd[] cDelegates4 = new KitTimedStatesDelegateEnd[8]
 		{
 			delegate_CountDistanceAndEarned,
@@ -901,7 +901,7 @@ public class UIResult : UIBaseModule
 			delegate_AppearOther
 		};
 		mTimedStates_TwoRewardsNoCup = new KitTimedStates(cTimes4, cDelegates4);
-		float[] cTimes5 = new float[5] { num2, 2f, 0.4f, 3.5f, 0.01f };
+		float[] cTimes5 = new float[5] { time_first, 2f, 0.4f, 3.5f, 0.01f };
 		KitTimedStatesDelegateEnd[] cDelegates5 = new KitTimedStatesDelegateEnd[5]
 		{
 			delegate_CountDistanceAndEarned,
@@ -911,7 +911,7 @@ public class UIResult : UIBaseModule
 			delegate_AppearOther
 		};
 		mTimedStates_OneRewardNoCup = new KitTimedStates(cTimes5, cDelegates5);
-		float[] cTimes6 = new float[1] { num2 };
+		float[] cTimes6 = new float[1] { time_first };
 		KitTimedStatesDelegateEnd[] cDelegates6 = new KitTimedStatesDelegateEnd[1] { delegate_CountDistanceAndEarned };
 		mTimedStates_NoRewardsNoCup = new KitTimedStates(cTimes6, cDelegates6);
 		pTweenDistance = null;
@@ -960,16 +960,16 @@ public class UIResult : UIBaseModule
 			return;
 		}
 		nRankMe[level_] = rank_;
-		int num = nRankMeOld[level_];
+		int rank_old = nRankMeOld[level_];
 		// A rank of zero or below means no rank yet, so the loading text stays visible.
 		if (rank_ > 0)
 		{
 			leaderboardInfo2.text = KitUtil.getNumberFormatted(rank_);
 			// The gain is shown only for a real improvement. For example, old rank 120 and new
 			// rank 95 show 25 with the arrow; a drop or an equal rank hides both.
-			if (rank_ > 0 && num > 0 && num - rank_ > 0)
+			if (rank_ > 0 && rank_old > 0 && rank_old - rank_ > 0)
 			{
-				leaderboardInfo3.text = KitUtil.getNumberFormatted(num - rank_);
+				leaderboardInfo3.text = KitUtil.getNumberFormatted(rank_old - rank_);
 				leaderboardInfo3.enabled = true;
 				arrow.enabled = true;
 				leaderboardInfo2.rectTransform.localPosition = info2Anchor2.localPosition;
@@ -1000,21 +1000,21 @@ public class UIResult : UIBaseModule
 		PluginGameServices.isInitialized();
 		// A login recorded before an interstitial also counts, in case authentication reads false
 		// right after the ad.
-		bool num2 = (PluginGameServices.isAuthenticated() || bGameServicesLoggedInBeforeShowingInterstitial) && !DebugInfo.bDisableLeaderboards;
+		bool loggedin_gs = (PluginGameServices.isAuthenticated() || bGameServicesLoggedInBeforeShowingInterstitial) && !DebugInfo.bDisableLeaderboards;
 		leaderboardInfo1.text = Strings.getLeaderboardTitle(Profile.getLastLevelLoaded());
 		if (DebugInfo.bShowLeaderboardsAlways)
 		{
-			num2 = true;
+			loggedin_gs = true;
 		}
-		KitDebugInfo.d("UIResult.updateLeaderboardSection: authenticated=" + PluginGameServices.isAuthenticated() + ", bGameServicesLoggedInBeforeShowingInterstitial=" + bGameServicesLoggedInBeforeShowingInterstitial + ", loggedin_gs=" + num2);
-		arrangeContainers(num2);
+		KitDebugInfo.d("UIResult.updateLeaderboardSection: authenticated=" + PluginGameServices.isAuthenticated() + ", bGameServicesLoggedInBeforeShowingInterstitial=" + bGameServicesLoggedInBeforeShowingInterstitial + ", loggedin_gs=" + loggedin_gs);
+		arrangeContainers(loggedin_gs);
 		if (clear_entries_global_)
 		{
 			containerRank.gameObject.SetActive(false);
 			loading.enabled = true;
 		}
-		KitDebugInfo.d1("UIResult.updateLeaderboardSection: loggedin_gs=" + num2);
-		leaderboardContainer.gameObject.SetActive(num2);
+		KitDebugInfo.d1("UIResult.updateLeaderboardSection: loggedin_gs=" + loggedin_gs);
+		leaderboardContainer.gameObject.SetActive(loggedin_gs);
 	}
 
 	public void startTweenEarnedInRun(int add_)
@@ -1054,9 +1054,9 @@ public class UIResult : UIBaseModule
 			// Only refreshes while the result sequence is active.
 			return;
 		}
-		bool flag = PluginFuse.isAdAvailable_OnDemand_Coins();
-		bool flag2 = Profile.isDoubleCoinsOn();
-		if (flag2)
+		bool ad_available = PluginFuse.isAdAvailable_OnDemand_Coins();
+		bool double_coins = Profile.isDoubleCoinsOn();
+		if (double_coins)
 		{
 			buttonDoubleCoins.gameObject.SetActive(false);
 		}
@@ -1064,9 +1064,9 @@ public class UIResult : UIBaseModule
 		{
 			buttonDoubleCoins.gameObject.SetActive(true);
 		}
-		doubleCoinsLampOn.enabled = flag2;
-		doubleCoinsLampOff.enabled = !flag2;
-		if (flag2)
+		doubleCoinsLampOn.enabled = double_coins;
+		doubleCoinsLampOff.enabled = !double_coins;
+		if (double_coins)
 		{
 			doubleCoinsActive.text = Strings.s2XCoins;
 			doubleCoinsActive.color = UIManager.pThis.mColorText5;
@@ -1076,7 +1076,7 @@ public class UIResult : UIBaseModule
 			doubleCoinsActive.text = Strings.s2XCoins;
 			doubleCoinsActive.color = UIManager.pThis.mColorText6;
 		}
-		if (flag)
+		if (ad_available)
 		{
 			PluginFlurry.Info.onResultAdAvailable();
 			buttonWatch.gameObject.SetActive(true);
@@ -1088,7 +1088,7 @@ public class UIResult : UIBaseModule
 			buttonWatch.gameObject.SetActive(false);
 			watchNotAvailable.enabled = true;
 		}
-		if (flag2)
+		if (double_coins)
 		{
 			earnedContainerSmall.anchoredPosition = anchorEarned2XCoinsOn.anchoredPosition;
 		}
