@@ -195,8 +195,8 @@ public class UIHUD : UIBaseModule
 	{
 		// The tweened value is truncated, so the count only shows the full total on the tween's
 		// final step.
-		int n = (int)f_;
-		earnedCoinsCheckpointText.text = KitUtil.getNumberFormattedPlus(n);
+		int coins = (int)f_;
+		earnedCoinsCheckpointText.text = KitUtil.getNumberFormattedPlus(coins);
 
 	}
 
@@ -283,30 +283,30 @@ public class UIHUD : UIBaseModule
 
 	public override void initialize()
 	{
-		float a = 1f;
+		float scale = 1f;
 		KitUtil.enhance(fuelAmount.gameObject,            false, true, true,  UIManager.pThis.mColorText1, true, 0.7f);
-		KitUtil.enhance(speedText.gameObject,             false, true, false, UIManager.pThis.mColorText1, true, a);
-		KitUtil.enhance(distance.gameObject,              false, true, false, UIManager.pThis.mColorText1, true, a);
-		KitUtil.enhance(earnedCoinsInRunText.gameObject,  false, true, false, UIManager.pThis.mColorText2, true, a);
-		KitUtil.enhance(healthText.gameObject,            false, true, false, UIManager.pThis.mColorText1, true, a);
-		KitUtil.enhance(best.gameObject,                  false, true, false, UIManager.pThis.mColorText1, true, a);
-		KitUtil.enhance(bestLabel.gameObject,             false, true, false, UIManager.pThis.mColorText1, true, a);
+		KitUtil.enhance(speedText.gameObject,             false, true, false, UIManager.pThis.mColorText1, true, scale);
+		KitUtil.enhance(distance.gameObject,              false, true, false, UIManager.pThis.mColorText1, true, scale);
+		KitUtil.enhance(earnedCoinsInRunText.gameObject,  false, true, false, UIManager.pThis.mColorText2, true, scale);
+		KitUtil.enhance(healthText.gameObject,            false, true, false, UIManager.pThis.mColorText1, true, scale);
+		KitUtil.enhance(best.gameObject,                  false, true, false, UIManager.pThis.mColorText1, true, scale);
+		KitUtil.enhance(bestLabel.gameObject,             false, true, false, UIManager.pThis.mColorText1, true, scale);
 
-		KitUtil.enhance(progressCupDistanceText.gameObject, false, true, false, UIManager.pThis.mColorText1, true, a);
+		KitUtil.enhance(progressCupDistanceText.gameObject, false, true, false, UIManager.pThis.mColorText1, true, scale);
 
 		KitUtil.enhance(earnedCoinsCheckpointText.gameObject, false, true, true, UIManager.pThis.mColorText2, true, 1f);
 		KitUtil.enhance(newBestText.gameObject, false, true, true, UIManager.pThis.mColorText2, true, 1f);
 
 		KitUtil.enhance(unitText.gameObject,         false, true, false, UIManager.pThis.mColorText1, true, 1);
-		KitUtil.enhance(distanceUnit.gameObject,     false, true, false, UIManager.pThis.mColorText1 * 0.96f, true, a);
+		KitUtil.enhance(distanceUnit.gameObject,     false, true, false, UIManager.pThis.mColorText1 * 0.96f, true, scale);
 
-		KitUtil.enhance(bestUnit.gameObject,         false, true, false, UIManager.pThis.mColorText1 * 0.96f, true, a);
+		KitUtil.enhance(bestUnit.gameObject,         false, true, false, UIManager.pThis.mColorText1 * 0.96f, true, scale);
 
 		KitUtil.enhance(cupDistanceText1.gameObject, false, true, true, UIManager.pThis.mColorText2, true, 1);
 		KitUtil.enhance(cupRewardAmount.gameObject,  false, true, true, UIManager.pThis.mColorText2, true, 1);
 
-		KitUtil.enhance(challengeLabel.gameObject,   false, true, false, UIManager.pThis.mColorText1, true, a);
-		KitUtil.enhance(challengeAmount.gameObject,  false, true, false, UIManager.pThis.mColorText1, true, a);
+		KitUtil.enhance(challengeLabel.gameObject,   false, true, false, UIManager.pThis.mColorText1, true, scale);
+		KitUtil.enhance(challengeAmount.gameObject,  false, true, false, UIManager.pThis.mColorText1, true, scale);
 
 		pedalLeftImageOriPos        = pedalLeftImage.transform.localPosition;
 		pedalRightImageOriPos       = pedalRightImage.transform.localPosition;
@@ -327,13 +327,13 @@ public class UIHUD : UIBaseModule
 
 	public void onTintDone()
 	{
-		Color v = challengeProgress.color;
+		Color color = challengeProgress.color;
 
 		// Darkens the progress colour to 40% while keeping it fully opaque. Calling it again
 		// darkens the colour further each time.
-		float stealth = 0.4f; 
+		float darkening = 0.4f; 
 
-		challengeProgress.color = new Color(stealth * v.r, stealth * v.g, stealth * v.b, 1f);
+		challengeProgress.color = new Color(darkening * color.r, darkening * color.g, darkening * color.b, 1f);
 	}
 
 	public void show(bool pedals_,
@@ -373,17 +373,17 @@ public class UIHUD : UIBaseModule
 		pauseButton.enabled = pause_;
 		KitAnimationTransitions.animate(pauseButton.gameObject, pause_);
 
-		int nIndex;
+		int nIndexLevel;
 
-		nIndex = Profile.getLastValidSelectedLevel();
+		nIndexLevel = Profile.getLastValidSelectedLevel();
 
 		int nIndexCar;
 
 		nIndexCar = Profile.getLastValidSelectedCar();
 
-		if(!Profile.hasCup(nIndex, nIndexCar))
+		if(!Profile.hasCup(nIndexLevel, nIndexCar))
 		{
-			progressCupDistanceText.text = Util.getDistanceFormattedKM(DefinesRemote.getDistanceRequiredForCup(nIndex, nIndexCar), false);
+			progressCupDistanceText.text = Util.getDistanceFormattedKM(DefinesRemote.getDistanceRequiredForCup(nIndexLevel, nIndexCar), false);
 
 			enableProgressCup(false);
 		}
@@ -394,11 +394,11 @@ public class UIHUD : UIBaseModule
 
 		if(fuel_)
 		{			
-			float s = CarManager.pCarLoaded.getFuel();
+			float tank = CarManager.pCarLoaded.getFuel();
 			// The bar width grows in a straight line with the car's tank size between the smallest
 			// and largest possible tanks. A tank exactly halfway between them gets a width halfway
 			// between the minimum and maximum widths.
-			float ratio = (s - Defines.fFuelMinPossible) / (Defines.fFuelMaxPossible - Defines.fFuelMinPossible);
+			float ratio = (tank - Defines.fFuelMinPossible) / (Defines.fFuelMaxPossible - Defines.fFuelMinPossible);
 
 		
 			float width_min = UIDefines.getFuelBarWidthMin();
@@ -450,20 +450,20 @@ public class UIHUD : UIBaseModule
 	{
 		stopFlashDamage();
 
-		float d;
+		float duration;
 
 		if(hard_)
 		{
 			// A higher ratio makes a longer flash, between the configured minimum and maximum.
 			// Hard and soft hits have separate duration ranges.
-			d = KitUtil.interpolate(UIDefines.fDamageFlashDurationHealthHardMin, UIDefines.fDamageFlashDurationHealthHardMax, 0, 1, ratio_);
+			duration = KitUtil.interpolate(UIDefines.fDamageFlashDurationHealthHardMin, UIDefines.fDamageFlashDurationHealthHardMax, 0, 1, ratio_);
 		}
 		else
 		{
-			d = KitUtil.interpolate(UIDefines.fDamageFlashDurationHealthSoftMin, UIDefines.fDamageFlashDurationHealthSoftMax, 0, 1, ratio_);
+			duration = KitUtil.interpolate(UIDefines.fDamageFlashDurationHealthSoftMin, UIDefines.fDamageFlashDurationHealthSoftMax, 0, 1, ratio_);
 		}
 
-		pTweenDamageFlash   = LeanTween.value(this.gameObject, 1, 0, d);
+		pTweenDamageFlash   = LeanTween.value(this.gameObject, 1, 0, duration);
 		pTweenDamageFlash.setEase(UIDefines.mDamageFlashEaseTypeHealth);
 		pTweenDamageFlash.setOnUpdate(    onTweenDamageFlashUpdate);
 		pTweenDamageFlash.setOnComplete(  onTweenDamageFlashCompleted);
@@ -560,26 +560,26 @@ public class UIHUD : UIBaseModule
 
 	public void Update()
 	{
-		Car p = CarManager.pCarLoaded;
+		Car car = CarManager.pCarLoaded;
 
-		speedText.text = p.getCurrentSpeedToDisplay().ToString();
+		speedText.text = car.getCurrentSpeedToDisplay().ToString();
 
 		//rotate needle
 		needleImage.transform.rotation = Quaternion.identity;
 		needleImage.transform.Rotate(0, 0, CarSpeedometer.getNeedleAngle());
 
 		float ratio;
-		int b;
+		int nBest;
 
 		int nScoreDistance = Score.getDistance();
 
-		b = Score.getBest();
+		nBest = Score.getBest();
 
 		if(DebugInfo.bDisplayTimeInsteadOfDistance)
 		{
-			float f = Score.getTimeInRun();
+			float time = Score.getTimeInRun();
 
-			distance.text = KitUtil.getTimeFormattedMinSecDec(f, false);
+			distance.text = KitUtil.getTimeFormattedMinSecDec(time, false);
 		}
 		else
 		{
@@ -588,7 +588,7 @@ public class UIHUD : UIBaseModule
 
 		// Health is clamped to 0..1 so the two opposing fill images always add up to exactly one
 		// full bar, even when health goes negative or above the maximum.
-		ratio = (float)p.getHealth() / (float)p.getHealthMax();
+		ratio = (float)car.getHealth() / (float)car.getHealthMax();
 
 		if(ratio < 0)
 		{
@@ -603,45 +603,45 @@ public class UIHUD : UIBaseModule
 		damageOnImage.fillAmount  = 1 - ratio;
 		damageOffImage.fillAmount = ratio;
 
-		float fCurSpeed = p.getCurrentSpeed();
+		float fCurSpeed = car.getCurrentSpeed();
 
-		float v = 1;
+		float jiggle_factor = 1;
 
 		// The jiggle strength grows in a straight line with speed up to 20 and stays at 1 above
 		// that. At a speed of 5 it is 0.25.
 		if(fCurSpeed < fMaxSpeedMaxJiggle)
 		{
-			v = fCurSpeed / fMaxSpeedMaxJiggle;
+			jiggle_factor = fCurSpeed / fMaxSpeedMaxJiggle;
 		}
 
-		KitAnimation.jiggle(pedalLeftImage.rectTransform,      pedalLeftImageOriPos,      v);
-		KitAnimation.jiggle(pedalRightImage.rectTransform,     pedalRightImageOriPos,     v);
-		KitAnimation.jiggle(tachometerBackgroundImage.rectTransform,   tachometerBackgroundImageOriPos,  v);
-		KitAnimation.jiggle(fuelBarContainer,        fuelBarOriPos,               v);
-		KitAnimation.jiggle(backgroundDistanceImage.rectTransform,       backgroundDistanceImageOriPos,   v);
-		KitAnimation.jiggle(backgroundCoinsImage.rectTransform,    backgroundCoinsImageOriPos,      v);
-		KitAnimation.jiggle(damageBackgroundImage.rectTransform,   damageBackgroundImageOriPos,     v);
-		KitAnimation.jiggle(progressCupContainer,     progressCupContainerOriPos, v);
-		KitAnimation.jiggle(challengeContainer,       challengeOriPos,            v);
+		KitAnimation.jiggle(pedalLeftImage.rectTransform,      pedalLeftImageOriPos,      jiggle_factor);
+		KitAnimation.jiggle(pedalRightImage.rectTransform,     pedalRightImageOriPos,     jiggle_factor);
+		KitAnimation.jiggle(tachometerBackgroundImage.rectTransform,   tachometerBackgroundImageOriPos,  jiggle_factor);
+		KitAnimation.jiggle(fuelBarContainer,        fuelBarOriPos,               jiggle_factor);
+		KitAnimation.jiggle(backgroundDistanceImage.rectTransform,       backgroundDistanceImageOriPos,   jiggle_factor);
+		KitAnimation.jiggle(backgroundCoinsImage.rectTransform,    backgroundCoinsImageOriPos,      jiggle_factor);
+		KitAnimation.jiggle(damageBackgroundImage.rectTransform,   damageBackgroundImageOriPos,     jiggle_factor);
+		KitAnimation.jiggle(progressCupContainer,     progressCupContainerOriPos, jiggle_factor);
+		KitAnimation.jiggle(challengeContainer,       challengeOriPos,            jiggle_factor);
 
 		// The cup banner only shakes while its display tween is running. Its original position is
 		// captured in initialize, so initialize must run before Update.
 		if(this.pTweenCup != null)
 		{
-			KitAnimation.jiggle(cupContainer, cupContainerOriPos, v);
+			KitAnimation.jiggle(cupContainer, cupContainerOriPos, jiggle_factor);
 		}
 
-		pushPedal(pedalRightImage, p.mController.isAccelerationInputThisFrame());
-		pushPedal(pedalLeftImage,  p.mController.isBrakeInputThisFrame());
+		pushPedal(pedalRightImage, car.mController.isAccelerationInputThisFrame());
+		pushPedal(pedalLeftImage,  car.mController.isBrakeInputThisFrame());
 
 		// While the current run is beating the best score, the best field shows the live distance,
 		// so it never reads lower than distance.
-		if(nScoreDistance > b)
+		if(nScoreDistance > nBest)
 		{
-			b = nScoreDistance;
+			nBest = nScoreDistance;
 		}
 
-		best.text = KitUtil.getNumberFormatted(b);
+		best.text = KitUtil.getNumberFormatted(nBest);
 
 		float fRatio       = Score.getFuelRatio();
 		fuelBarFuelOn.fillAmount  = fRatio;
@@ -702,9 +702,9 @@ public class UIHUD : UIBaseModule
 
 		// The coin count-up lasts longer at higher multipliers, running from the minimum duration
 		// at multiplier 1 to the maximum at the highest multiplier.
-		float d = KitUtil.interpolate(UIDefines.fHUDDurationCoinsMin, UIDefines.fHUDDurationCoinsMax, 1, (float)DefinesRemote.nCheckpointMultiplierMax, Score.getCheckpointMultiplier());
+		float duration = KitUtil.interpolate(UIDefines.fHUDDurationCoinsMin, UIDefines.fHUDDurationCoinsMax, 1, (float)DefinesRemote.nCheckpointMultiplierMax, Score.getCheckpointMultiplier());
 
-		pTweenCoins    = LeanTween.value(this.gameObject, 0, nCoinsEarnedAtCheckpoint, d);
+		pTweenCoins    = LeanTween.value(this.gameObject, 0, nCoinsEarnedAtCheckpoint, duration);
 
 		pTweenCoins.setEase(mEaseCheckpoint);
 		pTweenCoins.setOnUpdate(       onTweenCoinsUpdate);
@@ -824,30 +824,30 @@ public class UIHUD : UIBaseModule
 
 	public void onChallengeUpdate(VRAchievement a_)
 	{
-		float f1, f2;
+		float ratio, amount;
 
 		if(a_ != null)
 		{
-			f1 = a_.getCompleteRatio();
-			f2 = a_.getAmountCompleted();
+			ratio = a_.getCompleteRatio();
+			amount = a_.getAmountCompleted();
 		}
 		else
 		{
-			f1 = 0;
-			f2 = 0;
+			ratio = 0;
+			amount = 0;
 		}
 
 		// The fill is inverted, so the progress image empties as the challenge nears completion.
-		challengeProgress.fillAmount = 1 - f1;
+		challengeProgress.fillAmount = 1 - ratio;
 
 		// A finished challenge shows whole seconds; one still in progress shows two decimals.
-		if(f1 == 1)
+		if(ratio == 1)
 		{
-			challengeAmount.text = string.Empty + (int)f2 + "s";
+			challengeAmount.text = string.Empty + (int)amount + "s";
 		}
 		else
 		{
-			challengeAmount.text = string.Empty + f2.ToString("F2") + "s";
+			challengeAmount.text = string.Empty + amount.ToString("F2") + "s";
 		}
 	}
 
