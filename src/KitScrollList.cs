@@ -43,7 +43,7 @@ public class KitScrollList : MonoBehaviour {
 	}
 
 	private void CalculateScrollPosition() {
-		float l_f = ((float)m_nSelectedButton * m_fItemHeight);
+		float l_f = (m_nSelectedButton * m_fItemHeight);
 		Vector3 v = new Vector3(0f, l_f, 0f);
 		m_t.localPosition = v;
 
@@ -118,7 +118,7 @@ public class KitScrollList : MonoBehaviour {
 		} else {
 			KitDebugInfo.d("setScroll: " + nItem_);
 			// Half the item offset, negated; with height 100, item 3 queues -150.
-			float l_f = -((float)nItem_ * m_fItemHeight);
+			float l_f = -(nItem_ * m_fItemHeight);
 			l_f *= 0.5f;
 			m_fScrollList = l_f;
 		}

@@ -44,11 +44,11 @@ public class UICustomizeOpen : UIBaseModule
         KitUtil.enhance(cancelText.gameObject, false, false, false, UIManager.pThis.mColorText4, true, 1);
         KitUtil.enhance(infoText.gameObject, false, true, true, UIManager.pThis.mColorText1, true, 1);
 
-        sliderColor1.minValue = (float)nSliderValueMin;
-        sliderColor1.maxValue = (float)nSliderValueMax;
+        sliderColor1.minValue = nSliderValueMin;
+        sliderColor1.maxValue = nSliderValueMax;
 
-        sliderColor2.minValue = (float)nSliderValueMin;
-        sliderColor2.maxValue = (float)nSliderValueMax;
+        sliderColor2.minValue = nSliderValueMin;
+        sliderColor2.maxValue = nSliderValueMax;
 
         // Slider track width per screen shape, in UI units of the container's parent.
         float fWidthRequired = 0;

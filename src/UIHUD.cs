@@ -144,7 +144,7 @@ public class UIHUD : UIBaseModule
 		{
 			// Once a full-tank refuel has been seen, records the first later checkpoint where
 			// refuelling only reaches under 85% of the tank.
-			if(DebugInfo.nDistanceFillTankUp > 0 && DebugInfo.nDistanceFillTankDown == 0 && (float)fAdd/fuelgauge < 0.85f)
+			if(DebugInfo.nDistanceFillTankUp > 0 && DebugInfo.nDistanceFillTankDown == 0 && fAdd/fuelgauge < 0.85f)
 			{
 				DebugInfo.nDistanceFillTankDown = Score.getDistance();
 			}
@@ -702,7 +702,7 @@ public class UIHUD : UIBaseModule
 
 		// The coin count-up lasts longer at higher multipliers, running from the minimum duration
 		// at multiplier 1 to the maximum at the highest multiplier.
-		float duration = KitUtil.interpolate(UIDefines.fHUDDurationCoinsMin, UIDefines.fHUDDurationCoinsMax, 1, (float)DefinesRemote.nCheckpointMultiplierMax, Score.getCheckpointMultiplier());
+		float duration = KitUtil.interpolate(UIDefines.fHUDDurationCoinsMin, UIDefines.fHUDDurationCoinsMax, 1, DefinesRemote.nCheckpointMultiplierMax, Score.getCheckpointMultiplier());
 
 		pTweenCoins    = LeanTween.value(this.gameObject, 0, nCoinsEarnedAtCheckpoint, duration);
 
