@@ -56,24 +56,24 @@ public class UIUpgrade : MonoBehaviour
 			fUpgradeSize = UIUpgrades.fUpgradeWidthSmall;
 			fBulletSpacing = UIUpgrades.fBulletSpacingSmall;
 			fBulletSize = UIUpgrades.fBulletSizeSmall;
-			nFontSizeTitle = UIUpgrades.fFontSizeTitleSmall;
-			nFontSizePrice = UIUpgrades.fFontSizePriceSmall;
+			nFontSizeTitle = UIUpgrades.nFontSizeTitleSmall;
+			nFontSizePrice = UIUpgrades.nFontSizePriceSmall;
 		}
 		else if (Device.isRatio1_iPhone5())
 		{
 			fUpgradeSize = UIUpgrades.fUpgradeWidthBig;
 			fBulletSpacing = UIUpgrades.fBulletSpacingBig;
 			fBulletSize = UIUpgrades.fBulletSizeBig;
-			nFontSizeTitle = UIUpgrades.fFontSizeTitleBig;
-			nFontSizePrice = UIUpgrades.fFontSizePriceBig;
+			nFontSizeTitle = UIUpgrades.nFontSizeTitleBig;
+			nFontSizePrice = UIUpgrades.nFontSizePriceBig;
 		}
 		else
 		{
 			fUpgradeSize = UIUpgrades.fUpgradeWidthMedium;
 			fBulletSpacing = UIUpgrades.fBulletSpacingMedium;
 			fBulletSize = UIUpgrades.fBulletSizeMedium;
-			nFontSizeTitle = UIUpgrades.fFontSizeTitleMedium;
-			nFontSizePrice = UIUpgrades.fFontSizePriceMedium;
+			nFontSizeTitle = UIUpgrades.nFontSizeTitleMedium;
+			nFontSizePrice = UIUpgrades.nFontSizePriceMedium;
 		}
 		// Only the width changes; the height is kept from the current rect so the layout's
 		// vertical size is untouched.

@@ -35,17 +35,17 @@ public class UIUpgrades : UIBaseModule
 	public static float fBulletSizeMedium = 40;
 	public static float fBulletSizeBig = 40;
 
-	public static int fFontSizeTitleSmall = 40;
-	public static int fFontSizeTitleMedium = 45;
-	public static int fFontSizeTitleBig = 45;
+	public static int nFontSizeTitleSmall = 40;
+	public static int nFontSizeTitleMedium = 45;
+	public static int nFontSizeTitleBig = 45;
 
-	public static int fFontSizePriceSmall = 30;
-	public static int fFontSizePriceMedium = 36;
-	public static int fFontSizePriceBig = 36;
+	public static int nFontSizePriceSmall = 30;
+	public static int nFontSizePriceMedium = 36;
+	public static int nFontSizePriceBig = 36;
 
-	public static int fFontSizeFullSmall = 25;
-	public static int fFontSizeFullMedium = 28;
-	public static int fFontSizeFullBig = 28;
+	public static int nFontSizeFullSmall = 25;
+	public static int nFontSizeFullMedium = 28;
+	public static int nFontSizeFullBig = 28;
 
 	// ////////////////////////////////////////////////////////////////////////////
 	// Public Variables.
