@@ -43,9 +43,9 @@ public class KitScrollList : MonoBehaviour {
 	}
 
 	private void CalculateScrollPosition() {
-		float l_f = (m_nSelectedButton * m_fItemHeight);
-		Vector3 v = new Vector3(0f, l_f, 0f);
-		m_t.localPosition = v;
+		float y = (m_nSelectedButton * m_fItemHeight);
+		Vector3 position = new Vector3(0f, y, 0f);
+		m_t.localPosition = position;
 
 		// Selection 2 locks button 0 and selection 4 locks button 1; these positions are taken to
 		// be the two ends of the list.
@@ -61,19 +61,19 @@ public class KitScrollList : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (m_fScrollList > 0f) {
-            int reset = 0;
+            int extra = 0;
             if (m_fScrollList > 40f)
-                reset = 1;
+                extra = 1;
             // The pending scroll is used up at 60 units per second while the position moves a
             // fixed amount each frame, so the travel depends on frame rate.
             m_fScrollList -= 60f * Time.deltaTime;
 
-            Vector3 v = m_t.localPosition;
+            Vector3 position = m_t.localPosition;
             // While more than 40 of the scroll remains, one extra unit is added each frame to move
             // faster.
-            float l_f = m_t.localPosition[1] + (m_fItemHeight / 40f) + reset;
-            v.Set(0f, l_f, 0f);
-            m_t.localPosition = v;
+            float y = m_t.localPosition[1] + (m_fItemHeight / 40f) + extra;
+            position.Set(0f, y, 0f);
+            m_t.localPosition = position;
             if (m_fScrollList <= 0f) {
                 // On overshoot, a third of the overshoot is queued in the opposite sign, which
                 // gives a small bounce.
@@ -86,17 +86,17 @@ public class KitScrollList : MonoBehaviour {
             }
         }
         if (m_fScrollList < 0f) {
-            int l_max = 0;
+            int extra = 0;
             if (m_fScrollList < -40f)
-                l_max = -1;
+                extra = -1;
             m_fScrollList += 60 * Time.deltaTime;
 
-            Vector3 v = m_t.localPosition;
+            Vector3 position = m_t.localPosition;
             // This branch also adds itemHeight/40, with -1 while the remaining scroll is below
             // -40.
-            float l_f = m_t.localPosition[1] + (m_fItemHeight / 40f) + l_max;
-            v.Set(0f, l_f, 0f);
-            m_t.localPosition = v;
+            float y = m_t.localPosition[1] + (m_fItemHeight / 40f) + extra;
+            position.Set(0f, y, 0f);
+            m_t.localPosition = position;
             if (m_fScrollList >= 0f) {
                 m_fScrollList = 0f - m_fScrollList;
                 m_fScrollList /= 3f;
@@ -118,9 +118,9 @@ public class KitScrollList : MonoBehaviour {
 		} else {
 			KitDebugInfo.d("setScroll: " + nItem_);
 			// Half the item offset, negated; with height 100, item 3 queues -150.
-			float l_f = -(nItem_ * m_fItemHeight);
-			l_f *= 0.5f;
-			m_fScrollList = l_f;
+			float scroll = -(nItem_ * m_fItemHeight);
+			scroll *= 0.5f;
+			m_fScrollList = scroll;
 		}
 	}
 
