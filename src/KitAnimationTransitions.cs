@@ -132,9 +132,9 @@ public class KitAnimationTransitions
 
         // Returns the scale of the first child only; all children are scaled together, so one
         // stands for all.
-        foreach (RectTransform RT in rt)
+        foreach (RectTransform child in rt)
         {
-            return RT.localScale; //Only first one
+            return child.localScale; //Only first one
         }
         return mScale0;
     }
@@ -146,16 +146,16 @@ public class KitAnimationTransitions
         {
             return;
         }
-        foreach (RectTransform RT in rt)
+        foreach (RectTransform child in rt)
         {
-            RT.localScale = scale_;
+            child.localScale = scale_;
         }
     }
 
-    private static void onUpdate(Vector3 f_, System.Object param)
+    private static void onUpdate(Vector3 scale_, System.Object param_)
     {
-        GameObject animated_object = (GameObject)param;
-        setChildrenScale(animated_object, f_);
+        GameObject animated_object = (GameObject)param_;
+        setChildrenScale(animated_object, scale_);
     }
 
     private static void animateChildrenScales(GameObject obj_, bool in_, float duration_)
@@ -287,9 +287,9 @@ public class KitAnimationTransitions
         }
 
 
-        bool in_old_ = mObjectStates[obj_];
+        bool in_old = mObjectStates[obj_];
         // Repeating a request for the state already targeted does nothing and restarts no tween.
-        if (in_old_ == in_)
+        if (in_old == in_)
         {
             return;
         }
