@@ -17,10 +17,10 @@ public class UIAchievement : MonoBehaviour
     /// </summary>
     public void updateUI(VRAchievement a_, int index_)
 	{
-        bool bRackVisible = a_ != null;
-        description.enabled = bRackVisible;
-        completed.enabled = bRackVisible;
-        locked.enabled = bRackVisible;
+        bool bVisible = a_ != null;
+        description.enabled = bVisible;
+        completed.enabled = bVisible;
+        locked.enabled = bVisible;
 
         if (a_ != null)
         {

@@ -59,8 +59,8 @@ public class UIBullets : UIBaseModule
             return;
         }       
         
-        int val = mDelegateGetSelectedIndex();
-        KitUtil.enableRankBars(0, nBullets - 1, val, val, container, bulletOn, bulletOff);
+        int selected = mDelegateGetSelectedIndex();
+        KitUtil.enableRankBars(0, nBullets - 1, selected, selected, container, bulletOn, bulletOff);
         
         base.updateUI();
     }

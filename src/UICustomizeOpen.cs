@@ -98,8 +98,8 @@ public class UICustomizeOpen : UIBaseModule
     private bool sliderValueeChanged(Slider slider_, int color_index_)
     {
         float ratio_reference = Profile.getCarCustomColorSliderRatio(nCarIndex, color_index_);
-        float epsilon = Mathf.Abs(ratio_reference - getSliderRatio(slider_));
-        return epsilon > 0.0001f;
+        float difference = Mathf.Abs(ratio_reference - getSliderRatio(slider_));
+        return difference > 0.0001f;
     }
 
     private void updateInfo()

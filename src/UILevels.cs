@@ -60,28 +60,28 @@ public class UILevels : UIBaseModule
         //--------------------------------------------------------------
         public static void add(int level_index_, int car_index_)
         {
-            byte pos = LevelCupsToExplode.makeTuple(level_index_, car_index_);
+            byte tuple = LevelCupsToExplode.makeTuple(level_index_, car_index_);
             // Adding is skipped for a pair that is already stored, so each cup explodes at most
             // once per add.
-            if (!mCupsToExplode.Contains(pos)) {
-                mCupsToExplode.Add(pos);
+            if (!mCupsToExplode.Contains(tuple)) {
+                mCupsToExplode.Add(tuple);
             }
         }
 
         //--------------------------------------------------------------
         public static void remove(int level_index_, int car_index_)
         {
-            byte pos = LevelCupsToExplode.makeTuple(level_index_, car_index_);
-            if (mCupsToExplode.Contains(pos)) {
-                mCupsToExplode.Remove(pos);
+            byte tuple = LevelCupsToExplode.makeTuple(level_index_, car_index_);
+            if (mCupsToExplode.Contains(tuple)) {
+                mCupsToExplode.Remove(tuple);
             }
         }
 
         //--------------------------------------------------------------
         public static bool contains(int level_index_, int car_index_)
         {
-            byte pos = LevelCupsToExplode.makeTuple(level_index_, car_index_);
-            return mCupsToExplode.Contains(pos);
+            byte tuple = LevelCupsToExplode.makeTuple(level_index_, car_index_);
+            return mCupsToExplode.Contains(tuple);
         }
     }
 

@@ -1569,9 +1569,9 @@ public class UIManager : MonoBehaviour
 
 		if (level_index_ < 0 || level_index_ >= 10)	return;
 		
-		UILevel uil = moduleLevels.getUILevel(level_index_);
+		UILevel level = moduleLevels.getUILevel(level_index_);
 		
-		if (uil != null) uil.onRankUpdate(rank_);
+		if (level != null) level.onRankUpdate(rank_);
 
 		moduleResult.onRankUpdate(level_index_, rank_);
 	}

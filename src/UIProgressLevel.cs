@@ -44,7 +44,7 @@ public class UIProgressLevel : MonoBehaviour
 	{
 		title.text = Strings.getLevelName(nLevelIndex,false, true, true, true).ToUpper();
 
-		bool bAll12Cups = true;
+		bool bAllCups = true;
 
 		for (int i=0;i<10;i++)
 		{
@@ -55,13 +55,13 @@ public class UIProgressLevel : MonoBehaviour
 				mEnabled[i] = Profile.hasCup( nLevelIndex, i);
 
 			if (!mEnabled[i])
-				bAll12Cups = false;
+				bAllCups = false;
 		}
 
 		KitUtil.enableRankBars(  mEnabled, container, UIManager.pThis.spriteCupSmallOn, UIManager.pThis.spriteCupSmallOff);
 
 		// The highlighted colour and enhancements are shown only when all ten cups are on.
-		if (bAll12Cups)
+		if (bAllCups)
 		{
 			title.color = UIManager.pThis.mColorText7;
 			KitUtil.enableEnhancements( title.gameObject, true);

@@ -690,11 +690,11 @@ public class UITutorials : UIBaseModule
 
         if (show_tip_challenge_)
         {
-            VRAchievement act = ChallengeManager.getActiveChallenge();
+            VRAchievement challenge = ChallengeManager.getActiveChallenge();
 
-            if (act != null)
+            if (challenge != null)
             {
-                string s = getTipChallenge(act);
+                string s = getTipChallenge(challenge);
                 tipChallengeTextSizer.text = s;
                 tipChallengeText.text      = s;
                 bShowingTipChallenge       = true;
