@@ -95,7 +95,7 @@ public class UICustomizeOpen : UIBaseModule
     /// True when the slider differs from the profile's saved ratio by more than 0.0001; a saved -1
     /// always counts as changed.
     /// </summary>
-    private bool sliderValueeChanged(Slider slider_, int color_index_)
+    private bool sliderValueChanged(Slider slider_, int color_index_)
     {
         float ratio_reference = Profile.getCarCustomColorSliderRatio(nCarIndex, color_index_);
         float difference = Mathf.Abs(ratio_reference - getSliderRatio(slider_));
@@ -121,12 +121,12 @@ public class UICustomizeOpen : UIBaseModule
 
         nPrice = 0;
         int nPriceColor = Prices.mCarCustomizeChangeColor[nCarIndex];
-        if (handle1.enabled && sliderValueeChanged(sliderColor1, 0))
+        if (handle1.enabled && sliderValueChanged(sliderColor1, 0))
         {
             nPrice += nPriceColor;
         }
 
-        if (handle2.enabled && sliderValueeChanged(sliderColor2, 1))
+        if (handle2.enabled && sliderValueChanged(sliderColor2, 1))
         {
             nPrice += nPriceColor;
         }
