@@ -22,7 +22,7 @@ public class UIAchievements : UIBaseModule
         background.enabled = isEnabled;
 
         iconiOS.enabled = false;
-        iconAndroid.enabled = true ? isEnabled : false;
+        iconAndroid.enabled = isEnabled;
     }
     
     /// <summary>
