@@ -87,12 +87,12 @@ public class UICurrency : UIBaseModule
         {
             // A scale of 1 unless the device-specific currency-button scale is requested. It is
             // applied only when showing; hiding keeps the current scale.
-            float f = 1f;
+            float scale = 1f;
             if(scale_by_device_) {
-                f = UIDefines.fScaleCurrencyButton;
+                scale = UIDefines.fScaleCurrencyButton;
             }
             
-            KitUtil.animateScale(toScale.gameObject, f, 0.42f, animate_scale_by_device_);
+            KitUtil.animateScale(toScale.gameObject, scale, 0.42f, animate_scale_by_device_);
         }
         
         base.show(show_);

@@ -217,10 +217,10 @@ public class UICurrencyOpen : UIBaseModule
 
     public void updatePackButton()
     {
-        bool show_pack_ = UIManager.pThis.modulePack.decideIfShowCurrencyOpenButton();
-        starterPackButton.SetActive(show_pack_);
+        bool show_pack = UIManager.pThis.modulePack.decideIfShowCurrencyOpenButton();
+        starterPackButton.SetActive(show_pack);
         
-        if(show_pack_) {
+        if(show_pack) {
             PluginFlurry.Info.onIAPPackAvailable();
         }
     }

@@ -37,13 +37,13 @@ public class UIPlay : UIButtonGeneric
     {
         if (show_)
         {
-            float f = 1f;
+            float scale = 1f;
             if (scale_by_device_)
             {
-                f = UIDefines.fScaleResultPlayButton;
+                scale = UIDefines.fScaleResultPlayButton;
             }
 
-            KitUtil.animateScale(toScale.gameObject, f, 0.42f, animate_scale_by_device_);
+            KitUtil.animateScale(toScale.gameObject, scale, 0.42f, animate_scale_by_device_);
         }
 
         base.show(show_);
