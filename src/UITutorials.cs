@@ -810,7 +810,7 @@ public class UITutorials : UIBaseModule
         base.show(show);
     }
 
-    public new void FixedUpdate()
+    public void FixedUpdate()
     {
         // The scroll runs 0.4 s after the request, giving the unlock UI time to appear first.
         if (fTimeRequestSelectLevel > 0 && Time.time - fTimeRequestSelectLevel > 0.4f)
