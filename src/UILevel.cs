@@ -44,13 +44,13 @@ public class UILevel : MonoBehaviour
         //UI elements' setup
 		int i;
 		// A scale of 1 keeps the text at its normal size.
-		float s = 1f;
-        KitUtil.enhance(trackTitle.gameObject, false, true, true, UIManager.pThis.mColorText1, true, s);
-        KitUtil.enhance(trackInfo.gameObject, false, true, true, UIManager.pThis.mColorText5, true, s);
-        KitUtil.enhance(bestPersonalLabel.gameObject, false, true, true, UIManager.pThis.mColorText1, true, s);
-        KitUtil.enhance(bestPersonalAmount.gameObject, false, true, true, UIManager.pThis.mColorText2, true, s);
-        KitUtil.enhance(worldRank.gameObject, false, true, true, UIManager.pThis.mColorText2, true, s);
-        KitUtil.enhance(worldRankLabel.gameObject, false, true, true, UIManager.pThis.mColorText1, true, s);
+		float scale = 1f;
+        KitUtil.enhance(trackTitle.gameObject, false, true, true, UIManager.pThis.mColorText1, true, scale);
+        KitUtil.enhance(trackInfo.gameObject, false, true, true, UIManager.pThis.mColorText5, true, scale);
+        KitUtil.enhance(bestPersonalLabel.gameObject, false, true, true, UIManager.pThis.mColorText1, true, scale);
+        KitUtil.enhance(bestPersonalAmount.gameObject, false, true, true, UIManager.pThis.mColorText2, true, scale);
+        KitUtil.enhance(worldRank.gameObject, false, true, true, UIManager.pThis.mColorText2, true, scale);
+        KitUtil.enhance(worldRankLabel.gameObject, false, true, true, UIManager.pThis.mColorText1, true, scale);
         
         //car/cup pairs
         for (i = 0; i < 10; ++i) {
