@@ -44,11 +44,11 @@ public class UICustomizeOpen : UIBaseModule
         KitUtil.enhance(cancelText.gameObject, false, false, false, UIManager.pThis.mColorText4, true, 1);
         KitUtil.enhance(infoText.gameObject, false, true, true, UIManager.pThis.mColorText1, true, 1);
 
-        sliderColor1.minValue = (float)nSliderValueMin;
-        sliderColor1.maxValue = (float)nSliderValueMax;
+        sliderColor1.minValue = nSliderValueMin;
+        sliderColor1.maxValue = nSliderValueMax;
 
-        sliderColor2.minValue = (float)nSliderValueMin;
-        sliderColor2.maxValue = (float)nSliderValueMax;
+        sliderColor2.minValue = nSliderValueMin;
+        sliderColor2.maxValue = nSliderValueMax;
 
         // Slider track width per screen shape, in UI units of the container's parent.
         float fWidthRequired = 0;
@@ -95,11 +95,11 @@ public class UICustomizeOpen : UIBaseModule
     /// True when the slider differs from the profile's saved ratio by more than 0.0001; a saved -1
     /// always counts as changed.
     /// </summary>
-    private bool sliderValueeChanged(Slider slider_, int color_index_)
+    private bool sliderValueChanged(Slider slider_, int color_index_)
     {
         float ratio_reference = Profile.getCarCustomColorSliderRatio(nCarIndex, color_index_);
-        float epsilon = Mathf.Abs(ratio_reference - getSliderRatio(slider_));
-        return epsilon > 0.0001f;
+        float difference = Mathf.Abs(ratio_reference - getSliderRatio(slider_));
+        return difference > 0.0001f;
     }
 
     private void updateInfo()
@@ -121,12 +121,12 @@ public class UICustomizeOpen : UIBaseModule
 
         nPrice = 0;
         int nPriceColor = Prices.mCarCustomizeChangeColor[nCarIndex];
-        if (handle1.enabled && sliderValueeChanged(sliderColor1, 0))
+        if (handle1.enabled && sliderValueChanged(sliderColor1, 0))
         {
             nPrice += nPriceColor;
         }
 
-        if (handle2.enabled && sliderValueeChanged(sliderColor2, 1))
+        if (handle2.enabled && sliderValueChanged(sliderColor2, 1))
         {
             nPrice += nPriceColor;
         }

@@ -690,11 +690,11 @@ public class UITutorials : UIBaseModule
 
         if (show_tip_challenge_)
         {
-            VRAchievement act = ChallengeManager.getActiveChallenge();
+            VRAchievement challenge = ChallengeManager.getActiveChallenge();
 
-            if (act != null)
+            if (challenge != null)
             {
-                string s = getTipChallenge(act);
+                string s = getTipChallenge(challenge);
                 tipChallengeTextSizer.text = s;
                 tipChallengeText.text      = s;
                 bShowingTipChallenge       = true;
@@ -810,7 +810,7 @@ public class UITutorials : UIBaseModule
         base.show(show);
     }
 
-    public new void FixedUpdate()
+    public void FixedUpdate()
     {
         // The scroll runs 0.4 s after the request, giving the unlock UI time to appear first.
         if (fTimeRequestSelectLevel > 0 && Time.time - fTimeRequestSelectLevel > 0.4f)
