@@ -7,7 +7,7 @@ using System;
 public class AchievementsManager {
 
 	/// <summary>
-	/// Must agree with the literal 4 used for the second dimension of mChallenges and in its loops.
+	/// The second dimension of mChallenges, which its loops and getChallenge also use.
 	/// </summary>
 	public const int nChallengesPerLevel = 4;
 	public static VRAchievement[] mAll;
@@ -64,12 +64,12 @@ public class AchievementsManager {
 		int nUpgrade = 10;
 		int nCups = 12;
 		int nMisc = 4;
-		int index, linear_index, n, nTotal, nTotalNoChallenges;
+		int index, nTotal, nTotalNoChallenges;
 		// 40 is 10 levels times 4 challenges each.
-		int nAchievementsPerLevel = 40;
+		int nChallenges = 40;
 		// 40 + 9 + 9 + 10 + 12 + 4 = 84 entries in total, and 44 without the challenges.
-		nTotal = nAchievementsPerLevel + nUnlockCar + nUnlockLevel + nUpgrade + nCups + nMisc;
-		nTotalNoChallenges = nTotal - nAchievementsPerLevel;
+		nTotal = nChallenges + nUnlockCar + nUnlockLevel + nUpgrade + nCups + nMisc;
+		nTotalNoChallenges = nTotal - nChallenges;
 
 		int k;
 		string n0 = "YOUR_ACHIEVEMENT_ID_00";
@@ -91,7 +91,7 @@ public class AchievementsManager {
 		string n14 = "YOUR_ACHIEVEMENT_ID_14";
 		string n15 = "YOUR_ACHIEVEMENT_ID_15";
 		string n16 = "YOUR_ACHIEVEMENT_ID_16";
-		string n17999 = "YOUR_ACHIEVEMENT_ID_17";
+		string n17 = "YOUR_ACHIEVEMENT_ID_17";
 
 		// upgrades
 		string n18 = "YOUR_ACHIEVEMENT_ID_18";
@@ -175,7 +175,7 @@ public class AchievementsManager {
 		mUpgrade = new VRAchievement[nUpgrade];
 		mCups = new VRAchievement[nCups];
 		mMisc = new VRAchievement[nMisc];
-		mChallenges = new VRAchievement[10, 4];
+		mChallenges = new VRAchievement[DefineConst.NUM_LEVELS, nChallengesPerLevel];
 
 		// unlock cars
 		index = 0;
@@ -201,7 +201,7 @@ public class AchievementsManager {
 		mUnlockLevel[index ++] = new VRAchievement(n14, 1, 6, VRAchievement.Type.UnlockLevel, false);
 		mUnlockLevel[index ++] = new VRAchievement(n15, 1, 7, VRAchievement.Type.UnlockLevel, false);
 		mUnlockLevel[index ++] = new VRAchievement(n16, 1, 8, VRAchievement.Type.UnlockLevel, false);
-		mUnlockLevel[index ++] = new VRAchievement(n17999, 1, 9, VRAchievement.Type.UnlockLevel, false);
+		mUnlockLevel[index ++] = new VRAchievement(n17, 1, 9, VRAchievement.Type.UnlockLevel, false);
 		
 		// upgrades
 		int max_upgrades;
@@ -246,74 +246,74 @@ public class AchievementsManager {
 		mMisc[index ++] = new VRAchievement(n43, 1, 0, VRAchievement.Type.Misc_BlackCar, false);
 
 		// Per-level challenge targets, in order: 10, 20, 40, 60.
-		n = 10;
-		int f = 20;
-		int t = 40;
-		int s = 60;
+		int nTarget0 = 10;
+		int nTarget1 = 20;
+		int nTarget2 = 40;
+		int nTarget3 = 60;
 		
 		// challenges
 		index = 0; k = 0;
 		// Each level alternates drift and jump; even levels start with drift and odd levels with
 		// jump. Meta info is the level index. The first entry of each level uses the constructor
 		// without the trailing flag.
-		mChallenges[k, index ++] = new VRAchievement(cha0_0, n, 0, VRAchievement.Type.Drift);
-		mChallenges[k, index ++] = new VRAchievement(cha0_1, f, 0, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha0_2, t, 0, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha0_3, s, 0, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha0_0, nTarget0, 0, VRAchievement.Type.Drift);
+		mChallenges[k, index ++] = new VRAchievement(cha0_1, nTarget1, 0, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha0_2, nTarget2, 0, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha0_3, nTarget3, 0, VRAchievement.Type.Jump, true);
 
 		index = 0; k = 1;
-		mChallenges[k, index ++] = new VRAchievement(cha1_0, n, 1, VRAchievement.Type.Jump);
-		mChallenges[k, index ++] = new VRAchievement(cha1_1, f, 1, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha1_2, t, 1, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha1_3, s, 1, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha1_0, nTarget0, 1, VRAchievement.Type.Jump);
+		mChallenges[k, index ++] = new VRAchievement(cha1_1, nTarget1, 1, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha1_2, nTarget2, 1, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha1_3, nTarget3, 1, VRAchievement.Type.Drift, true);
 
 		index = 0; k = 2;
-		mChallenges[k, index ++] = new VRAchievement(cha2_0, n, 2, VRAchievement.Type.Drift);
-		mChallenges[k, index ++] = new VRAchievement(cha2_1, f, 2, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha2_2, t, 2, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha2_3, s, 2, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha2_0, nTarget0, 2, VRAchievement.Type.Drift);
+		mChallenges[k, index ++] = new VRAchievement(cha2_1, nTarget1, 2, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha2_2, nTarget2, 2, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha2_3, nTarget3, 2, VRAchievement.Type.Jump, true);
 
 		index = 0; k = 3;
-		mChallenges[k, index ++] = new VRAchievement(cha3_0, n, 3, VRAchievement.Type.Jump);
-		mChallenges[k, index ++] = new VRAchievement(cha3_1, f, 3, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha3_2, t, 3, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha3_3, s, 3, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha3_0, nTarget0, 3, VRAchievement.Type.Jump);
+		mChallenges[k, index ++] = new VRAchievement(cha3_1, nTarget1, 3, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha3_2, nTarget2, 3, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha3_3, nTarget3, 3, VRAchievement.Type.Drift, true);
 
 		index = 0; k = 4;
-		mChallenges[k, index ++] = new VRAchievement(cha4_0, n, 4, VRAchievement.Type.Drift);
-		mChallenges[k, index ++] = new VRAchievement(cha4_1, f, 4, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha4_2, t, 4, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha4_3, s, 4, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha4_0, nTarget0, 4, VRAchievement.Type.Drift);
+		mChallenges[k, index ++] = new VRAchievement(cha4_1, nTarget1, 4, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha4_2, nTarget2, 4, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha4_3, nTarget3, 4, VRAchievement.Type.Jump, true);
 
 		index = 0; k = 5;
-		mChallenges[k, index ++] = new VRAchievement(cha5_0, n, 5, VRAchievement.Type.Jump);
-		mChallenges[k, index ++] = new VRAchievement(cha5_1, f, 5, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha5_2, t, 5, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha5_3, s, 5, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha5_0, nTarget0, 5, VRAchievement.Type.Jump);
+		mChallenges[k, index ++] = new VRAchievement(cha5_1, nTarget1, 5, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha5_2, nTarget2, 5, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha5_3, nTarget3, 5, VRAchievement.Type.Drift, true);
 
 		index = 0; k = 6;
-		mChallenges[k, index ++] = new VRAchievement(cha6_0, n, 6, VRAchievement.Type.Drift);
-		mChallenges[k, index ++] = new VRAchievement(cha6_1, f, 6, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha6_2, t, 6, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha6_3, s, 6, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha6_0, nTarget0, 6, VRAchievement.Type.Drift);
+		mChallenges[k, index ++] = new VRAchievement(cha6_1, nTarget1, 6, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha6_2, nTarget2, 6, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha6_3, nTarget3, 6, VRAchievement.Type.Jump, true);
 
 		index = 0; k = 7;
-		mChallenges[k, index ++] = new VRAchievement(cha7_0, n, 7, VRAchievement.Type.Jump);
-		mChallenges[k, index ++] = new VRAchievement(cha7_1, f, 7, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha7_2, t, 7, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha7_3, s, 7, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha7_0, nTarget0, 7, VRAchievement.Type.Jump);
+		mChallenges[k, index ++] = new VRAchievement(cha7_1, nTarget1, 7, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha7_2, nTarget2, 7, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha7_3, nTarget3, 7, VRAchievement.Type.Drift, true);
 
 		index = 0; k = 8;
-		mChallenges[k, index ++] = new VRAchievement(cha8_0, n, 8, VRAchievement.Type.Drift);
-		mChallenges[k, index ++] = new VRAchievement(cha8_1, f, 8, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha8_2, t, 8, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha8_3, s, 8, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha8_0, nTarget0, 8, VRAchievement.Type.Drift);
+		mChallenges[k, index ++] = new VRAchievement(cha8_1, nTarget1, 8, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha8_2, nTarget2, 8, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha8_3, nTarget3, 8, VRAchievement.Type.Jump, true);
 
 		index = 0; k = 9;
-		mChallenges[k, index ++] = new VRAchievement(cha9_0, n, 9, VRAchievement.Type.Jump);
-		mChallenges[k, index ++] = new VRAchievement(cha9_1, f, 9, VRAchievement.Type.Drift, true);
-		mChallenges[k, index ++] = new VRAchievement(cha9_2, t, 9, VRAchievement.Type.Jump, true);
-		mChallenges[k, index ++] = new VRAchievement(cha9_3, s, 9, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha9_0, nTarget0, 9, VRAchievement.Type.Jump);
+		mChallenges[k, index ++] = new VRAchievement(cha9_1, nTarget1, 9, VRAchievement.Type.Drift, true);
+		mChallenges[k, index ++] = new VRAchievement(cha9_2, nTarget2, 9, VRAchievement.Type.Jump, true);
+		mChallenges[k, index ++] = new VRAchievement(cha9_3, nTarget3, 9, VRAchievement.Type.Drift, true);
 
 		// 40 challeneges + 9 unlock cars + 9 unlock levels + 10 upgrades + 12 cups + 4 misc
 		index = 0;
@@ -340,8 +340,8 @@ public class AchievementsManager {
 			mAll[index ++] = mMisc[i];
 		}
 		
-		for(int i = 0; i < 10; i ++) {
-			for(int j = 0; j < 4; j ++) {
+		for(int i = 0; i < DefineConst.NUM_LEVELS; i ++) {
+			for(int j = 0; j < nChallengesPerLevel; j ++) {
 				mAll[index ++] = mChallenges[i, j];
 			}
 		}
@@ -435,8 +435,8 @@ public class AchievementsManager {
 	/// object casts force a reference comparison.
 	/// </summary>
 	public static int getChallengePerLevelIndex(VRAchievement a_) {
-		for(int i = 0; i < 10; ++ i) {
-			for(int j = 0; j < 4; ++ j) {
+		for(int i = 0; i < DefineConst.NUM_LEVELS; ++ i) {
+			for(int j = 0; j < nChallengesPerLevel; ++ j) {
 				if((object)mChallenges[i, j] == (object)a_) {
 					return j;
 				}
@@ -448,11 +448,11 @@ public class AchievementsManager {
 
 	public static VRAchievement getChallenge(int level_, int index_) {
 		// An out-of-range level or index returns null rather than throwing.
-		if(level_ < 0 || level_ >= 10) {
+		if(level_ < 0 || level_ >= DefineConst.NUM_LEVELS) {
 			return null;
 		}
 		
-		if(index_ < 0 || index_ >= 4) {
+		if(index_ < 0 || index_ >= nChallengesPerLevel) {
 			return null;
 		}
 
