@@ -101,15 +101,12 @@ public class Booter : MonoBehaviour {
     public void Start(){
         KitDebugInfo.d("Booter.Start");
         
-        GameObject camLedOn = ledOn;
-        GameObject camLedOff = ledOff;
-        
-        if( camLedOn != null && camLedOff != null ) {
+        if( ledOn != null && ledOff != null ) {
             // Depth 130 places both LEDs at the bottom-left viewport corner, 130 units in front of
             // the camera.
-            Vector3 v = booterCamera.ViewportToWorldPoint(new Vector3(0.0f, 0.0f, 130.0f));
-            camLedOn.transform.position = v;
-            camLedOff.transform.position = v;
+            Vector3 ledPosition = booterCamera.ViewportToWorldPoint(new Vector3(0.0f, 0.0f, 130.0f));
+            ledOn.transform.position = ledPosition;
+            ledOff.transform.position = ledPosition;
         }
         
         // Timing starts here rather than in Awake, so setup before Start does not eat into the
@@ -149,12 +146,12 @@ public class Booter : MonoBehaviour {
             if(splashRenderer!=null && splashRenderer.material) {
                 // Alpha falls linearly from 1 to 0 over 0.5 s; at 0.25 s elapsed it is 1 -
                 // 0.25/0.5 = 0.5.
-                float f = 1.0f - ((float)(Time.time-fTimeReference) / fWaitBeforeLoadingLevelMax);
-                if(f<0.0f)
-                    f = 0.0f;
-                if(f>1.0f)
-                    f = 1.0f;
-                splashRenderer.material.color = new Color(1, 1, 1, f);
+                float alpha = 1.0f - ((Time.time-fTimeReference) / fWaitBeforeLoadingLevelMax);
+                if(alpha<0.0f)
+                    alpha = 0.0f;
+                if(alpha>1.0f)
+                    alpha = 1.0f;
+                splashRenderer.material.color = new Color(1, 1, 1, alpha);
             }
             
             if( Time.time-fTimeReference > fWaitBeforeLoadingLevelMax ) {
