@@ -16,12 +16,12 @@ public class ChallengeManager {
 		// A forced index skips both the unlocked-car gate and the saved progress, and the forced
 		// challenge is reset so it starts from zero each race.
 		if (DebugInfo.nForceChallenge != -1) {
-			VRAchievement t = AchievementsManager.getChallenge(level_, DebugInfo.nForceChallenge);
-			if (t != null) {
-				t.debug_forceReset();
+			VRAchievement forced_challenge = AchievementsManager.getChallenge(level_, DebugInfo.nForceChallenge);
+			if (forced_challenge != null) {
+				forced_challenge.debug_forceReset();
 			}
 			KitDebugInfo.d("ChallengeManager.determineActiveChallenge: debug forced");
-			return t;
+			return forced_challenge;
 		}
 		
 		
