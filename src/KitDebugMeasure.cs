@@ -62,8 +62,8 @@ public class KitDebugMeasure
             {
                 // Time differences are shown as a share of the total. For snapshots at 0, 1 and 4
                 // s the output is 25.0% and 75.0%. A total of 0 divides by zero.
-                float p = 100.0f * delta / (float)total;
-                report = report + p.ToString("00.0") + "%";
+                float percent = 100.0f * delta / total;
+                report = report + percent.ToString("00.0") + "%";
             }
             else
             {
