@@ -163,19 +163,19 @@ public class DefinesRemote
 	/// A row that fails to parse, or that areValidCupValues rejects (not exactly ten values, or a
 	/// value that is zero or negative), is skipped and keeps its previous numbers.
 	/// </summary>
-	private static void retrieveNumericCupDistancesFromStrings(float[,] num_, string[] str_)
+	private static void retrieveNumericCupDistancesFromStrings(float[,] distances_, string[] rows_)
 	{
 		for (int i = 0; i < 10; ++i)
 		{
-			float[] values_string;
+			float[] values;
 
-			values_string = null;
+			values = null;
 
-			if (KitUtil.getFloatValuesFromString(ref values_string, str_[i], ',') && areValidCupValues(values_string))
+			if (KitUtil.getFloatValuesFromString(ref values, rows_[i], ',') && areValidCupValues(values))
 			{
 				for (int j = 0; j < 10; ++j)
 				{
-					num_[i, j] = values_string[j];
+					distances_[i, j] = values[j];
 				}
 			}
 		}
@@ -232,39 +232,39 @@ public class DefinesRemote
 		KitDebugInfo.d("DefinesRemote:    " + "nPopTheOfferDisabledByIAP: " + nPopTheOfferDisabledByIAP);
 
 		// Assumes defaults are loaded. A null nLevelPrices or nCupDistances would throw here.
-		string tmp = "   nLevelprices = {";
+		string line = "   nLevelprices = {";
 		for (int i = 0; i < 9; ++i)
 		{
-			tmp = tmp + nLevelPrices[i] + (i < 8 ? ", " : "");
+			line = line + nLevelPrices[i] + (i < 8 ? ", " : "");
 		}
-		tmp = tmp + "}";
-		KitDebugInfo.d("DefinesRemote: " + tmp);
+		line = line + "}";
+		KitDebugInfo.d("DefinesRemote: " + line);
 
-		tmp = "   nCupsRequiredUnlockCar = {";
+		line = "   nCupsRequiredUnlockCar = {";
 		for (int i = 0; i < 9; ++i)
 		{
-			tmp = tmp + nCupsRequiredUnlockCar[i] + (i < 8 ? ", " : "");
+			line = line + nCupsRequiredUnlockCar[i] + (i < 8 ? ", " : "");
 		}
-		tmp = tmp + "}";
-		KitDebugInfo.d("DefinesRemote: " + tmp);
+		line = line + "}";
+		KitDebugInfo.d("DefinesRemote: " + line);
 
-		tmp = "   nCupsRequiredUnlockLevel = {";
+		line = "   nCupsRequiredUnlockLevel = {";
 		for (int i = 0; i < 9; ++i)
 		{
-			tmp = tmp + nCupsRequiredUnlockLevel[i] + (i < 8 ? ", " : "");
+			line = line + nCupsRequiredUnlockLevel[i] + (i < 8 ? ", " : "");
 		}
-		tmp = tmp + "}";
-		KitDebugInfo.d("DefinesRemote: " + tmp);
+		line = line + "}";
+		KitDebugInfo.d("DefinesRemote: " + line);
 
 		for (int i = 0; i < 10; ++i)
 		{
-			tmp = "   nCupDistances[" + i + "] = {";
+			line = "   nCupDistances[" + i + "] = {";
 			for (int j = 0; j < 10; ++j)
 			{
-				tmp = tmp + nCupDistances[i,j] + (j < 9 ? ", " : "");
+				line = line + nCupDistances[i,j] + (j < 9 ? ", " : "");
 			}
-			tmp = tmp + "}";
-			KitDebugInfo.d("DefinesRemote: " + tmp);
+			line = line + "}";
+			KitDebugInfo.d("DefinesRemote: " + line);
 		}
 		KitDebugInfo.d("DefinesRemote:   " + "nPackCupsBeforeFirstShow: " + nPackCupsBeforeFirstShow);
 		KitDebugInfo.d("DefinesRemote:   " + "nPackRunsBetweenShowings: " + nPackRunsBetweenShowings);
