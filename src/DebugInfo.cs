@@ -111,18 +111,18 @@ public class DebugInfo : KitDebugInfo {
 	static public int	nDistanceFillTankDown			= 0;
 
 	// Measurement for the car load times
-	static private KitDebugMeasure	m;
+	static private KitDebugMeasure	mMeasureCarLoad;
 
 	
 	static public void onMeasureTimeStart() {
-		m = new KitDebugMeasure("Car load", true);
-		m.snapshot("1");
+		mMeasureCarLoad = new KitDebugMeasure("Car load", true);
+		mMeasureCarLoad.snapshot("1");
 	}
 	static public void onMeasureTimeEnd() {
-		m.snapshot("2");
-		m.reportTime();
-		m.reportMemory();
-		string seconds = m.getTime(0, 1).ToString("F3")+"s";
+		mMeasureCarLoad.snapshot("2");
+		mMeasureCarLoad.reportTime();
+		mMeasureCarLoad.reportMemory();
+		string seconds = mMeasureCarLoad.getTime(0, 1).ToString("F3")+"s";
 		UIManager.pThis.debug_MeasureTime.text = "Car loaded: " + seconds;
 	}
 
@@ -133,19 +133,19 @@ public class DebugInfo : KitDebugInfo {
 		if (index_ < 10) { // single cube
 			debug_addCubeScale(p, index_, 1f);
 		} else { // two cubes
-			int i1 = index_ / 10;
-			int i2 = index_ % 10;
-			debug_addCubeScale(new Vector3(p.x-0.5f, p.y, p.z), i1, 1f);
-			debug_addCubeScale(new Vector3(p.x+0.5f, p.y, p.z), i2, 2f);
+			int tens = index_ / 10;
+			int units = index_ % 10;
+			debug_addCubeScale(new Vector3(p.x-0.5f, p.y, p.z), tens, 1f);
+			debug_addCubeScale(new Vector3(p.x+0.5f, p.y, p.z), units, 2f);
 		}
 	}
 	
-	static public void debug_addCubeScale(Vector3 p, int index_, float s) {
-		GameObject c = GameObject.CreatePrimitive(PrimitiveType.Cube);
-		c.transform.position = p;
-		c.transform.localScale = new Vector3(s, s, s);
+	static public void debug_addCubeScale(Vector3 p, int index_, float scale_) {
+		GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		cube.transform.position = p;
+		cube.transform.localScale = new Vector3(scale_, scale_, scale_);
 		// The modulo keeps the material index within 0..9 for any non-negative input.
-		c.renderer.sharedMaterial = Defines.pThis.debugNumbers[index_%10];
+		cube.renderer.sharedMaterial = Defines.pThis.debugNumbers[index_%10];
 	} 
 	
 	static public void addFieldsToWorldProperties() {
@@ -153,7 +153,7 @@ public class DebugInfo : KitDebugInfo {
 		// fills with defaults end up in the saved data.
 		Storage.loadLevel(Defines.sTrackGarage);
 		Storage.saveLevel(Defines.sTrackGarage);
-		for (int i=0; i<10; i++) {
+		for (int i=0; i<DefineConst.NUM_LEVELS; i++) {
 			Storage.loadLevel(i);	// default
 			Storage.saveLevel(i);	// save (no 2 different saves allowed in the same run)
 		}
@@ -178,8 +178,8 @@ public class DebugInfo : KitDebugInfo {
 		
 		int lev, cup;
 		if (DebugInfo.bAllCups) {
-			for (lev=0; lev<10; lev++) {
-				for (cup=0; cup<10; cup++) {
+			for (lev=0; lev<DefineConst.NUM_LEVELS; lev++) {
+				for (cup=0; cup<DefineConst.NUM_CARS; cup++) {
 					Profile.mItemLevel[lev].setCup(cup);
 				}
 			}
@@ -213,8 +213,8 @@ public class DebugInfo : KitDebugInfo {
 		}
 		
 		if (DebugInfo.bAllCupsExceptFirst) {
-			for (lev=0; lev<10; lev++) {
-				for (cup=0; cup<10; cup++) {
+			for (lev=0; lev<DefineConst.NUM_LEVELS; lev++) {
+				for (cup=0; cup<DefineConst.NUM_CARS; cup++) {
 					if (lev != 0 || cup != 0) {
 						Profile.mItemLevel[lev].setCup(cup);
 					}
@@ -224,7 +224,7 @@ public class DebugInfo : KitDebugInfo {
 		
 		if (bAllCars) {
 			// Assumes exactly ten cars and ten levels in the profile tables.
-			for (int i=0; i<10; i++) {
+			for (int i=0; i<DefineConst.NUM_CARS; i++) {
 				Profile.mItemCar[i].unlock();
 			}
 		}		
@@ -236,7 +236,7 @@ public class DebugInfo : KitDebugInfo {
 		}		
 		
 		if (bAllLevels) {
-			for (int i=0; i<10; i++) {
+			for (int i=0; i<DefineConst.NUM_LEVELS; i++) {
 				Profile.mItemLevel[i].unlock();
 			}
 		}
@@ -265,7 +265,7 @@ public class DebugInfo : KitDebugInfo {
 		
 		if (bCollisionsDisabledCarProps) {
 			// Stops collisions between physics layers 10 and 15 for the rest of the run.
-			Physics.IgnoreLayerCollision(10, 15, true);
+			Physics.IgnoreLayerCollision(Defines.nLayerProps, Defines.nLayerBodyCollider, true);
 		}
 		
 		if (bForceTutorialsShown) {
@@ -306,7 +306,7 @@ public class DebugInfo : KitDebugInfo {
 	}
 	
 	static private void addNewFieldsToWorldProperties() {
-		for (int i=0; i<10; i++) {
+		for (int i=0; i<DefineConst.NUM_LEVELS; i++) {
 			Storage.loadLevel(i);
 			// Saves through Storage.getLast() so each save goes to the level that was just loaded.
 			Storage.saveLevel(Storage.getLast());	// save (no 2 different saves allowed in the same run)
