@@ -148,10 +148,7 @@ public class GameManager : MonoBehaviour
 
         PluginFlurry.initialize();
 
-        bool showingIntroScreen = false;
-        // This is an assignment, not a comparison. showingIntroScreen takes the value of
-        // age_over_limit_, and the block runs only when that is true.
-        if (showingIntroScreen = age_over_limit_)
+        if (age_over_limit_)
         {
             PluginGameServices.initialize();
             PluginGameServices.setCallbacks(UIManager.pThis.onGameServicesGetRankMe,
