@@ -207,7 +207,7 @@ public class KitUtil
 		if (p_.Length == 0) return 0;
 
 		int i;
-		float sm = 0;
+		float sum = 0;
 		float v;
 		string p_string;
 
@@ -221,10 +221,10 @@ public class KitUtil
 			{
 				return 0;
 			}
-			sm += v;
+			sum += v;
 		}
 
-		return sm;
+		return sum;
 	}
 
 	public static bool getFloatValuesFromString(ref float value_float_, string str_)
@@ -361,7 +361,7 @@ public class KitUtil
 		}
 		else
 		{
-			t = (src_ - src_min_) / (float) (src_max_ - src_min_);
+			t = (src_ - src_min_) / (src_max_ - src_min_);
 		}
 
 		// Get new container value.
@@ -390,33 +390,33 @@ public class KitUtil
 		}
 
 		// Get tag between 0 and 1.
-		float tag = (src_ - src_min_) / (float) (src_max_ - src_min_);
+		float tag = (src_ - src_min_) / (src_max_ - src_min_);
 
 		// Interpolate.
-		float i1, i2;
+		float from, to;
 
 		if (tag < rtag1)
 		{
 			tag = interpolate(0, 1, 0, rtag1, tag);
-			i1 = dst_min_;
-			i2 = dst_min_ + (dst_max_ - dst_min_) * rtag1 * amp1_;
+			from = dst_min_;
+			to = dst_min_ + (dst_max_ - dst_min_) * rtag1 * amp1_;
 		}
 		else
 		if (tag < rtag2)
 		{
 			tag = interpolate(0, 1, rtag1, rtag2, tag);
-			i1 = dst_min_ + (dst_max_ - dst_min_) * rtag1 * amp1_;
-			i2 = dst_min_ + (dst_max_ - dst_min_) * rtag2 * amp2_;
+			from = dst_min_ + (dst_max_ - dst_min_) * rtag1 * amp1_;
+			to = dst_min_ + (dst_max_ - dst_min_) * rtag2 * amp2_;
 		}
 		else
 		{
 			tag = interpolate(0, 1, rtag2, 1, tag);
-			i1 = dst_min_ + (dst_max_ - dst_min_) * rtag2 * amp2_;
-			i2 = dst_max_;
+			from = dst_min_ + (dst_max_ - dst_min_) * rtag2 * amp2_;
+			to = dst_max_;
 		}
 
 		// Get new container value.
-		float r = i1 + tag * (i2 - i1);
+		float r = from + tag * (to - from);
 
 		return r;
 	}
@@ -630,13 +630,13 @@ public class KitUtil
 		if (spacing_x_ < 0)
 		{
 			Rect r = container_.rect;
-			spacing_x_ = (float) r.width / (index_end_ - index_start_ + 1);
+			spacing_x_ = r.width / (index_end_ - index_start_ + 1);
 		}
 
 		// New condition.
 		if (spacing_y_ < 0)
 		{
-			spacing_y_ = (float) container_.rect.height / (index_end_ - index_start_ + 1);
+			spacing_y_ = container_.rect.height / (index_end_ - index_start_ + 1);
 		}
 		
 		// Get total...
@@ -895,11 +895,11 @@ public class KitUtil
 		// Debug.DrawLine shows them only in the Scene view or with gizmos on.
 		Vector3 arrowDirection = p1_ - p2_;
 		arrowDirection.Normalize();
-		Vector3 arrowabaseDirection = arrowDirection * head_size_;
+		Vector3 arrowBaseDirection = arrowDirection * head_size_;
 		Vector3 sideDirection = new Vector3(0, head_size_, 0);
 		Debug.DrawLine(p1_, p2_, col_);
-		Debug.DrawLine(p2_, p2_ + arrowabaseDirection + sideDirection, col_);
-		Debug.DrawLine(p2_, p2_ + arrowabaseDirection - sideDirection, col_);
+		Debug.DrawLine(p2_, p2_ + arrowBaseDirection + sideDirection, col_);
+		Debug.DrawLine(p2_, p2_ + arrowBaseDirection - sideDirection, col_);
 	}
 
 	public static bool getValueFromString(string string_value_, ref float converted_value_)
