@@ -25,7 +25,7 @@ public class LevelItem : ShopItem
 	public LevelItem() : base()
 	{
 		// Init vars.
-		mRunsPerCarUntilGotCup = new int[10];
+		mRunsPerCarUntilGotCup = new int[DefineConst.NUM_CARS];
 
 		nCupPerCar = 0;
 
@@ -35,7 +35,7 @@ public class LevelItem : ShopItem
 		nRunsPlayed = 0;
 		nIndexChallengeActive = 0;
 
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < DefineConst.NUM_CARS; ++i)
 		{
 			mRunsPerCarUntilGotCup[i] = 0;
 		}
@@ -46,20 +46,20 @@ public class LevelItem : ShopItem
 	{
 		base.load(prefix_);
 
-		nBest = StorageBase.loadInt(prefix_ + "f", 0);
-		nBestOld = StorageBase.loadInt(prefix_ + "g", 0);
-		nBestDiscIndex = StorageBase.loadInt(prefix_ + "h", -1);
-		nIndexChallengeActive = StorageBase.loadInt(prefix_ + "l", 0);
+		nBest = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBest, 0);
+		nBestOld = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBestOld, 0);
+		nBestDiscIndex = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBestDiscIndex, -1);
+		nIndexChallengeActive = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nIndexChallengeActive, 0);
 
 		{
-			nCupPerCar = StorageBase.loadInt(prefix_ + "j", 0);
+			nCupPerCar = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nCupPerCar, 0);
 
-			for (int i = 0; i < 10; ++i)
+			for (int i = 0; i < DefineConst.NUM_CARS; ++i)
 			{
-				mRunsPerCarUntilGotCup[i] = StorageBase.loadInt(prefix_ + "i" + i, 0);
+				mRunsPerCarUntilGotCup[i] = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, 0);
 			}
 
-			nRunsPlayed = StorageBase.loadInt(prefix_ + "k", 0);
+			nRunsPlayed = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nRunsPlayed, 0);
 		}
 	}
 
@@ -74,19 +74,19 @@ public class LevelItem : ShopItem
 
 		int i;
 
-		int val = StorageBase.loadInt(prefix_ + "f", 0);
+		int val = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBest, 0);
 
 		// Update custom best attributes.
 		if (nBest < val)
 		{
 			nBest = val;
-			nBestOld = StorageBase.loadInt(prefix_ + "g", 0);
-			nBestDiscIndex = StorageBase.loadInt(prefix_ + "h", -1);
+			nBestOld = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBestOld, 0);
+			nBestDiscIndex = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mBestDiscIndex, -1);
 
 			ret = true;
 		}
 
-		val = StorageBase.loadInt(prefix_ + "l", 0);
+		val = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nIndexChallengeActive, 0);
 		if (nIndexChallengeActive < val)
 		{
 			nIndexChallengeActive = val;
@@ -95,7 +95,7 @@ public class LevelItem : ShopItem
 
 		int old_nCupPerCar = nCupPerCar;
 
-		val = StorageBase.loadInt(prefix_ + "j", 0);
+		val = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nCupPerCar, 0);
 		nCupPerCar |= val;
 
 		if (old_nCupPerCar != nCupPerCar)
@@ -103,9 +103,9 @@ public class LevelItem : ShopItem
 			ret = true;
 		}
 
-		for (i = 0; i < 10; ++i)
+		for (i = 0; i < DefineConst.NUM_CARS; ++i)
 		{
-			val = StorageBase.loadInt(prefix_ + "i" + i, 0);
+			val = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, 0);
 
 			if (mRunsPerCarUntilGotCup[i] < val)
 			{
@@ -114,7 +114,7 @@ public class LevelItem : ShopItem
 			}
 		}
 
-		val = StorageBase.loadInt(prefix_ + "k", 0);
+		val = StorageBase.loadInt(prefix_ + Profile.sID_LevelItem_nRunsPlayed, 0);
 		
 		if (nRunsPlayed < val)
 		{
@@ -130,18 +130,18 @@ public class LevelItem : ShopItem
 	{
 		base.save(prefix_);
 
-		StorageBase.saveInt(prefix_ + "f", nBest);
-		StorageBase.saveInt(prefix_ + "g", nBestOld);
-		StorageBase.saveInt(prefix_ + "h", nBestDiscIndex);
-		StorageBase.saveInt(prefix_ + "l", nIndexChallengeActive);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_mBest, nBest);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_mBestOld, nBestOld);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_mBestDiscIndex, nBestDiscIndex);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_nIndexChallengeActive, nIndexChallengeActive);
 
-		StorageBase.saveInt(prefix_ + "j", nCupPerCar);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_nCupPerCar, nCupPerCar);
 
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < DefineConst.NUM_CARS; ++i)
 		{
-			StorageBase.saveInt(prefix_ + "i" + i, mRunsPerCarUntilGotCup[i]);
+			StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_mRunsPerCarUntilGotCup + i, mRunsPerCarUntilGotCup[i]);
 		}
-		StorageBase.saveInt(prefix_ + "k", nRunsPlayed);
+		StorageBase.saveInt(prefix_ + Profile.sID_LevelItem_nRunsPlayed, nRunsPlayed);
 	}
 
 	/***
@@ -209,23 +209,23 @@ public class LevelItem : ShopItem
 	public void clearCup(int car_index_)
 	{
 		// For example car_index_ 2 gives the mask ~4, which clears only bit 2.
-		int m = 1 << car_index_;
-		m = ~m;
-		nCupPerCar &= m;
+		int mask = 1 << car_index_;
+		mask = ~mask;
+		nCupPerCar &= mask;
 	}
 
 	// Consider a level cup for a specific car by index.
 	public void setCup(int car_index_)
 	{
-		int m = 1 << car_index_;
-		nCupPerCar |= m;
+		int mask = 1 << car_index_;
+		nCupPerCar |= mask;
 	}
 
 	// Check if level has a cup for a specific car by index.
 	public bool hasCup(int car_index_)
 	{
-		int m = 1 << car_index_;
-		return ((nCupPerCar & m) != 0);
+		int mask = 1 << car_index_;
+		return ((nCupPerCar & mask) != 0);
 	}
 
 	// Increase runs played.
