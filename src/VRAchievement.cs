@@ -80,8 +80,8 @@ public class VRAchievement
 	/// </summary>
 	public void save(int index_)
 	{
-		StorageBase.saveBool("p" + index_, bBlocked);
-		StorageBase.saveFloat("q" + index_, fAmountCompleted);
+		StorageBase.saveBool(Profile.sID_Achievement_bBlocked + index_, bBlocked);
+		StorageBase.saveFloat(Profile.sID_Achievement_fAmountCompleted + index_, fAmountCompleted);
 		if (AchievementsManager.debug_printInfo == sID)
 		{
 			KitDebugInfo.d("VRAchievement.save: fAmountCompleted=" + fAmountCompleted + ", bLocked=" + bBlocked);
@@ -90,8 +90,8 @@ public class VRAchievement
 
 	public void load(int index_)
 	{
-		bBlocked = StorageBase.loadBool("p" + index_, false);
-		fAmountCompleted = StorageBase.loadFloat("q" + index_, 0);
+		bBlocked = StorageBase.loadBool(Profile.sID_Achievement_bBlocked + index_, false);
+		fAmountCompleted = StorageBase.loadFloat(Profile.sID_Achievement_fAmountCompleted + index_, 0);
 		if (AchievementsManager.debug_printInfo == sID)
 		{
 			KitDebugInfo.d("VRAchievement.load: fAmountCompleted=" + fAmountCompleted + ", bLocked=" + bBlocked);
@@ -101,20 +101,20 @@ public class VRAchievement
 	public bool loadBestValues(int index_)
 	{
 		bool has_changed = false;
-		bool locked_old = bBlocked;
+		bool blocked_old = bBlocked;
 		// Only a blocked achievement reads the stored flag, so a stored true never re-blocks one
 		// unlocked this session.
 		if (bBlocked) {//Once unlocked, an achievement can never be re-blocked.
-			bBlocked = StorageBase.loadBool("p" + index_, false);
+			bBlocked = StorageBase.loadBool(Profile.sID_Achievement_bBlocked + index_, false);
 		}
-		if (locked_old != bBlocked) {
+		if (blocked_old != bBlocked) {
 			has_changed = true;
 		}
 
 		// Merge keeps the larger of live and stored progress, so loading never lowers it.
-		float old = StorageBase.loadFloat("q" + index_, 0);
-		if (fAmountCompleted < old) {
-			fAmountCompleted = old;
+		float stored_amount = StorageBase.loadFloat(Profile.sID_Achievement_fAmountCompleted + index_, 0);
+		if (fAmountCompleted < stored_amount) {
+			fAmountCompleted = stored_amount;
 			has_changed = true;
 		}
 			
