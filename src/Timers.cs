@@ -224,16 +224,16 @@ public class Timers
   
     public static void save()
     {
-        StorageBase.saveFloat("ah", fTimerSuperPack);
-        StorageBase.saveBool("aj", bTimerSuperPack);
-        StorageBase.saveFloat("ai", fTimerCoinPackSale);
+        StorageBase.saveFloat(Profile.sID_mTimerValuePack, fTimerSuperPack);
+        StorageBase.saveBool(Profile.sID_mTimerOnPack, bTimerSuperPack);
+        StorageBase.saveFloat(Profile.sID_mTimerValueSale, fTimerCoinPackSale);
     }
     
     public static void load()
     {
-        fTimerSuperPack = StorageBase.loadFloat("ah", 0f);
-        bTimerSuperPack = StorageBase.loadBool("aj", false);
-        fTimerCoinPackSale = StorageBase.loadFloat("ai", 0f);
+        fTimerSuperPack = StorageBase.loadFloat(Profile.sID_mTimerValuePack, 0f);
+        bTimerSuperPack = StorageBase.loadBool(Profile.sID_mTimerOnPack, false);
+        fTimerCoinPackSale = StorageBase.loadFloat(Profile.sID_mTimerValueSale, 0f);
 
     }
 
