@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour
         pThis = this;
         KitDebugInfo.d("GameManager.Awake(): " + Device.debug_getInfo());
         KitUtil.setTargetFPS(Defines.getTargetFPS());
-        // Physics steps every 20 ms, i.e. 50 fixed updates per second. Timers.udpate is fed this
+        // Physics steps every 20 ms, i.e. 50 fixed updates per second. Timers.update is fed this
         // same value, so timers follow physics time.
         Time.fixedDeltaTime = 0.020f;
     }
@@ -536,7 +536,7 @@ public class GameManager : MonoBehaviour
         }
 
         //Timers update
-        Timers.udpate(Time.fixedDeltaTime);
+        Timers.update(Time.fixedDeltaTime);
 
         //World update
         updateWorld();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Static countdowns for the super pack offer and the coin pack sale, in seconds, ticked by udpate
+/// Static countdowns for the super pack offer and the coin pack sale, in seconds, ticked by update
 /// and persisted by save and load.
 /// </summary>
 public class Timers
@@ -50,7 +50,7 @@ public class Timers
     }
 
     /// <summary>
-    /// Exact zero only comes from the explicit resets, since udpate stops the countdown once it
+    /// Exact zero only comes from the explicit resets, since update stops the countdown once it
     /// reaches zero or below. A slightly negative leftover therefore does not count as expired.
     /// </summary>
     public static bool hasSuperPackExpired()
@@ -241,7 +241,7 @@ public class Timers
     /// Expiry callbacks fire once, on the tick that crosses zero. After that the timer is no longer
     /// positive, so it stops counting.
     /// </summary>
-    public static void udpate(float delta_)
+    public static void update(float delta_)
     {
         if (fTimerSuperPack > 0)
         {
