@@ -736,7 +736,7 @@ public class Profile
 
 	//---------
 	// called when profile is needed to be valid for values
-	private static void udateTotalTime()
+	private static void updateTotalTime()
 	{
 		// Adds the time since the last update; must run before fTotalTime is read or saved so the
 		// stored total is current.
@@ -753,7 +753,7 @@ public class Profile
 	// called when a tutorial step has been completed
 	public static void tutorialStepCompleted( PluginFuse.TutorialStep step_ , bool save_ = true )
 	{
-		udateTotalTime();
+		updateTotalTime();
 		
 		// Reports the time spent since the previous tutorial step, then moves the marker so the
 		// next step measures from here.
@@ -791,7 +791,7 @@ public class Profile
 	{
 		KitDebugInfo.d( "Profile.save" ) ;
 
-		udateTotalTime() ;
+		updateTotalTime() ;
 		
 		// --------------
 		StorageBase.saveBegin() ;
@@ -884,7 +884,7 @@ public class Profile
 
 		// Version is written only after the whole save ends, so a run that stops mid-save leaves
 		// the previous version.
-		setDiskStorageVersion( 1 ) ;
+		setDiskStorageVersion( Defines.nCurrentStorageVersion ) ;
 	}
 	
 	//------------------------
@@ -1082,156 +1082,156 @@ public class Profile
 		
 		// From here on each counter keeps the larger of local and cloud, so merging never lowers
 		// progress or shown counts, and changed is set only when the cloud value was higher.
-		int lol = StorageBase.loadInt( sID_bTutorialShownPedals , 0 );
-		if( nTutorialShownPedals < lol ) {
-			nTutorialShownPedals = lol ;
+		int nCloud = StorageBase.loadInt( sID_bTutorialShownPedals , 0 );
+		if( nTutorialShownPedals < nCloud ) {
+			nTutorialShownPedals = nCloud ;
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_bTutorialShownUpgrades , 0 );
-		if( nTutorialShownUpgrades < lol ){
-			nTutorialShownUpgrades = lol ;
+		nCloud = StorageBase.loadInt( sID_bTutorialShownUpgrades , 0 );
+		if( nTutorialShownUpgrades < nCloud ){
+			nTutorialShownUpgrades = nCloud ;
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_bTutorialShownCup , 0 ) ;
-		if( nTutorialShownCup < lol ){
-			nTutorialShownCup = lol ;
+		nCloud = StorageBase.loadInt( sID_bTutorialShownCup , 0 ) ;
+		if( nTutorialShownCup < nCloud ){
+			nTutorialShownCup = nCloud ;
 			changed = true ;
 		}
-        lol = StorageBase.loadInt( sID_bTutorialShownUnlockCar , 0 );
-		if( nTutorialShownUnlockCar < lol ){
-			nTutorialShownUnlockCar = lol ;
+        nCloud = StorageBase.loadInt( sID_bTutorialShownUnlockCar , 0 );
+		if( nTutorialShownUnlockCar < nCloud ){
+			nTutorialShownUnlockCar = nCloud ;
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_bTutorialShownUnlockLevel , 0 );
-		if( nTutorialShownUnlockLevel < lol ){
-			nTutorialShownUnlockLevel = lol ;
+		nCloud = StorageBase.loadInt( sID_bTutorialShownUnlockLevel , 0 );
+		if( nTutorialShownUnlockLevel < nCloud ){
+			nTutorialShownUnlockLevel = nCloud ;
 			changed = true ;
 		}
 		// One-way flags only go from false to true on merge: a local true is never overwritten,
 		// and changed reflects whether the cloud turned it on.
-		bool bLollo = bLikedFacebook;
+		bool bBefore = bLikedFacebook;
 		if( !bLikedFacebook )
 		{
 			bLikedFacebook = StorageBase.loadBool( sID_bLikedFacebook, false ) ;
 		}
-		if( bLollo != bLikedFacebook ){
+		if( bBefore != bLikedFacebook ){
 			changed = true ;
 		}
 
 
-		bLollo = bRateDontShowAgain;
+		bBefore = bRateDontShowAgain;
 		if( !bRateDontShowAgain )
 		{
 			bRateDontShowAgain = StorageBase.loadBool( sID_bRateDontShowAgain , false );
 		}
-		if( bLollo != bRateDontShowAgain ){
+		if( bBefore != bRateDontShowAgain ){
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_nRateNumberTimesShown , 0 );
-		if( nRateNumberTimesShown < lol ){
-			nRateNumberTimesShown = lol ;
+		nCloud = StorageBase.loadInt( sID_nRateNumberTimesShown , 0 );
+		if( nRateNumberTimesShown < nCloud ){
+			nRateNumberTimesShown = nCloud ;
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_nRateCupsWhenLastShown , 0 );
-		if( nRateCupsWhenLastShown < lol ){
-			nRateCupsWhenLastShown = lol ;
-			changed = true ;
-		}
-
-		lol = StorageBase.loadInt( sID_nPackNumberTimesShown , 0 );
-		if( nPackNumberTimesShown < lol ){
-			nPackNumberTimesShown = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nPackRunsWhenLastShown , 0 );
-		if( nPackRunsWhenLastShown < lol ){
-			nPackRunsWhenLastShown = lol ;
+		nCloud = StorageBase.loadInt( sID_nRateCupsWhenLastShown , 0 );
+		if( nRateCupsWhenLastShown < nCloud ){
+			nRateCupsWhenLastShown = nCloud ;
 			changed = true ;
 		}
 
-		lol = StorageBase.loadInt( sID_nSessions , 0 );
-		if( nSessions < lol ){
-			nSessions = lol ;
+		nCloud = StorageBase.loadInt( sID_nPackNumberTimesShown , 0 );
+		if( nPackNumberTimesShown < nCloud ){
+			nPackNumberTimesShown = nCloud ;
 			changed = true ;
 		}
-		lol = StorageBase.loadInt( sID_nAdsExplainedShown , 0 );
-		if( nAdsExplainedShown < lol ){
-			nAdsExplainedShown = lol ;
+		nCloud = StorageBase.loadInt( sID_nPackRunsWhenLastShown , 0 );
+		if( nPackRunsWhenLastShown < nCloud ){
+			nPackRunsWhenLastShown = nCloud ;
+			changed = true ;
+		}
+
+		nCloud = StorageBase.loadInt( sID_nSessions , 0 );
+		if( nSessions < nCloud ){
+			nSessions = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nAdsExplainedShown , 0 );
+		if( nAdsExplainedShown < nCloud ){
+			nAdsExplainedShown = nCloud ;
 			changed = true ;
 		}
 		// Times merge by maximum like the counters, so the gap to the last tutorial step can come
 		// from two different saves.
-		float lfol = StorageBase.loadFloat( sID_fTotalTime , 0 );
-		if( fTotalTime < lfol ){
-			fTotalTime = lfol ;
+		float fCloud = StorageBase.loadFloat( sID_fTotalTime , 0 );
+		if( fTotalTime < fCloud ){
+			fTotalTime = fCloud ;
 			changed = true ;
 		}
-		lfol = StorageBase.loadFloat( sID_fTotalTimeLastTutorialStep , 0 );
-		if( fTotalTimeLastTutorialStep < lfol ){
-			fTotalTimeLastTutorialStep = lfol ;
-			changed = true ;
-		}
-
-		lol = StorageBase.loadInt( sID_nTimesDisplayedGarage , 0 );
-		if( nTimesDisplayedGarage < lol ){
-			nTimesDisplayedGarage = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesDisplayedLevels , 0 );
-		if( nTimesDisplayedLevels < lol ){
-			nTimesDisplayedLevels = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesDisplayedCustomize , 0 );
-		if( nTimesDisplayedCustomize < lol ){
-			nTimesDisplayedCustomize = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesDisplayedResult , 0 );
-		if( nTimesDisplayedResult < lol ){
-			nTimesDisplayedResult = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesIAPPressedGarage , 0 );
-		if( nTimesIAPPressedGarage < lol ){
-			nTimesIAPPressedGarage = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesIAPPressedLevels , 0 );
-		if( nTimesIAPPressedLevels < lol ){
-			nTimesIAPPressedLevels = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesIAPPressedCustomize , 0 );
-		if( nTimesIAPPressedCustomize < lol ){
-			nTimesIAPPressedCustomize = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nTimesIAPPressedResult , 0 );
-		if( nTimesIAPPressedResult < lol ){
-			nTimesIAPPressedResult = lol ;
-			changed = true ;
-		}
-		lol = StorageBase.loadInt( sID_nIAPsMade , 0 );
-		if( nIAPsMade < lol ){
-			nIAPsMade = lol ;
+		fCloud = StorageBase.loadFloat( sID_fTotalTimeLastTutorialStep , 0 );
+		if( fTotalTimeLastTutorialStep < fCloud ){
+			fTotalTimeLastTutorialStep = fCloud ;
 			changed = true ;
 		}
 
-		lol = StorageBase.loadInt( sID_nCoinPackSaleCounter , 0 );
-		if( nCoinPackSaleCounter < lol )
+		nCloud = StorageBase.loadInt( sID_nTimesDisplayedGarage , 0 );
+		if( nTimesDisplayedGarage < nCloud ){
+			nTimesDisplayedGarage = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesDisplayedLevels , 0 );
+		if( nTimesDisplayedLevels < nCloud ){
+			nTimesDisplayedLevels = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesDisplayedCustomize , 0 );
+		if( nTimesDisplayedCustomize < nCloud ){
+			nTimesDisplayedCustomize = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesDisplayedResult , 0 );
+		if( nTimesDisplayedResult < nCloud ){
+			nTimesDisplayedResult = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesIAPPressedGarage , 0 );
+		if( nTimesIAPPressedGarage < nCloud ){
+			nTimesIAPPressedGarage = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesIAPPressedLevels , 0 );
+		if( nTimesIAPPressedLevels < nCloud ){
+			nTimesIAPPressedLevels = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesIAPPressedCustomize , 0 );
+		if( nTimesIAPPressedCustomize < nCloud ){
+			nTimesIAPPressedCustomize = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nTimesIAPPressedResult , 0 );
+		if( nTimesIAPPressedResult < nCloud ){
+			nTimesIAPPressedResult = nCloud ;
+			changed = true ;
+		}
+		nCloud = StorageBase.loadInt( sID_nIAPsMade , 0 );
+		if( nIAPsMade < nCloud ){
+			nIAPsMade = nCloud ;
+			changed = true ;
+		}
+
+		nCloud = StorageBase.loadInt( sID_nCoinPackSaleCounter , 0 );
+		if( nCoinPackSaleCounter < nCloud )
 		{
-			nCoinPackSaleCounter = lol ;
+			nCoinPackSaleCounter = nCloud ;
 			changed = true ;
 		}
 		
 
 
-		bLollo = bUserChoseLogOutOfGoogle;
+		bBefore = bUserChoseLogOutOfGoogle;
 		if( !bUserChoseLogOutOfGoogle ) {
 			bUserChoseLogOutOfGoogle = StorageBase.loadBool( sID_bUserChoseLogOutOfGoogle, false ) ;
 		}
-		if( bLollo != bUserChoseLogOutOfGoogle ) {
+		if( bBefore != bUserChoseLogOutOfGoogle ) {
 			changed = true ;
 		}
 
