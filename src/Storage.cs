@@ -137,7 +137,7 @@ public class Storage : StorageBase
         
         // Any stored disk version other than 1, including one that is not set, is handled as a
         // first run instead of loading the profile.
-        if (disk_version_ != 1)
+        if (disk_version_ != Defines.nCurrentStorageVersion)
             GameManager.pThis.onFirstRun();    
         else
              Profile.load();
@@ -148,30 +148,24 @@ public class Storage : StorageBase
         DebugInfo.onProfileLoad();
 
         KitDebugInfo.d("loadProfile() END: disk storage version=" + disk_version_  +
-            ", current storage version=" + 1);
+            ", current storage version=" + Defines.nCurrentStorageVersion);
 	}
 
     //-----------------------------------------------------------------
     public static void saveLevel(string filename_)
     {
-        string fileNameProperties_ = filename_;
-        string fileNameTrack_ = filename_;
+        KitDebugInfo.d("Storage.saveLevel: " + filename_ + ", " + filename_);
 
-        KitDebugInfo.d("Storage.saveLevel: " + fileNameProperties_ + ", " + fileNameTrack_);
-
-        saveLevel(fileNameProperties_, StorageType.LevelProperties);
-        saveLevel(fileNameTrack_, StorageType.LevelTrack);
+        saveLevel(filename_, StorageType.LevelProperties);
+        saveLevel(filename_, StorageType.LevelTrack);
     }
 
     //-----------------------------------------------------------------
     public static void loadLevel(string filename_)
     {
-        string fileNameProperties_ = filename_;
-        string fileNameTrack_ = filename_;
-
         // Properties load before the track, and the track still loads even if the properties fail.
-        loadLevel(fileNameProperties_, StorageType.LevelProperties);
-        loadLevel(fileNameTrack_, StorageType.LevelTrack);
+        loadLevel(filename_, StorageType.LevelProperties);
+        loadLevel(filename_, StorageType.LevelTrack);
     }
    
     //-----------------------------------------------------------------
@@ -193,14 +187,14 @@ public class Storage : StorageBase
     {
         KitDebugInfo.d("Storage.loadLevelGarage");
 
-        loadLevel("garage", StorageType.LevelProperties);
-        loadLevel("garage", StorageType.LevelTrack);
+        loadLevel(Defines.sTrackGarage, StorageType.LevelProperties);
+        loadLevel(Defines.sTrackGarage, StorageType.LevelTrack);
     }
 
     public static bool inGarage()
     {
         // True only if the last recorded level name is exactly "garage".
-        return (sLastLoadedLevelName == "garage");
+        return (sLastLoadedLevelName == Defines.sTrackGarage);
     }
 }
 //-----------------------------------------------------------------
@@ -280,9 +274,9 @@ public class StorageBase
         return sum_.ToString("x" + nSumLength.ToString());
     }
 
-    static string insertSum(string input_str_, string intput_sum_)
+    static string insertSum(string input_str_, string input_sum_)
     {
-        return input_str_ + intput_sum_;
+        return input_str_ + input_sum_;
     }
 
     //-----------------------------------------------------------------
@@ -314,23 +308,23 @@ public class StorageBase
 
         try
         {
-            string part1_ = string.Empty; // user data
-            string part2_ = string.Empty; // sum
-            string part3_ = string.Empty; // user data(raw)
+            string data_base64_ = string.Empty; // user data
+            string stored_sum_ = string.Empty; // sum
+            string data_ = string.Empty; // user data(raw)
             string sum_ = string.Empty;
 
             // Reverses the outer Base64 from saveEnd; the sum is checked against the inner Base64
             // text, not the raw pairs.
             save_ = decFromBase64(save_);
 
-            extractSum(save_, ref part1_, ref part2_);
+            extractSum(save_, ref data_base64_, ref stored_sum_);
 
-            sum_ = makeSum(part1_);
-            if (sum_ != part2_)
+            sum_ = makeSum(data_base64_);
+            if (sum_ != stored_sum_)
                 return false;
 
-            part3_ = decFromBase64(part1_);
-            return stringToDictionary(pDict_, part3_);
+            data_ = decFromBase64(data_base64_);
+            return stringToDictionary(pDict_, data_);
         }
         catch (Exception e)
         {
@@ -372,26 +366,26 @@ public class StorageBase
     {
         try
         {
-            string key1_ = string.Empty;
-            string key2_ = string.Empty;
-            string key3_ = string.Empty;
+            string pairs_ = string.Empty;
+            string pairs_base64_ = string.Empty;
+            string sum_ = string.Empty;
             // Save pipeline: join the pairs as "key;value;", Base64 that, append a 6-digit hex sum
             // of the Base64 text, then Base64 the whole. convertSaveToDictionary undoes these
             // steps in reverse order, so any change here must be mirrored there.
-            string key4_ = string.Empty;
+            string save_ = string.Empty;
 
-            key1_ = dictionaryToString(mDict);
-            key2_ = encToBase64(key1_);
-            key3_ = makeSum(key2_);
-            key4_ = insertSum(key2_, key3_);
-            key4_ = encToBase64(key4_);
+            pairs_ = dictionaryToString(mDict);
+            pairs_base64_ = encToBase64(pairs_);
+            sum_ = makeSum(pairs_base64_);
+            save_ = insertSum(pairs_base64_, sum_);
+            save_ = encToBase64(save_);
 
             // The cloud copy is written before the local one, and both get the same encoded
             // string.
-            PluginCloudSave.saveToCloud(key4_);
+            PluginCloudSave.saveToCloud(save_);
 
-            PlayerPrefs.SetString(mPrefsKey, key4_);
-            sLocalSave = key4_;
+            PlayerPrefs.SetString(mPrefsKey, save_);
+            sLocalSave = save_;
         }
         catch (Exception e)
         {
