@@ -394,8 +394,8 @@ public class SoundManager : MonoBehaviour
 
       int volume_index = 0;
       int death_volume_index = 0;
-      fMusicVolumeGame = new float[nAudioSourceSinglePoolSize];
-      fMusicVolumeDeath = new float[nAudioSourceSinglePoolSize];
+      fMusicVolumeGame = new float[DefineConst.NUM_LEVELS];
+      fMusicVolumeDeath = new float[DefineConst.NUM_LEVELS];
       fMusicVolumeGame[volume_index++] = 0.80f;
       fMusicVolumeDeath[death_volume_index++] = 0.75f;
       fMusicVolumeGame[volume_index++] = 0.80f;
@@ -819,7 +819,7 @@ public class SoundManager : MonoBehaviour
       case 9:
          fCarEngineVolume = 0.60f;
          fCarEnginePitchMin = 0.8f;
-         mCarEngine.setProperties(120.00001f, fCarEngineVolume, true);
+         mCarEngine.setProperties(120f, fCarEngineVolume, true);
          mCarEngine.mClip.mIDs[0] = (AudioClip)Resources.Load("Sounds/engine4-50455__sndartist14__ste-031", typeof(AudioClip));
          mCarStart.mClip = (AudioClip)Resources.Load("Sounds/start4-276477__sndartist15__diesel-v8-engine-start", typeof(AudioClip));
          break;
@@ -870,10 +870,7 @@ public class SoundManager : MonoBehaviour
    {
       ratio_ = Mathf.Abs(ratio_);
 
-      float pitch_min_ = fCarEnginePitchMin;
-      float pitch_max_ = fCarEnginePitchMax;
-
-      float lPitch = pitch_min_ + ratio_*(pitch_max_ - pitch_min_);
+      float lPitch = fCarEnginePitchMin + ratio_*(fCarEnginePitchMax - fCarEnginePitchMin);
       float lVolume;
       {
          lVolume = fCarEngineVolume;
