@@ -2443,12 +2443,9 @@ public class Strings
         return sUnlock + " " + getLevelName(level_index_, true, true, true, true) + "?";
     }
 
-    /// <summary>
-    /// The parameter is a car index even though it is named level_index_.
-    /// </summary>
-    public static string getConfirmUnlockCar(int level_index_)
+    public static string getConfirmUnlockCar(int car_index_)
     {
-        return sUnlock + " " + getCarName(level_index_, true) + "?";
+        return sUnlock + " " + getCarName(car_index_, true) + "?";
     }
 
     /// <summary>
@@ -2527,11 +2524,11 @@ public class Strings
 
         // The number is formatted with KitUtil.getNumberFormattedPlus, the same helper
         // getYouNeedInfo uses for amounts.
-        string s = KitUtil.getNumberFormattedPlus(coins);
+        string coins_text = KitUtil.getNumberFormattedPlus(coins);
         
-        string s2 = sPackOn.Replace("<1>", s);
+        string pack_on = sPackOn.Replace("<1>", coins_text);
         
-        return sSuccess + " " + s2 + "\n" + sThankYou;
+        return sSuccess + " " + pack_on + "\n" + sThankYou;
     }
 
     /// <summary>
@@ -2555,27 +2552,27 @@ public class Strings
     /// Fills three parts that the caller shows in sequence: the "You need" label, the formatted
     /// coin amount, and the purpose. Any reason not listed leaves the third part empty.
     /// </summary>
-    public static void getYouNeedInfo(ref string s1_, ref string s2_, ref string s3_, UICurrencyOpen.NeedReason reason_, int coins_)
+    public static void getYouNeedInfo(ref string label_, ref string amount_, ref string purpose_, UICurrencyOpen.NeedReason reason_, int coins_)
     {
-        s1_ = sYouNeed;
-        s2_ = KitUtil.getNumberFormattedPlus(coins_);
+        label_ = sYouNeed;
+        amount_ = KitUtil.getNumberFormattedPlus(coins_);
 
         switch(reason_)
         {
         case UICurrencyOpen.NeedReason.Car:
-            s3_ = sMoreToUnlockCar;
+            purpose_ = sMoreToUnlockCar;
             break;
         case UICurrencyOpen.NeedReason.Level:
-            s3_ = sMoreToUnlockLevel;
+            purpose_ = sMoreToUnlockLevel;
             break;
         case UICurrencyOpen.NeedReason.Upgrade:
-            s3_ = sMoreToUpgrade;
+            purpose_ = sMoreToUpgrade;
             break;
         case UICurrencyOpen.NeedReason.CarCustomize:
-            s3_ = sMoreToChangeColor;
+            purpose_ = sMoreToChangeColor;
             break;
         default:
-            s3_ = string.Empty;
+            purpose_ = string.Empty;
             break;
         }
     }
