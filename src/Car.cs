@@ -586,10 +586,10 @@ public class Car : MonoBehaviour
 	void detachWheels()
 	{
 		setDetachedWheelsNull();
-		mDetachedWheels[0] = Util.detatchWheel( this, ref wheelMeshParentLF, ref colliderLF );
-		mDetachedWheels[1] = Util.detatchWheel( this, ref wheelMeshParentLR, ref colliderLR );
-		mDetachedWheels[2] = Util.detatchWheel( this, ref wheelMeshParentRR, ref colliderRR );
-		mDetachedWheels[3] = Util.detatchWheel( this, ref wheelMeshParentRF, ref colliderRF );
+		mDetachedWheels[0] = Util.detachWheel( this, ref wheelMeshParentLF, ref colliderLF );
+		mDetachedWheels[1] = Util.detachWheel( this, ref wheelMeshParentLR, ref colliderLR );
+		mDetachedWheels[2] = Util.detachWheel( this, ref wheelMeshParentRR, ref colliderRR );
+		mDetachedWheels[3] = Util.detachWheel( this, ref wheelMeshParentRF, ref colliderRF );
 	}
 
 	// Debug params are used only when positive.

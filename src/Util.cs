@@ -19,11 +19,11 @@ public class Util
 	/// </summary>
 	public static GameObject attachChild(Transform parent_, GameObject prefab_)
 	{
-		GameObject obj = Object.Instantiate(prefab_) as GameObject;
-		obj.transform.parent = parent_;
-		obj.transform.localPosition = Vector3.zero;
-		obj.transform.localScale = prefab_.transform.localScale;
-		return obj;
+		GameObject child = Object.Instantiate(prefab_) as GameObject;
+		child.transform.parent = parent_;
+		child.transform.localPosition = Vector3.zero;
+		child.transform.localScale = prefab_.transform.localScale;
+		return child;
 	}
 
 	/// <summary>
@@ -35,11 +35,11 @@ public class Util
 		if (prefab_ == null)
 			return null;
 
-		GameObject obj = Object.Instantiate(prefab_) as GameObject;
-		obj.transform.parent = parent_;
-		obj.transform.localPosition = offset_;
-		obj.transform.localRotation = prefab_.transform.localRotation;
-		return obj.particleSystem;
+		GameObject child = Object.Instantiate(prefab_) as GameObject;
+		child.transform.parent = parent_;
+		child.transform.localPosition = offset_;
+		child.transform.localRotation = prefab_.transform.localRotation;
+		return child.particleSystem;
 	}
 
 	/// <summary>
@@ -59,18 +59,18 @@ public class Util
 	/// size of the wheel; the wheel collider stops holding the car up. Both references are set to
 	/// null, so the car no longer spins or steers that wheel. Returns the wheel object.
 	/// </summary>
-	public static GameObject detatchWheel(Car car_, ref Transform wheel_, ref WheelCollider collider_)
+	public static GameObject detachWheel(Car car_, ref Transform wheel_, ref WheelCollider collider_)
 	{
 		if (wheel_ == null)
 			return null;
 
-		GameObject obj = wheel_.gameObject;
+		GameObject wheel = wheel_.gameObject;
 		wheel_.parent = Defines.pThis.instancesDebris.transform;
 
-		Rigidbody body = obj.AddComponent<Rigidbody>();
+		Rigidbody body = wheel.AddComponent<Rigidbody>();
 		body.velocity = car_.rigidbody.velocity;
 
-		BoxCollider box = obj.AddComponent<BoxCollider>();
+		BoxCollider box = wheel.AddComponent<BoxCollider>();
 		if (collider_ != null)
 		{
 			float r = collider_.radius;
@@ -80,7 +80,7 @@ public class Util
 
 		wheel_ = null;
 		collider_ = null;
-		return obj;
+		return wheel;
 	}
 
 	/// <summary>
