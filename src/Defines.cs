@@ -492,7 +492,7 @@ public class Defines : MonoBehaviour {
 	/// Exactly ten entries, one per car, all filled in Awake. Entries stay null until Awake has
 	/// run.
 	/// </summary>
-	public static CarHandling[] mCarHandling = new CarHandling[10];
+	public static CarHandling[] mCarHandling = new CarHandling[nCars];
 	
 	public void Awake ()
 	{
