@@ -507,434 +507,434 @@ public class Defines : MonoBehaviour {
 		// v1.1
 		// lvl0
 		mCarHandling[0] = new	CarHandling (
-		/*fStreetSuperSpeed*/					20, 
-		/*fStreetSpeedMaxHard*/					30, 
-		/*fStreetSpeedDampingMinHard*/			3, 
-		/*fStreetSpeedDampingMaxHard*/			-0.6f, 
-		/*fDragForceHard*/						4.5f, 
-		/*fDragMaxHard*/						-0.6f, 
-		/*fImpactDampeningHard*/				0.2f,
-		/*fOfftrackSlowdownDamping*/			0.85f,
-		/*fSideOfftrackSlowdownDamping*/		0.425f,
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			20, 
+		/*fSteeringDistanceSensorMax*/			30, 
+		/*fOffsetLongF*/						3, 
+		/*fOffsetWideF*/						-0.6f, 
+		/*fOffsetLongR*/						4.5f, 
+		/*fOffsetWideR*/						-0.6f, 
+		/*fOffsetCenterOfMass*/					0.2f,
+		/*fBrakeGripExtraFront*/				0.85f,
+		/*fBrakeGripExtraBack*/					0.425f,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(0),
 		/*fTopSpeedMax*/						getStatMaxSpeed(0),
 		
-		/*mMaxGrip*/							70, // in m_s
-		/*mMinGrip*/							112, // in m_s
+		/*nBrakeSpeedMin*/						70, // in m_s
+		/*nBrakeSpeedMax*/						112, // in m_s
 		
-		/*Fuel Consumption*/					0.071f,
-		/*Fuel Tank Capacity*/					0.129f,
+		/*fGripSpeedMinPossible*/				0.071f,
+		/*fGripSpeedMaxPossible*/				0.129f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(0),
-		/*fFuelMaxPossible*/					getStatMaxFuel(0), // just for display
+		/*fFuelMin*/							getStatMinFuel(0),
+		/*fFuelMax*/							getStatMaxFuel(0), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	60.949997f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	94.299995f,
-		/*fDelta*/								getStatMinDamage(0),
-		/*Max Damage*/							getStatMaxDamage(0),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(0),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);	
+		/*nAccMin*/								60.949997f,
+		/*nAccMax*/								94.299995f,
+		/*fDamageMin*/							getStatMinDamage(0),
+		/*fDamageMax*/							getStatMaxDamage(0),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(0),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);	
 		
 		// mLightPatternX
 		mCarHandling[0].setLights (Lamps.Red, Lamps.Red, Lamps.Red, Lamps.Red, Lamps.Red);
 		
 		// lvl1
 		mCarHandling[1] = new	CarHandling (
-		/*fStreetSuperSpeed*/					17, 
-		/*fStreetSpeedMaxHard*/					24, 
-		/*fStreetSpeedDampingMinHard*/			1.5f, 
-		/*fStreetSpeedDampingMaxHard*/			-0.75f, 
-		/*fDragForceHard*/						1.4f, 
-		/*fDragMaxHard*/						-0.75f,
-		/*fImpactDampeningHard*/				0.3f,
-		/*fOfftrackSlowdownDamping*/			off_track_reduction_mul*0.8f,
-		/*fSideOfftrackSlowdownDamping*/		off_track_reduction_mul*0.45f,
-		/*fStepStreetPitch*/					off_track_reduction_mul*1f,
-		/*fStepStreetRoll*/						off_track_reduction_mul*1f,
-		/*Rolling Suspension Springs Factor*/	0f,
+		/*fSteeringDistanceSensorMin*/			17, 
+		/*fSteeringDistanceSensorMax*/			24, 
+		/*fOffsetLongF*/						1.5f, 
+		/*fOffsetWideF*/						-0.75f, 
+		/*fOffsetLongR*/						1.4f, 
+		/*fOffsetWideR*/						-0.75f,
+		/*fOffsetCenterOfMass*/					0.3f,
+		/*fBrakeGripExtraFront*/				off_track_reduction_mul*0.8f,
+		/*fBrakeGripExtraBack*/					off_track_reduction_mul*0.45f,
+		/*fGripSidewaysMultiplierFront*/		off_track_reduction_mul*1f,
+		/*fGripSidewaysMultiplierBack*/			off_track_reduction_mul*1f,
+		/*fAccFrontFactor*/						0f,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					1,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						1,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(1),
 		/*fTopSpeedMax*/						getStatMaxSpeed(1),
 		
-		/*mMaxGrip*/							210.599995f, // in m_s
-		/*mMinGrip*/							335.39999f, // in m_s
+		/*nBrakeSpeedMin*/						210.599995f, // in m_s
+		/*nBrakeSpeedMax*/						335.39999f, // in m_s
 		
-		/*Fuel Consumption*/					0.0810f,
-		/*Fuel Tank Capacity*/					0.133f,
+		/*fGripSpeedMinPossible*/				0.0810f,
+		/*fGripSpeedMaxPossible*/				0.133f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(1),
-		/*fFuelMaxPossible*/					getStatMaxFuel(1), // just for display
+		/*fFuelMin*/							getStatMinFuel(1),
+		/*fFuelMax*/							getStatMaxFuel(1), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	136f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	350,
+		/*nAccMin*/								136f,
+		/*nAccMax*/								350,
 		
-		/*fDelta*/								getStatMinDamage(0),
-		/*Max Damage*/							getStatMaxDamage(0),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(4),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(0),
+		/*fDamageMax*/							getStatMaxDamage(0),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[1].setLights (Lamps.Red, Lamps.Green, Lamps.Yellow, Lamps.Red, Lamps.Green);
 		
 		// lvl2
 		mCarHandling[2] = new	CarHandling (
-		/*fStreetSuperSpeed*/					26, 
-		/*fStreetSpeedMaxHard*/					36, 
-		/*fStreetSpeedDampingMinHard*/			2, 
-		/*fStreetSpeedDampingMaxHard*/			-0.54f,
-		/*fDragForceHard*/						5.0f,
-		/*fDragMaxHard*/						-0.54f,
-		/*fImpactDampeningHard*/				3f,
-		/*fOfftrackSlowdownDamping*/			2,
-		/*fSideOfftrackSlowdownDamping*/		2,
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			26, 
+		/*fSteeringDistanceSensorMax*/			36, 
+		/*fOffsetLongF*/						2, 
+		/*fOffsetWideF*/						-0.54f,
+		/*fOffsetLongR*/						5.0f,
+		/*fOffsetWideR*/						-0.54f,
+		/*fOffsetCenterOfMass*/					3f,
+		/*fBrakeGripExtraFront*/				2,
+		/*fBrakeGripExtraBack*/					2,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(1),
 		/*fTopSpeedMax*/						getStatMaxSpeed(1),
 		
-		/*mMaxGrip*/							44, // in m_s
-		/*mMinGrip*/							88, // in m_s
+		/*nBrakeSpeedMin*/						44, // in m_s
+		/*nBrakeSpeedMax*/						88, // in m_s
 		
-		/*Fuel Consumption*/					0.069f,
-		/*Fuel Tank Capacity*/					0.1237f,
+		/*fGripSpeedMinPossible*/				0.069f,
+		/*fGripSpeedMaxPossible*/				0.1237f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(1),
-		/*fFuelMaxPossible*/					getStatMaxFuel(1), // just for display
+		/*fFuelMin*/							getStatMinFuel(1),
+		/*fFuelMax*/							getStatMaxFuel(1), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	124f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	315f,
+		/*nAccMin*/								124f,
+		/*nAccMax*/								315f,
 		
-		/*fDelta*/								getStatMinDamage(1),
-		/*Max Damage*/							getStatMaxDamage(1),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(2),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(1),
+		/*fDamageMax*/							getStatMaxDamage(1),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(2),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[2].setLights (Lamps.Red, Lamps.Green, Lamps.Yellow, Lamps.Yellow, Lamps.Red);
 		
 		// lvl3
 		mCarHandling[3] = new	CarHandling (
-		/*fStreetSuperSpeed*/					17,
+		/*fSteeringDistanceSensorMin*/			17,
 		 
-		/*fStreetSpeedMaxHard*/					27,
+		/*fSteeringDistanceSensorMax*/			27,
 		
 		
-		/*fStreetSpeedDampingMinHard*/			1.7f,
-		/*fStreetSpeedDampingMaxHard*/			-0.7f,
-		/*fDragForceHard*/						1.7f,
-		/*fDragMaxHard*/						-0.7f,
-		/*fImpactDampeningHard*/				0,
+		/*fOffsetLongF*/						1.7f,
+		/*fOffsetWideF*/						-0.7f,
+		/*fOffsetLongR*/						1.7f,
+		/*fOffsetWideR*/						-0.7f,
+		/*fOffsetCenterOfMass*/					0,
 
-		/*fOfftrackSlowdownDamping*/			0.25f,
-		/*fSideOfftrackSlowdownDamping*/		0.25f,
+		/*fBrakeGripExtraFront*/				0.25f,
+		/*fBrakeGripExtraBack*/					0.25f,
 		
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(2),
 		/*fTopSpeedMax*/						getStatMaxSpeed(2),
 		
-		/*mMaxGrip*/							220, // in m_s
-		/*mMinGrip*/							360, // in m_s
+		/*nBrakeSpeedMin*/						220, // in m_s
+		/*nBrakeSpeedMax*/						360, // in m_s
 		
-		/*Fuel Consumption*/					0.0735f,
-		/*Fuel Tank Capacity*/					0.1303f,
+		/*fGripSpeedMinPossible*/				0.0735f,
+		/*fGripSpeedMaxPossible*/				0.1303f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(2),
-		/*fFuelMaxPossible*/					getStatMaxFuel(2), // just for display
+		/*fFuelMin*/							getStatMinFuel(2),
+		/*fFuelMax*/							getStatMaxFuel(2), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	52.800003f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	82.5f,
+		/*nAccMin*/								52.800003f,
+		/*nAccMax*/								82.5f,
 		
-		/*fDelta*/								getStatMinDamage(1),
-		/*Max Damage*/							getStatMaxDamage(1),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(3),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);		
+		/*fDamageMin*/							getStatMinDamage(1),
+		/*fDamageMax*/							getStatMaxDamage(1),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(3),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);		
 		
 		// mLightPatternX
 		mCarHandling[3].setLights (Lamps.Yellow, Lamps.Red, Lamps.Green, Lamps.Yellow, Lamps.Green);
 		
 		// lvl4
 		mCarHandling[4] = new	CarHandling (
-		/*fStreetSuperSpeed*/					17, 
-		/*fStreetSpeedMaxHard*/					24, 		
-		/*fStreetSpeedDampingMinHard*/			1,
-		/*fStreetSpeedDampingMaxHard*/			-0.6f,
-		/*fDragForceHard*/						6.21f,
-		/*fDragMaxHard*/						-0.6f,
-		/*fImpactDampeningHard*/				-2.54f,
-		/*fOfftrackSlowdownDamping*/			1.1f,
-		/*fSideOfftrackSlowdownDamping*/		1.1f,
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	0,
+		/*fSteeringDistanceSensorMin*/			17, 
+		/*fSteeringDistanceSensorMax*/			24, 		
+		/*fOffsetLongF*/						1,
+		/*fOffsetWideF*/						-0.6f,
+		/*fOffsetLongR*/						6.21f,
+		/*fOffsetWideR*/						-0.6f,
+		/*fOffsetCenterOfMass*/					-2.54f,
+		/*fBrakeGripExtraFront*/				1.1f,
+		/*fBrakeGripExtraBack*/					1.1f,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						0,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					1,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						1,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(2),
 		/*fTopSpeedMax*/						getStatMaxSpeed(2),
 		
-		/*mMaxGrip*/							26, // in m_s
-		/*mMinGrip*/							65, // in m_s
+		/*nBrakeSpeedMin*/						26, // in m_s
+		/*nBrakeSpeedMax*/						65, // in m_s
 		
-		/*Fuel Consumption*/					0.075f,
-		/*Fuel Tank Capacity*/					0.133f,
+		/*fGripSpeedMinPossible*/				0.075f,
+		/*fGripSpeedMaxPossible*/				0.133f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(2),
-		/*fFuelMaxPossible*/					getStatMaxFuel(2), // just for display
+		/*fFuelMin*/							getStatMinFuel(2),
+		/*fFuelMax*/							getStatMaxFuel(2), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	135f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	305,
+		/*nAccMin*/								135f,
+		/*nAccMax*/								305,
 		
-		/*fDelta*/								getStatMinDamage(2),
-		/*Max Damage*/							getStatMaxDamage(2),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(4),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);		
+		/*fDamageMin*/							getStatMinDamage(2),
+		/*fDamageMax*/							getStatMaxDamage(2),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);		
 		
 		// mLightPatternX
 		mCarHandling[4].setLights (Lamps.Yellow, Lamps.Green, Lamps.Green, Lamps.Green, Lamps.Red);
 		
 		// lvl5
 		mCarHandling[5] = new	CarHandling (
-		/*fStreetSuperSpeed*/					26, 
-		/*fStreetSpeedMaxHard*/					36, 
-		/*fStreetSpeedDampingMinHard*/			1,
-		/*fStreetSpeedDampingMaxHard*/			-0.64f,
-		/*fDragForceHard*/						5.0f,
-		/*fDragMaxHard*/						-0.64f,
-		/*fImpactDampeningHard*/				2.5f,
-		/*fOfftrackSlowdownDamping*/			0.2f,
-		/*fSideOfftrackSlowdownDamping*/		0.24f,
-		/*fStepStreetPitch*/					1.1f,
-		/*fStepStreetRoll*/						1.1f,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			26, 
+		/*fSteeringDistanceSensorMax*/			36, 
+		/*fOffsetLongF*/						1,
+		/*fOffsetWideF*/						-0.64f,
+		/*fOffsetLongR*/						5.0f,
+		/*fOffsetWideR*/						-0.64f,
+		/*fOffsetCenterOfMass*/					2.5f,
+		/*fBrakeGripExtraFront*/				0.2f,
+		/*fBrakeGripExtraBack*/					0.24f,
+		/*fGripSidewaysMultiplierFront*/		1.1f,
+		/*fGripSidewaysMultiplierBack*/			1.1f,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(3),
 		/*fTopSpeedMax*/						getStatMaxSpeed(3),
 		
-		/*mMaxGrip*/							200, // in m_s
-		/*mMinGrip*/							430, // in m_s
+		/*nBrakeSpeedMin*/						200, // in m_s
+		/*nBrakeSpeedMax*/						430, // in m_s
 		
-		/*Fuel Consumption*/					0.0683f,
-		/*Fuel Tank Capacity*/					0.119f,
+		/*fGripSpeedMinPossible*/				0.0683f,
+		/*fGripSpeedMaxPossible*/				0.119f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(2),
-		/*fFuelMaxPossible*/					getStatMaxFuel(2), // just for display
+		/*fFuelMin*/							getStatMinFuel(2),
+		/*fFuelMax*/							getStatMaxFuel(2), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	64f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	99,
+		/*nAccMin*/								64f,
+		/*nAccMax*/								99,
 		
-		/*fDelta*/								getStatMinDamage(1),
-		/*Max Damage*/							getStatMaxDamage(1),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(5),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(1),
+		/*fDamageMax*/							getStatMaxDamage(1),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(5),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[5].setLights (Lamps.Green, Lamps.Red, Lamps.Green, Lamps.Yellow, Lamps.Green);
 				
 		// lvl6
 		mCarHandling[6] = new	CarHandling (
-		/*fStreetSuperSpeed*/					17, 
-		/*fStreetSpeedMaxHard*/					24, 
-		/*fStreetSpeedDampingMinHard*/			5.5f, 
-		/*fStreetSpeedDampingMaxHard*/			-0.9f, 
-		/*fDragForceHard*/						5f,
-		/*fDragMaxHard*/						-0.9f,
-		/*fImpactDampeningHard*/				0.2f,
-		/*fOfftrackSlowdownDamping*/			0.9f,
-		/*fSideOfftrackSlowdownDamping*/		0.9f,
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			17, 
+		/*fSteeringDistanceSensorMax*/			24, 
+		/*fOffsetLongF*/						5.5f, 
+		/*fOffsetWideF*/						-0.9f, 
+		/*fOffsetLongR*/						5f,
+		/*fOffsetWideR*/						-0.9f,
+		/*fOffsetCenterOfMass*/					0.2f,
+		/*fBrakeGripExtraFront*/				0.9f,
+		/*fBrakeGripExtraBack*/					0.9f,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(3),
 		/*fTopSpeedMax*/						getStatMaxSpeed(3),
 		
-		/*mMaxGrip*/							60, // in m_s
-		/*mMinGrip*/							150, // in m_s
+		/*nBrakeSpeedMin*/						60, // in m_s
+		/*nBrakeSpeedMax*/						150, // in m_s
 		
-		/*Fuel Consumption*/					0.068f,
-		/*Fuel Tank Capacity*/					0.133f,
+		/*fGripSpeedMinPossible*/				0.068f,
+		/*fGripSpeedMaxPossible*/				0.133f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(2),
-		/*fFuelMaxPossible*/					getStatMaxFuel(2), // just for display
+		/*fFuelMin*/							getStatMinFuel(2),
+		/*fFuelMax*/							getStatMaxFuel(2), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	73f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	114,
+		/*nAccMin*/								73f,
+		/*nAccMax*/								114,
 		
-		/*fDelta*/								getStatMinDamage(2),
-		/*Max Damage*/							getStatMaxDamage(2),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(4),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(2),
+		/*fDamageMax*/							getStatMaxDamage(2),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[6].setLights (Lamps.Green, Lamps.Red, Lamps.Green, Lamps.Green, Lamps.Red);
 		
 		// lvl7
 		mCarHandling[7] = new	CarHandling (
-		/*fStreetSuperSpeed*/					26, 
-		/*fStreetSpeedMaxHard*/					36, 
-		/*fStreetSpeedDampingMinHard*/			1.3f, 
-		/*fStreetSpeedDampingMaxHard*/			-0.58f, 
-		/*fDragForceHard*/						1.3f,
-		/*fDragMaxHard*/						-0.58f,
-		/*fImpactDampeningHard*/				0.1f,
-		/*fOfftrackSlowdownDamping*/			0.3f,
-		/*fSideOfftrackSlowdownDamping*/		0.3f,
-		/*fStepStreetPitch*/					1.25f,
-		/*fStepStreetRoll*/						1.25f,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			26, 
+		/*fSteeringDistanceSensorMax*/			36, 
+		/*fOffsetLongF*/						1.3f, 
+		/*fOffsetWideF*/						-0.58f, 
+		/*fOffsetLongR*/						1.3f,
+		/*fOffsetWideR*/						-0.58f,
+		/*fOffsetCenterOfMass*/					0.1f,
+		/*fBrakeGripExtraFront*/				0.3f,
+		/*fBrakeGripExtraBack*/					0.3f,
+		/*fGripSidewaysMultiplierFront*/		1.25f,
+		/*fGripSidewaysMultiplierBack*/			1.25f,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 			
 		/*fTopSpeedMin*/						getStatMinSpeed(4),
 		/*fTopSpeedMax*/						getStatMaxSpeed(4),
 		
-		/*mMaxGrip*/							595, // in m_s
-		/*mMinGrip*/							850, // in m_s
+		/*nBrakeSpeedMin*/						595, // in m_s
+		/*nBrakeSpeedMax*/						850, // in m_s
 		
-		/*Fuel Consumption*/					0.066f,
-		/*Fuel Tank Capacity*/					0.117f,
+		/*fGripSpeedMinPossible*/				0.066f,
+		/*fGripSpeedMaxPossible*/				0.117f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(3),
-		/*fFuelMaxPossible*/					getStatMaxFuel(3), // just for display
+		/*fFuelMin*/							getStatMinFuel(3),
+		/*fFuelMax*/							getStatMaxFuel(3), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	224,
-		/*fTopSpeedMaxPossibleMountainRoad*/	500,
+		/*nAccMin*/								224,
+		/*nAccMax*/								500,
 		
-		/*fDelta*/								getStatMinDamage(0),
-		/*Max Damage*/							getStatMaxDamage(0),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(7),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(0),
+		/*fDamageMax*/							getStatMaxDamage(0),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(7),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[7].setLights (Lamps.Cyan, Lamps.Green, Lamps.Cyan, Lamps.Red, Lamps.Green);
 
 		// lvl8
 		mCarHandling[8] = new	CarHandling (
-		/*fStreetSuperSpeed*/					17, 
-		/*fStreetSpeedMaxHard*/					24, 
-		/*fStreetSpeedDampingMinHard*/			2.0f, 
-		/*fStreetSpeedDampingMaxHard*/			-0.74f, 
-		/*fDragForceHard*/						6.26f,
-		/*fDragMaxHard*/						-0.74f,
-		/*fImpactDampeningHard*/				-3,
-		/*fOfftrackSlowdownDamping*/			0.95f,
-		/*fSideOfftrackSlowdownDamping*/		0.95f,
-		/*fStepStreetPitch*/					1,
-		/*fStepStreetRoll*/						1,
-		/*Rolling Suspension Springs Factor*/	0,
+		/*fSteeringDistanceSensorMin*/			17, 
+		/*fSteeringDistanceSensorMax*/			24, 
+		/*fOffsetLongF*/						2.0f, 
+		/*fOffsetWideF*/						-0.74f, 
+		/*fOffsetLongR*/						6.26f,
+		/*fOffsetWideR*/						-0.74f,
+		/*fOffsetCenterOfMass*/					-3,
+		/*fBrakeGripExtraFront*/				0.95f,
+		/*fBrakeGripExtraBack*/					0.95f,
+		/*fGripSidewaysMultiplierFront*/		1,
+		/*fGripSidewaysMultiplierBack*/			1,
+		/*fAccFrontFactor*/						0,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					1,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						1,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(4),
 		/*fTopSpeedMax*/						getStatMaxSpeed(4),
 		
-		/*mMaxGrip*/							260, // in m_s
-		/*mMinGrip*/							400, // in m_s
+		/*nBrakeSpeedMin*/						260, // in m_s
+		/*nBrakeSpeedMax*/						400, // in m_s
 		
-		/*Fuel Consumption*/					0.075f,
-		/*Fuel Tank Capacity*/					0.133f,
+		/*fGripSpeedMinPossible*/				0.075f,
+		/*fGripSpeedMaxPossible*/				0.133f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(3),
-		/*fFuelMaxPossible*/					getStatMaxFuel(3), // just for display
+		/*fFuelMin*/							getStatMinFuel(3),
+		/*fFuelMax*/							getStatMaxFuel(3), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	67f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	105,
+		/*nAccMin*/								67f,
+		/*nAccMax*/								105,
 		
-		/*fDelta*/								getStatMinDamage(2),
-		/*Max Damage*/							getStatMaxDamage(2),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(8),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(2),
+		/*fDamageMax*/							getStatMaxDamage(2),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(8),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[8].setLights (Lamps.Cyan, Lamps.Red, Lamps.Cyan, Lamps.Green, Lamps.Green);
 		
 		// lvl9
 		mCarHandling[9] = new	CarHandling (
-		/*fStreetSuperSpeed*/					20, 
-		/*fStreetSpeedMaxHard*/					30, 
-		/*fStreetSpeedDampingMinHard*/			3, 
-		/*fStreetSpeedDampingMaxHard*/			-0.7f, 
-		/*fDragForceHard*/						4.1f,
-		/*fDragMaxHard*/						-0.7f,
-		/*fImpactDampeningHard*/				0.3f,
-		/*fOfftrackSlowdownDamping*/			1.5f,
-		/*fSideOfftrackSlowdownDamping*/		1.5f,
-		/*fStepStreetPitch*/					0.9f,
-		/*fStepStreetRoll*/						0.9f,
-		/*Rolling Suspension Springs Factor*/	1,
+		/*fSteeringDistanceSensorMin*/			20, 
+		/*fSteeringDistanceSensorMax*/			30, 
+		/*fOffsetLongF*/						3, 
+		/*fOffsetWideF*/						-0.7f, 
+		/*fOffsetLongR*/						4.1f,
+		/*fOffsetWideR*/						-0.7f,
+		/*fOffsetCenterOfMass*/					0.3f,
+		/*fBrakeGripExtraFront*/				1.5f,
+		/*fBrakeGripExtraBack*/					1.5f,
+		/*fGripSidewaysMultiplierFront*/		0.9f,
+		/*fGripSidewaysMultiplierBack*/			0.9f,
+		/*fAccFrontFactor*/						1,
 		
-		/*fTurnMultiplierHard*/					0,
-		/*fTurnMultiplierSoft*/					0,
-		/*fRollCorrectionMul*/					1,
+		/*fBrakeFrontFactor*/					0,
+		/*fAccBackFactor*/						0,
+		/*fBrakeBackFactor*/					1,
 
 		/*fTopSpeedMin*/						getStatMinSpeed(5),
 		/*fTopSpeedMax*/						getStatMaxSpeed(5),
 		 
-		/*mMaxGrip*/							400, // in m_s
-		/*mMinGrip*/							800, // in m_s
+		/*nBrakeSpeedMin*/						400, // in m_s
+		/*nBrakeSpeedMax*/						800, // in m_s
 		
-		/*Fuel Consumption*/					0.075f,
-		/*Fuel Tank Capacity*/					0.133f,
+		/*fGripSpeedMinPossible*/				0.075f,
+		/*fGripSpeedMaxPossible*/				0.133f,
 		
-		/*fFuelMinPossible*/					getStatMinFuel(3),
-		/*fFuelMaxPossible*/					getStatMaxFuel(3), // just for display
+		/*fFuelMin*/							getStatMinFuel(3),
+		/*fFuelMax*/							getStatMaxFuel(3), // just for display
 		
-		/*fTopSpeedMinPossibleMountainRoad*/	170f,
-		/*fTopSpeedMaxPossibleMountainRoad*/	420f,
+		/*nAccMin*/								170f,
+		/*nAccMax*/								420f,
 		
-		/*fDelta*/								getStatMinDamage(2),
-		/*Max Damage*/							getStatMaxDamage(2),
-		/*fDownforceAirborne*/					getForcedDownforceAirborne(9),
-		/*fStatRange*/							fFuelRangePercent,
-		/*fStatRRS*/							0);
+		/*fDamageMin*/							getStatMinDamage(2),
+		/*fDamageMax*/							getStatMaxDamage(2),
+		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(9),
+		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fForceTwist*/							0);
 		
 		// mLightPatternX
 		mCarHandling[9].setLights (Lamps.White, Lamps.Green, Lamps.Cyan, Lamps.Green, Lamps.Green);
