@@ -541,7 +541,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(0),
 		/*fDamageMax*/							getStatMaxDamage(0),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(0),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);	
 		
 		// mLightPatternX
@@ -584,7 +584,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(0),
 		/*fDamageMax*/							getStatMaxDamage(0),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -627,7 +627,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(1),
 		/*fDamageMax*/							getStatMaxDamage(1),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(2),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -675,7 +675,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(1),
 		/*fDamageMax*/							getStatMaxDamage(1),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(3),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);		
 		
 		// mLightPatternX
@@ -718,7 +718,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(2),
 		/*fDamageMax*/							getStatMaxDamage(2),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);		
 		
 		// mLightPatternX
@@ -761,7 +761,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(1),
 		/*fDamageMax*/							getStatMaxDamage(1),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(5),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -804,7 +804,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(2),
 		/*fDamageMax*/							getStatMaxDamage(2),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(4),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -847,7 +847,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(0),
 		/*fDamageMax*/							getStatMaxDamage(0),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(7),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -890,7 +890,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(2),
 		/*fDamageMax*/							getStatMaxDamage(2),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(8),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
@@ -933,7 +933,7 @@ public class Defines : MonoBehaviour {
 		/*fDamageMin*/							getStatMinDamage(2),
 		/*fDamageMax*/							getStatMaxDamage(2),
 		/*fForcedDownforceAirborne*/			getForcedDownforceAirborne(9),
-		/*fSteerAngleMax*/						fFuelRangePercent,
+		/*fSteerAngleMax*/						60f,
 		/*fForceTwist*/							0);
 		
 		// mLightPatternX
