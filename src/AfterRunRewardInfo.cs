@@ -62,8 +62,8 @@ public class AfterRunRewardInfo
 		int reward_challenge = 0;
 
 		//CHALLENGE
-		VRAchievement challenge_total = ChallengeManager.getActiveChallenge();
-		if(challenge_total != null && challenge_total.isCompleted())
+		VRAchievement active_challenge = ChallengeManager.getActiveChallenge();
+		if(active_challenge != null && active_challenge.isCompleted())
 		{
 			reward_challenge = Score.getChallengeReward();
 
@@ -71,9 +71,9 @@ public class AfterRunRewardInfo
 			// reward.
 			if(reward_challenge > 0)
 			{
-				message_challenge = Strings.getRewardMessageChallengeCompleted(challenge_total);
+				message_challenge = Strings.getRewardMessageChallengeCompleted(active_challenge);
 			}
-			KitDebugInfo.d("AfterRunRewardInfo.checkAndFillRewards: COMPLETED challenge=" + challenge_total.getDescription());
+			KitDebugInfo.d("AfterRunRewardInfo.checkAndFillRewards: COMPLETED challenge=" + active_challenge.getDescription());
 		}
 		else
 		{
